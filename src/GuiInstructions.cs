@@ -1,0 +1,59 @@
+using GarageGames.Torque.GUI;
+using GarageGames.Torque.Sim;
+using Microsoft.Xna.Framework;
+
+
+namespace StarterGame2D
+{
+   /// <summary>
+   /// Thank-you screen shown as the full-size bitmap; any bound key or button returns to the main
+   /// menu.
+   /// </summary>
+   internal class GuiInstructions : GUIBitmap,  IGUIScreen
+   {
+
+       public GuiInstructions()
+       {
+           Name = "GuiInstructions";
+
+           GUIBitmapStyle newStyle = new GUIBitmapStyle();
+           newStyle.SizeToBitmap = true;
+           Style = newStyle;
+
+           // The image to show on the title screen.
+           Bitmap = @"data\images\ui\thanksscreen";
+
+           // Bind input.
+           SetupInputMap();
+       }
+
+       public void OnMainScreenWake(GUIControl mainGUI)
+       {
+       }
+
+       #region GUI Responses
+
+       private void SetupInputMap()
+       {
+           // Controller button masks and keyboard codes 65, 13 and 27 all run the same handler, so
+           // every bound input leaves the screen.
+           InputMap.BindCommand(Game.Instance.Player1ControllerIndex, 1024, null, On_Accept);
+           InputMap.BindCommand(Game.Instance.Player1ControllerIndex, 32, null, On_Accept);
+           
+           // The keyboard is looked up by device name, since its index differs from the controller
+           // index.
+           int kbIndex = InputManager.Instance.FindDevice("keyboard");
+           InputMap.BindCommand(kbIndex, 65, null, On_Accept);
+           InputMap.BindCommand(kbIndex, 13, null, On_Accept);
+           InputMap.BindCommand(kbIndex, 27, null, On_Accept);
+       }
+
+       private void On_Accept()
+       {
+           GuiMainMenu mainMenuGUI = new GuiMainMenu();
+           GUICanvas.Instance.SetContentControl(mainMenuGUI);
+       }
+
+       #endregion
+   }
+}
