@@ -327,22 +327,22 @@ namespace StarterGame2D
         private void SetupInputMap()
         {
             int playerControllerIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP, MoveUp);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN, MoveDown);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT, MoveLeft);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT, MoveRight);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP, MoveUp, null);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN, MoveDown, null);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT, MoveLeft, null);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT, MoveRight, null);
 
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP_2, MoveUp);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN_2, MoveDown);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT_2, MoveLeft);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT_2, MoveRight);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP_2, MoveUp, null);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN_2, MoveDown, null);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT_2, MoveLeft, null);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT_2, MoveRight, null);
 
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.SELECT_CONTROL, Select);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.SELECT_CONTROL, Select, null);
             // Binding CURSOR_NONE to null leaves that action with no handler on this screen.
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_NONE, null);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CANCEL, GoBack);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_NONE, null, null);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CANCEL, GoBack, null);
 
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.Y_BUTTON_ON_PRESS, OnYButton);
+            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.Y_BUTTON_ON_PRESS, OnYButton, null);
         }
 
         private void SetupInputMap2()
@@ -350,23 +350,23 @@ namespace StarterGame2D
             int playerControllerIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
             //Remove select shortcuts for player 1 so it won't conflict with keyboard.
             InputMap gameMap = PlayerManager.Instance.GetPlayer(Game.Instance.Player1ControllerIndex).InputMap;
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT_2, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT_2, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.SELECT_CONTROL, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT_2, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT_2, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.SELECT_CONTROL, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN, null, null);
 
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT_2, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT_2, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP_2, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN_2, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT_2, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT_2, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP_2, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN_2, null, null);
 
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.Y_BUTTON_ON_RELEASE, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CANCEL, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.Y_BUTTON_ON_RELEASE, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CANCEL, null, null);
             int keyboardId = InputManager.Instance.FindDevice("keyboard");
             // FindDevice returns a negative value when no keyboard is present. Keyboard bindings
             // are then skipped and only the gamepad works.
@@ -378,17 +378,17 @@ namespace StarterGame2D
                 gameMap.BindCommand(keyboardId, (int)GuiInputAction.SPACE_ON_RELEASE, null, Select);
                 gameMap.BindCommand(keyboardId, (int)GuiInputAction.ENTER_ON_RELEASE, null, Select);
 
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_UP, MoveUp);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_LEFT, MoveLeft);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_RIGHT, MoveRight);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_DOWN, MoveDown);
+                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_UP, MoveUp, null);
+                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_LEFT, MoveLeft, null);
+                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_RIGHT, MoveRight, null);
+                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_DOWN, MoveDown, null);
 
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ESCAPE, GoBack);
+                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ESCAPE, GoBack, null);
 
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.W, MoveUp);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.A, MoveLeft);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.S, MoveDown);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.D, MoveRight);
+                gameMap.BindCommand(keyboardId, (int)GuiInputAction.W, MoveUp, null);
+                gameMap.BindCommand(keyboardId, (int)GuiInputAction.A, MoveLeft, null);
+                gameMap.BindCommand(keyboardId, (int)GuiInputAction.S, MoveDown, null);
+                gameMap.BindCommand(keyboardId, (int)GuiInputAction.D, MoveRight, null);
             }
         }
         #endregion

@@ -205,7 +205,7 @@ namespace StarterGame2D
                                         // player's. It is registered in the object database rather
                                         // than with Owner.Manager.
                                         T2DParticleEffect missEffect = _missEffect.Clone() as T2DParticleEffect;
-                                        missEffect.Position = Owner.Position;
+                                        missEffect.Position = _sceneObject.Position;
                                         TorqueObjectDatabase.Instance.Register( missEffect );
                                     }
                                 }
@@ -231,7 +231,7 @@ namespace StarterGame2D
                                 if ( _missEffect != null )
                                 {
                                     T2DParticleEffect missEffect = _missEffect.Clone() as T2DParticleEffect;
-                                    missEffect.Position = Owner.Position;
+                                    missEffect.Position = _sceneObject.Position;
                                     TorqueObjectDatabase.Instance.Register( missEffect );
                                 }
                             }

@@ -154,7 +154,7 @@ namespace StarterGame2D
                
             }
 
-            string temp = _warpToComponent.MissionObject;
+            bool temp = _warpToComponent.MissionObject;
 
 
         }
