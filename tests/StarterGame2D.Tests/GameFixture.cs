@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using GarageGames.Torque.Sim;
 using GarageGames.Torque.Storage;
 using Xunit;
 
@@ -22,6 +23,9 @@ namespace StarterGame2D.Tests
             Game.Main();
         }
 
+        /// <summary>Device index of the keyboard (gamepads 0-3 are devices 0-3).</summary>
+        public const int Keyboard = 4;
+
         public StringWriter Log { get; private set; }
 
         /// <summary>Advances the game by the given game time, a loop tick at a time.</summary>
@@ -30,6 +34,24 @@ namespace StarterGame2D.Tests
             double tick = Game.Instance.TargetElapsedTime.TotalMilliseconds;
             for (double t = 0; t < ms; t += tick)
                 Game.Instance.Tick();
+        }
+
+        /// <summary>Presses a button or key for one tick, then releases it for one tick.</summary>
+        public static void Tap(int device, int code)
+        {
+            InputManager.Instance.Press(device, code);
+            Game.Instance.Tick();
+            InputManager.Instance.Release(device, code);
+            Game.Instance.Tick();
+        }
+
+        /// <summary>Back to the title as the game returns there, with nothing pressed and no scene builder.</summary>
+        public static void ToTitle()
+        {
+            InputManager.Instance.Reset();
+            Game.Instance.SceneLoader.SceneBuilder = null;
+            Game.Instance.OnFinishedLoadSplashGarageGames();
+            Game.Instance.Tick();
         }
 
         public void Dispose()

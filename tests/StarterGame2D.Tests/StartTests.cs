@@ -47,6 +47,8 @@ namespace StarterGame2D.Tests
             finally
             {
                 Guide.SimulateTrialMode(true);
+                Game.Main();
+                GameFixture.Step(5000);
             }
         }
     }
