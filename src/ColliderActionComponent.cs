@@ -223,7 +223,7 @@ namespace StarterGame2D
 
             DestructibleComponent _fDestructiblePlayer = _geomFish.Owner.Components.FindComponent<DestructibleComponent>();
             DestructibleComponent _cDestructiblePlayer = _geomCat.Owner.Components.FindComponent<DestructibleComponent>();
-            if (_fDestructiblePlayer.UseMyDamageSpeed == true)
+            if (_fDestructiblePlayer != null && _fDestructiblePlayer.UseMyDamageSpeed == true)
             {
                 _minSpeedDamage = _fDestructiblePlayer.DamageSpeed;
             }
