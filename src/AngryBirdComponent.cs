@@ -381,7 +381,7 @@ namespace StarterGame2D
                  // are read even for a cat fish. They must be present whenever _launched is true.
                  // The cat fish is left out of the rest check because its removal is scheduled
                  // from SuperMove instead.
-                 if (!_catFish & SceneObject.Physics.VelocityX < 0.05f & SceneObject.Physics.VelocityY < 0.05f & _farseerBody.AngularVelocity < 0.05f)
+                 if (!_catFish & Math.Abs(SceneObject.Physics.VelocityX) < 0.05f & Math.Abs(SceneObject.Physics.VelocityY) < 0.05f & Math.Abs(_farseerBody.AngularVelocity) < 0.05f)
                  {
                     // Clearing _launched before scheduling means a resting bird is scheduled for
                     // removal once, not on every later pass.

@@ -241,9 +241,9 @@ namespace StarterGame2D
 
 
         // The fish's own speed is tested first. If it passes, the fish takes its own DamageDealt
-        // and the other object's speed is never examined. Only positive components are compared:
-        // with a threshold of 11, VelocityX 12 counts but -12 does not.
-        if ((_geomFish.Owner.Physics.VelocityX > _minSpeedDamage) | (_geomFish.Owner.Physics.VelocityY > _minSpeedDamage))
+        // and the other object's speed is never examined. Speeds are compared: with a threshold
+        // of 11, VelocityX 12 and -12 both count.
+        if ((Math.Abs(_geomFish.Owner.Physics.VelocityX) > _minSpeedDamage) | (Math.Abs(_geomFish.Owner.Physics.VelocityY) > _minSpeedDamage))
         {
             if (_fDestructiblePlayer != null)
             {
@@ -251,10 +251,10 @@ namespace StarterGame2D
             }
         }//End Velocity Check
 
-        else if (_geomCat.Owner.Physics.VelocityY > _minSpeedDamage | (_geomCat.Owner.Physics.VelocityX > _minSpeedDamage))
+        else if (Math.Abs(_geomCat.Owner.Physics.VelocityY) > _minSpeedDamage | (Math.Abs(_geomCat.Owner.Physics.VelocityX) > _minSpeedDamage))
 
         {
-            if (_cDestructiblePlayer != null)
+            if (_cDestructiblePlayer != null && _fDestructiblePlayer != null)
             {
                 // The multiplier applies only when DamageMultipliedAgainst is not named "all" and
                 // the fish matches that object type. Example: DamageDealt 10 with multiplier 3

@@ -424,6 +424,7 @@ public class Game : TorqueGame
 		else if (!Guide.IsTrialMode & Instance.GameState.TrialMode)										//Checks if it is trial or full version.
 		{
 			Instance.OnFinishedLoadSplashGarageGames();
+			return;																					//The title is shown, not a level.
 		}
 		else
 		{

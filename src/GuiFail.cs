@@ -33,6 +33,15 @@ namespace StarterGame2D
         private GUIText _currentLevel;
         private GUIBitmap _menuBackground;
         private GUIBitmap _buyGame;
+
+        /// <summary>
+        /// The saved results this screen shows: TutLevelInfo in the trial, as GuiScore reads them,
+        /// and LevelInfo in the full game.
+        /// </summary>
+        private System.Collections.Generic.List<LevelInformation> SavedLevelInfo
+        {
+            get { return Guide.IsTrialMode ? Game.Instance.SaveData.TutLevelInfo : Game.Instance.SaveData.LevelInfo; }
+        }
  
         public GuiFail()
             : base()
@@ -97,9 +106,9 @@ namespace StarterGame2D
             }
             else
             {
-                // In the trial, the failed-only background is used when the tutorial save list
-                // holds exactly TotalTrialLevels entries, whatever the current level is.
-                if (Game.Instance.SaveData.TutLevelInfo.Count == Game.Instance.GameState.TotalTrialLevels)
+                // In the trial, the last trial level has no next level either, so it gets the
+                // failed-only background.
+                if (Game.Instance.GameState.CurrentLevelID + 1 == Game.Instance.GameState.TotalTrialLevels)
                     this._menuBackground.Bitmap = @"data\images\UI\MidStreamMenuFailed1";
                 else if (Game.Instance.SaveData.TutLevelInfo.Count > Game.Instance.GameState.CurrentLevelID ? Game.Instance.SaveData.TutLevelInfo[Game.Instance.GameState.CurrentLevelID].Completed : false)
                     this._menuBackground.Bitmap = @"data\images\UI\MidStreamMenu1All";
@@ -161,11 +170,11 @@ namespace StarterGame2D
             #region high score stars
             // Without a save entry for this level no stars are drawn, and the count check keeps
             // the index in range.
-            if (Game.Instance.SaveData.LevelInfo.Count > Game.Instance.GameState.CurrentLevelID)
+            if (SavedLevelInfo.Count > Game.Instance.GameState.CurrentLevelID)
             {
                 // One 32x32 star per earned star, stepping right by c (32) from 800,175. Three
                 // stars sit at x = 800, 832 and 864. Zero stars adds nothing.
-                for (int i = 0; i < Game.Instance.SaveData.LevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; i++)
+                for (int i = 0; i < SavedLevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; i++)
                 {
                     // Each new star is parented to this screen through Folder, so overwriting
                     // _highStar does not remove the earlier stars. The field ends up holding only
@@ -273,11 +282,11 @@ namespace StarterGame2D
             {
                 this._currentLevel.Text = "T-" +  (Game.Instance.GameState.CurrentLevelNum + 1).ToString();
             }
-            if (Game.Instance.SaveData.LevelInfo.Count > Game.Instance.GameState.CurrentLevelID)
+            if (SavedLevelInfo.Count > Game.Instance.GameState.CurrentLevelID)
             {
                 // The high score is only updated when a save entry exists. Otherwise it keeps its
                 // last text, which starts out empty.
-                this._highScore.Text = "HIGHSCORE: \n" + Game.Instance.SaveData.LevelInfo[Game.Instance.GameState.CurrentLevelID].HighScore.ToString();
+                this._highScore.Text = "HIGHSCORE: \n" + SavedLevelInfo[Game.Instance.GameState.CurrentLevelID].HighScore.ToString();
             }
             _menuBackground.Visible = true;
 

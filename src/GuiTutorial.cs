@@ -124,8 +124,8 @@ namespace StarterGame2D
             this.bitmapStyle = new GUIBitmapStyle();
             this.bitmapStyle.SizeToBitmap = false;
 
-            // Gamepad bindings go on this screen's own InputMap, and keyboard bindings go on
-            // player one's map.
+            // Gamepad and keyboard bindings go on this screen's own InputMap, so they leave with
+            // the screen and the level's own bindings stay in force.
             SetupInputMap();
             SetupInputMap2();
         }
@@ -165,14 +165,13 @@ namespace StarterGame2D
         }
 
         /// <summary>
-        /// Binds keyboard keys on player one's InputMap, which is a different map from the one used
-        /// in SetupInputMap.
+        /// Binds keyboard keys on this screen's InputMap, the same map as SetupInputMap uses.
         /// </summary>
         private void SetupInputMap2()
         {
             // setup the input map.
             int device = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
-            InputMap inputMap = PlayerManager.Instance.GetPlayer(Game.Instance.Player1ControllerIndex).InputMap;
+            InputMap inputMap = InputMap;
             int keyboard = InputManager.Instance.FindDevice("keyboard");
             // FindDevice gives a negative value when no keyboard is present. In that case no keys
             // are bound, and only the gamepad controls the screen.
@@ -246,12 +245,12 @@ namespace StarterGame2D
 
         /// <summary>
         /// ResetGame runs first. WorldNumber is read after the reset, so the level-select screen
-        /// opens for whatever world value the reset leaves.
+        /// opens for whatever world value the reset leaves. The trial passes 500 instead.
         /// </summary>
         public void BackToMenu()
         {
             Game.Instance.GameState.ResetGame();
-            Game.Instance.GotoLevelSelect(Game.Instance.GameState.WorldNumber);
+            Game.Instance.GotoLevelSelect(Guide.IsTrialMode ? 500 : Game.Instance.GameState.WorldNumber);
         }
 
         public override void OnRender(Vector2 offset, GarageGames.Torque.MathUtil.RectangleF updateRect)

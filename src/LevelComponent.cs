@@ -308,9 +308,9 @@ namespace StarterGame2D
                         // The last fish counts as settled when both linear velocities and the
                         // angular velocity are below 0.05 and cats remain to be killed.
                         if ((_farseerBody != null) &&
-                            ((_fish.Physics.VelocityX < .05f) &
-                            (_fish.Physics.VelocityY < .05f) &
-                            (_farseerBody.AngularVelocity < .05f) &&
+                            ((Math.Abs(_fish.Physics.VelocityX) < .05f) &
+                            (Math.Abs(_fish.Physics.VelocityY) < .05f) &
+                            (Math.Abs(_farseerBody.AngularVelocity) < .05f) &&
                             (Game.Instance.GameState.LevelKillCount != _numOfCats)))
                         {
                             _cameraShot = true;
@@ -658,9 +658,9 @@ namespace StarterGame2D
                             if (_fish != null)
                             {
                                 if ((_farseerBody != null) &&
-                                    ((_fish.Physics.VelocityX < .05f) &
-                                    (_fish.Physics.VelocityY < .05f) &
-                                    (_farseerBody.AngularVelocity < .05f) &&
+                                    ((Math.Abs(_fish.Physics.VelocityX) < .05f) &
+                                    (Math.Abs(_fish.Physics.VelocityY) < .05f) &
+                                    (Math.Abs(_farseerBody.AngularVelocity) < .05f) &&
                                     (Game.Instance.GameState.LevelKillCount != _numOfCats)))
                                 {
                                     _cameraShot = true;
@@ -716,9 +716,9 @@ namespace StarterGame2D
 
                         if (_farseerBody != null)
                         {
-                            if ((_fish.Physics.VelocityX < .05f) &
-                                (_fish.Physics.VelocityY < .05f) &
-                                (_farseerBody.AngularVelocity < .05f))
+                            if ((Math.Abs(_fish.Physics.VelocityX) < .05f) &
+                                (Math.Abs(_fish.Physics.VelocityY) < .05f) &
+                                (Math.Abs(_farseerBody.AngularVelocity) < .05f))
                             {
                                 // All cats dead gives a 3000 wait, shorter than the 4200 used when
                                 // fish ran out, so wins reach LevelFailDelay sooner.

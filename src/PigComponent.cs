@@ -187,9 +187,9 @@ namespace StarterGame2D
         // and this threshold share whatever unit the engine uses.
         if (_elapsedTime >= _tickTime && _elapsedTime > 0)
         {
-          // Velocities are signed, so any negative or leftward motion also counts as still; & on
-          // bools acts as AND here.
-          if (SceneObject.Physics.VelocityX < 0.04f & SceneObject.Physics.VelocityY < 0.04f & _farseerBody.AngularVelocity < 0.04f)
+          // Speeds are compared, so motion either way counts as moving; & on bools acts as AND
+          // here.
+          if (Math.Abs(SceneObject.Physics.VelocityX) < 0.04f & Math.Abs(SceneObject.Physics.VelocityY) < 0.04f & Math.Abs(_farseerBody.AngularVelocity) < 0.04f)
             Game.Instance.GameState.CatAlive = false;
           else
             Game.Instance.GameState.CatAlive = true;

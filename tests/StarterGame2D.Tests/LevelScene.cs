@@ -19,6 +19,8 @@ namespace StarterGame2D.Tests
         public int TutorialLevel = 0;
         public float LevelSpeedVariance = 1;
         public float CatHealth = 10;
+        public int CatLevelsOfDamage = 0;
+        public int FishBonusPoints = 0;
 
         public T2DSceneCamera Camera;
         public T2DAnimatedSprite Cannon;
@@ -89,14 +91,14 @@ namespace StarterGame2D.Tests
                 T2DAnimatedSprite fish = new T2DAnimatedSprite();
                 AddBody(fish, false);
                 fish.Components.AddComponent(new DestructibleComponent { MaxHealth = 100, Health = 100, DamageDealt = 5 });
-                fish.Components.AddComponent(new AngryBirdComponent());
+                fish.Components.AddComponent(new AngryBirdComponent { BonusPoints = FishBonusPoints });
                 Fish.Add(Register(fish, "Fish" + i, new Vector2(-20 - 10 * i, 35), new Vector2(6, 6)));
             }
             for (int i = 1; i <= NumOfCats; i++)
             {
                 T2DAnimatedSprite cat = new T2DAnimatedSprite();
                 AddBody(cat, false);
-                cat.Components.AddComponent(new DestructibleComponent { MaxHealth = CatHealth, Health = CatHealth, ScorePoints = 500 });
+                cat.Components.AddComponent(new DestructibleComponent { MaxHealth = CatHealth, Health = CatHealth, ScorePoints = 500, LevelsOfDamage = CatLevelsOfDamage });
                 cat.Components.AddComponent(new PigComponent());
                 Cats.Add(Register(cat, "Cat" + i, new Vector2(100 + 20 * i, 35), new Vector2(10, 10)));
             }

@@ -1,4 +1,13 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using GarageGames.Torque.Core;
 using GarageGames.Torque.GUI;
+using GarageGames.Torque.Sim;
+using GarageGames.Torque.Storage;
+using GarageGames.Torque.T2D;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
 namespace StarterGame2D.Tests
@@ -6,7 +15,55 @@ namespace StarterGame2D.Tests
     [Collection("Game")]
     public class LevelTests
     {
-        public LevelTests(GameFixture game) { }
+        private const int Pad = 0, A = 1024, B = 2048, Y = 8192, Space = 32, Escape = 27;
+        private readonly GameFixture _game;
+
+        public LevelTests(GameFixture game) { _game = game; }
+
+        /// <summary>
+        /// From the title, plays level <paramref name="levelId"/> of the current mode the way the
+        /// selects do (CurrentLevelID, WorldNumber, then NextLevel with the level's number) on a
+        /// fresh save, which <see cref="Run"/> puts back afterwards.
+        /// </summary>
+        private static LevelScene Play(LevelScene scene, int levelId = 0)
+        {
+            while (GUICanvas.Instance.ContentControl?.GetType().Name == "GuiSplashScreen")
+                GameFixture.Step(100);
+            GameFixture.ToTitle();
+            scene.Install();
+            Game.Instance.GameState.WorldNumber = levelId / 21 + 1;
+            Game.Instance.GameState.CurrentLevelID = levelId;
+            Game.Instance.NextLevel(Guide.IsTrialMode ? levelId : levelId % 21);
+            return scene;
+        }
+
+        /// <summary>Runs a test on a fresh save and puts the game's save back (also on disk) after.</summary>
+        private static void Run(Action test)
+        {
+            SaveData saved = Game.Instance.SaveData;
+            Game.Instance.SaveData = new SaveData();
+            try { test(); }
+            finally
+            {
+                Game.Instance.SaveData = saved;
+                StorageManager.Instance.SaveData(saved, "playerscore");
+            }
+        }
+
+        private static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+        }
+
+        private int Launches { get { return _game.Log.ToString().Split('\n').Count(l => l.StartsWith("Current Fish>>>>>")); } }
+
+        private static void Hold(int device, int code, float ms)
+        {
+            InputManager.Instance.Press(device, code);
+            GameFixture.Step(ms);
+            InputManager.Instance.Release(device, code);
+            GameFixture.Step(50);
+        }
 
         [Fact]
         public void LevelStartsOnTheSnapPointThenPansToTheStart()
@@ -20,7 +77,185 @@ namespace StarterGame2D.Tests
             Assert.Equal("level", Game.Instance.MusicCue.Name);
             Assert.Equal(scene.CameraSnap.Position, scene.Camera.Position);
             GameFixture.Step(4000);
-            Assert.True(Microsoft.Xna.Framework.Vector2.Distance(scene.CameraStart.Position, scene.Camera.Position) < 5);
+            Assert.True(Vector2.Distance(scene.CameraStart.Position, scene.Camera.Position) < 5);
+        }
+
+        /// <summary>
+        /// J10: the tutorial of a level not seen yet comes 1 s in, once; A closes it, Y restarts,
+        /// B goes back to the trial select. Space launches afterwards (its keys left with it).
+        /// </summary>
+        [Theory]
+        [InlineData(A, "GuiPlay", 1)]
+        [InlineData(Y, "GuiPlay", 2)]
+        [InlineData(B, "GuiTrialSelect1", 1)]
+        public void TutorialComesOnceAndItsButtonsLeadOn(int button, string screen, int loads)
+        {
+            Run(() =>
+            {
+                LevelScene scene = Play(new LevelScene { TutorialLevel = 2 });
+                GameFixture.Step(900);
+                Assert.IsType<GuiPlay>(GUICanvas.Instance.ContentControl);
+                GameFixture.Step(200);
+                Assert.IsType<GuiTutorial>(GUICanvas.Instance.ContentControl);
+                Assert.Equal(2, Game.Instance.SaveData.TutorialLevel);
+
+                GameFixture.Tap(Pad, button);
+                GameFixture.Step(1500);
+                Assert.Equal(screen, GUICanvas.Instance.ContentControl.GetType().Name);
+                Assert.Equal(loads, scene.Loaded.Count);
+                if (screen == "GuiPlay")
+                {
+                    int launches = Launches;
+                    GameFixture.Tap(GameFixture.Keyboard, Space);
+                    Assert.Equal(launches + 1, Launches);
+                }
+            });
+        }
+
+        /// <summary>J11: arrows and the left stick move the cannon; DPad left and '-' set the power within 0..83.2.</summary>
+        [Fact]
+        public void CannonMovesAndThePowerMeterStaysInRange()
+        {
+            Run(() =>
+            {
+                LevelScene scene = Play(new LevelScene());
+                Vector2 start = scene.Cannon.Position;
+                Hold(GameFixture.Keyboard, 38, 500);
+                Assert.InRange(start.Y - scene.Cannon.Position.Y, 9, 11);
+                Assert.Equal(Vector2.Zero, scene.Cannon.Physics.Velocity);
+
+                InputManager.Instance.SetValue(Pad, 16384, 0.5f);
+                GameFixture.Step(50);
+                Assert.Equal(10, scene.Cannon.Physics.VelocityX);
+                InputManager.Instance.SetValue(Pad, 16384, 0);
+
+                Hold(Pad, 4, 5000);
+                Assert.InRange(scene.Meter.Size.Y, 83.2f, 83.45f);
+                Hold(GameFixture.Keyboard, 189, 8000);
+                Assert.Equal(new Vector2(18, 0), scene.Meter.Size);
+            });
+        }
+
+        /// <summary>
+        /// J12: Space puts fish 1 at the cannon mouth with rotation x power x variance, the cannon
+        /// animates and the camera follows; while paused Space only resumes; nothing after the last fish.
+        /// </summary>
+        [Fact]
+        public void SpaceLaunchesTheNextFishFromTheCannon()
+        {
+            Run(() =>
+            {
+                LevelScene scene = Play(new LevelScene { LevelSpeedVariance = 1.5f });
+                scene.Cannon.Rotation = 60;
+                int launches = Launches;
+                GameFixture.Tap(GameFixture.Keyboard, Space);
+
+                T2DSceneObject fish = scene.Fish[0];
+                Assert.Equal(30, fish.Physics.VelocityX, 3);
+                Vector2 mouth = scene.Cannon.GetWorldLinkPosition(new Vector2(1, 0), 0, Vector2.Zero);
+                Assert.True(Vector2.Distance(mouth, fish.Position) < 3);
+                Assert.True(scene.Cannon.IsAnimationPlaying);
+                GameFixture.Step(200);
+                Assert.Equal(fish.Position, scene.Camera.Position);
+
+                GameFixture.Tap(GameFixture.Keyboard, Escape);
+                Assert.True(Game.Instance.GameState.Paused);
+                GameFixture.Tap(GameFixture.Keyboard, Space);
+                Assert.False(Game.Instance.GameState.Paused);
+                Assert.Equal(launches + 1, Launches);
+
+                GameFixture.Tap(GameFixture.Keyboard, Space);
+                GameFixture.Tap(GameFixture.Keyboard, Space);
+                Assert.Equal(launches + 2, Launches);
+            });
+        }
+
+        /// <summary>
+        /// J13: a fast hit takes the cat through its damage stage, the next one kills it: effect,
+        /// debris, score (shown by GuiPlay), removal. A shot to the left hurts like one to the right.
+        /// </summary>
+        [Theory]
+        [InlineData(0f, 120f)]
+        [InlineData(180f, -120f)]
+        public void FastHitsDamageThenDestroyTheCat(float rotation, float catX)
+        {
+            Run(() =>
+            {
+                LevelScene scene = Play(new LevelScene { LevelSpeedVariance = 3, CatLevelsOfDamage = 1 });
+                scene.Cannon.Rotation = rotation;
+                T2DAnimatedSprite cat = scene.Cats[0];
+                cat.Position = new Vector2(catX, 35);
+                DestructibleComponent life = cat.Components.FindComponent<DestructibleComponent>();
+                T2DAnimationData hurt = new T2DAnimationData();
+                life.AnimatedObject = true;
+                life.AnimDmgLevel1 = hurt;
+                life.DestructionEffect = new T2DParticleEffect();
+                life.CloneOnDestruction = new T2DSceneObject();
+                life.CloneOnDestruction.Components.AddComponent(new GarageGames.Torque.FarseerEngine.FSBodyComponent());
+                life.NumberToClone = 2;
+
+                GameFixture.Tap(GameFixture.Keyboard, Space);
+                GameFixture.Step(2000);
+                Assert.Equal(5, life.Health);
+                Assert.Same(hurt, cat.AnimationData);
+                Assert.True(cat.IsRegistered);
+
+                GameFixture.Step(4000);
+                GameFixture.Tap(GameFixture.Keyboard, Space);
+                GameFixture.Step(2000);
+                Assert.False(cat.IsRegistered);
+                Assert.Equal(500, Game.Instance.GameState.PlayerLevelScore);
+                Assert.Equal(1, Game.Instance.GameState.LevelKillCount);
+                Assert.Equal("500", Field<GUIText>(GUICanvas.Instance.ContentControl, "_score").Text);
+                Assert.NotEmpty(TorqueObjectDatabase.Instance.FindRegisteredObjects<T2DParticleEffect>());
+                Assert.NotNull(TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Cat1Clone1"));
+            });
+        }
+
+        /// <summary>
+        /// J14: the cat dies to the first fish, both unused fish add their bonus, 20500 beats T-1's
+        /// two-star mark (20000): GuiScore, and TutLevelInfo saved with the high score and stars.
+        /// </summary>
+        [Fact]
+        public void KillingEveryCatWinsWithBonusStarsAndASave()
+        {
+            Run(() =>
+            {
+                LevelScene scene = Play(new LevelScene { NumOfFish = 3, CatHealth = 5, LevelSpeedVariance = 3, FishBonusPoints = 10000 });
+                GameFixture.Tap(GameFixture.Keyboard, Space);
+                GameFixture.Step(9000);
+                Assert.IsType<GuiPlay>(GUICanvas.Instance.ContentControl);
+                GameFixture.Step(2000);
+
+                Assert.IsType<GuiScore>(GUICanvas.Instance.ContentControl);
+                Assert.Equal(20500, Game.Instance.GameState.PlayerLevelScoreFinal);
+                Assert.Equal(2, Game.Instance.GameState.PlayerLevelStars);
+                SaveData saved = (SaveData)StorageManager.Instance.ReadData(typeof(SaveData), "playerscore");
+                LevelInformation level = Assert.Single(saved.TutLevelInfo);
+                Assert.Equal(20500, level.HighScore);
+                Assert.Equal(2, level.Stars);
+                Assert.True(level.Completed);
+            });
+        }
+
+        /// <summary>
+        /// Rest tests compare speeds: a fish flying up and to the left is neither removed as spent
+        /// nor taken for the last fish at rest (which would end the level while it flies).
+        /// </summary>
+        [Fact]
+        public void AFishFlyingLeftIsNotAtRest()
+        {
+            Run(() =>
+            {
+                LevelScene scene = Play(new LevelScene { NumOfFish = 1, LevelSpeedVariance = 2 });
+                scene.Cannon.Rotation = 225;
+                GameFixture.Tap(GameFixture.Keyboard, Space);
+                GameFixture.Step(4000);
+
+                Assert.True(scene.Fish[0].IsRegistered);
+                Assert.True(scene.Fish[0].Physics.VelocityX < -40);
+                Assert.False(Game.Instance.GameState.LevelComplete);
+            });
         }
     }
 }
