@@ -468,7 +468,10 @@ namespace GarageGames.Torque.Sim
 
         private static long _Key(int device, int code) { return ((long)device << 32) | (uint)code; }
 
-        /// <summary>Hands the pending events to the content control's map and the players' maps.</summary>
+        /// <summary>
+        /// Hands the pending events to the content control's map, then to the players' maps; an
+        /// event the content control's map binds is taken by the screen and goes no further.
+        /// </summary>
         internal void _ProcessEvents(InputMap contentMap)
         {
             Tuple<int, int, float>[] events = _events.ToArray();
@@ -478,7 +481,8 @@ namespace GarageGames.Torque.Sim
                 List<InputMap> maps = new List<InputMap>();
                 if (contentMap != null)
                     maps.Add(contentMap);
-                maps.AddRange(PlayerManager.Instance._Maps);
+                if (contentMap == null || !contentMap._Binds(ev.Item1, ev.Item2))
+                    maps.AddRange(PlayerManager.Instance._Maps);
                 foreach (InputMap map in maps)
                     map._Dispatch(ev.Item1, ev.Item2, ev.Item3);
             }
@@ -531,6 +535,8 @@ namespace GarageGames.Torque.Sim
             _commands.Clear();
             _moves.Clear();
         }
+
+        internal bool _Binds(int device, int code) { return _commands.ContainsKey(_Key(device, code)); }
 
         internal void _Dispatch(int device, int code, float value)
         {

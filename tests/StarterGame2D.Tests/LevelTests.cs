@@ -68,9 +68,7 @@ namespace StarterGame2D.Tests
         [Fact]
         public void LevelStartsOnTheSnapPointThenPansToTheStart()
         {
-            GameFixture.ToTitle();
-            LevelScene scene = new LevelScene().Install();
-            Game.Instance.NextLevel(1);
+            LevelScene scene = Play(new LevelScene(), 1);
 
             Assert.Equal(new[] { @"data\levels\PFTrial1_2.txscene" }, scene.Loaded);
             Assert.IsType<GuiPlay>(GUICanvas.Instance.ContentControl);
@@ -172,17 +170,19 @@ namespace StarterGame2D.Tests
 
         /// <summary>
         /// J13: a fast hit takes the cat through its damage stage, the next one kills it: effect,
-        /// debris, score (shown by GuiPlay), removal. A shot to the left hurts like one to the right.
+        /// debris, score (shown by GuiPlay), removal. The cannon is low and near the cat so the fish
+        /// hits nearly level: a shot to the left hurts like one to the right.
         /// </summary>
         [Theory]
-        [InlineData(0f, 120f)]
-        [InlineData(180f, -120f)]
+        [InlineData(0f, 35f)]
+        [InlineData(180f, -35f)]
         public void FastHitsDamageThenDestroyTheCat(float rotation, float catX)
         {
             Run(() =>
             {
                 LevelScene scene = Play(new LevelScene { LevelSpeedVariance = 3, CatLevelsOfDamage = 1 });
                 scene.Cannon.Rotation = rotation;
+                scene.Cannon.Position = new Vector2(0, 33);
                 T2DAnimatedSprite cat = scene.Cats[0];
                 cat.Position = new Vector2(catX, 35);
                 DestructibleComponent life = cat.Components.FindComponent<DestructibleComponent>();
@@ -236,6 +236,98 @@ namespace StarterGame2D.Tests
                 Assert.Equal(2, level.Stars);
                 Assert.True(level.Completed);
             });
+        }
+
+        /// <summary>
+        /// J16 in the trial, on T-2 (T-7 for the buy screen): GuiScore A goes on, Y replays, B goes
+        /// back to the trial select; GuiFail A goes on only when the level was completed before.
+        /// </summary>
+        [Theory]
+        [InlineData(true, A, false, 1, "PFTrial1_3")]
+        [InlineData(true, Y, false, 1, "PFTrial1_2")]
+        [InlineData(true, B, false, 1, "GuiTrialSelect1")]
+        [InlineData(true, A, true, 6, "GuiBuyScreen")]
+        [InlineData(false, A, true, 1, "PFTrial1_3")]
+        [InlineData(false, A, false, 1, "GuiFail")]
+        [InlineData(false, Y, false, 1, "PFTrial1_2")]
+        [InlineData(false, B, false, 1, "GuiTrialSelect1")]
+        public void ResultScreensLeadOn(bool won, int button, bool completedBefore, int levelId, string next)
+        {
+            Run(() =>
+            {
+                for (int i = 0; i <= levelId; i++)
+                    Game.Instance.SaveData.TutLevelInfo.Add(new LevelInformation { Completed = i < levelId || completedBefore });
+                LevelScene scene = Play(new LevelScene(), levelId);
+                if (won)
+                    scene.Level.LevelComplete();
+                else
+                    scene.Level.LevelFail();
+                GameFixture.Tap(Pad, button);
+
+                if (next.StartsWith("Gui"))
+                    Assert.Equal(next, GUICanvas.Instance.ContentControl.GetType().Name);
+                else
+                    Assert.Equal(new[] { "PFTrial1_" + (levelId + 1), next }, scene.Loaded.Select(p => p.Substring(12, p.Length - 20)));
+            });
+        }
+
+        /// <summary>GuiFail in the trial shows the trial's results for the level (as GuiScore does).</summary>
+        [Fact]
+        public void TrialFailScreenShowsTheTrialResults()
+        {
+            Run(() =>
+            {
+                for (int i = 0; i < 7; i++)
+                    Game.Instance.SaveData.TutLevelInfo.Add(new LevelInformation { Completed = true, Stars = 3, HighScore = 25000 });
+                LevelScene scene = Play(new LevelScene(), 1);
+                scene.Level.LevelFail();
+                GameFixture.Step(50);
+
+                GUIControl fail = GUICanvas.Instance.ContentControl;
+                Assert.Equal("HIGHSCORE: \n25000", Field<GUIText>(fail, "_highScore").Text);
+                Assert.NotNull(Field<GUIBitmap>(fail, "_highStar"));
+                Assert.Equal(@"data\images\UI\MidStreamMenu1All", Field<GUIBitmap>(fail, "_menuBackground").Bitmap);
+            });
+        }
+
+        /// <summary>
+        /// Paid (the test's own switch): GuiScore A after world 1's last level rolls over to world 2,
+        /// after the last of all 63 plays PFStory2; a trial bought during play goes to the full
+        /// title on Y and stays there.
+        /// </summary>
+        [Theory]
+        [InlineData(false, 20, A, "AFLevel2_1.txscene", "GuiPlay")]
+        [InlineData(false, 62, A, "PFStory2.txscene", "GuiStory")]
+        [InlineData(true, 1, Y, "PFPressStartScreen1.txscene", "GuiBlank")]
+        public void PaidResultsRollOverEndAndLeaveABoughtTrial(bool boughtInTrial, int levelId, int button, string scene, string screen)
+        {
+            try
+            {
+                Run(() =>
+                {
+                    for (int i = 0; i <= levelId; i++)
+                    {
+                        Game.Instance.SaveData.LevelInfo.Add(new LevelInformation { Completed = true });
+                        Game.Instance.SaveData.TutLevelInfo.Add(new LevelInformation { Completed = true });
+                    }
+                    Guide.SimulateTrialMode(boughtInTrial);
+                    LevelScene level = Play(new LevelScene(), levelId);
+                    Guide.SimulateTrialMode(false);
+                    level.Level.LevelComplete();
+                    GameFixture.Tap(Pad, button);
+
+                    Assert.EndsWith(@"\" + scene, _game.Log.ToString().Split('\n').Last(l => l.StartsWith("[scene]")).Trim());
+                    Assert.Equal(screen, GUICanvas.Instance.ContentControl.GetType().Name);
+                });
+            }
+            finally
+            {
+                // The level is unloaded first: a restarted game's loader knows nothing of it.
+                GameFixture.ToTitle();
+                Guide.SimulateTrialMode(true);
+                Game.Main();
+                GameFixture.Step(5000);
+            }
         }
 
         /// <summary>
