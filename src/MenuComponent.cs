@@ -690,7 +690,7 @@ namespace StarterGame2D
 
 
 
-                tmpInputMap.BindMove(Game.Instance.Player1ControllerIndex, (int)Buttons.Start, MoveMapTypes.StickAnalogHorizontal, 0);
+                tmpInputMap.BindMove(Game.Instance.Player1ControllerIndex, (int)Buttons.Start, MoveMapTypes.Button, 0);
 
 
 

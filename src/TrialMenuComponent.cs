@@ -548,7 +548,7 @@ namespace StarterGame2D
                 playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadBack, BackButton, null);
                 playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadY, YButton, null);
 
-                playerInputMap.BindMove(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadLStick, MoveMapTypes.StickAnalogHorizontal, 0);
+                playerInputMap.BindMove(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadStart, MoveMapTypes.Button, 0);
             }
         }
 
