@@ -16,15 +16,19 @@ namespace StarterGame2D.Tests
         [Fact]
         public void StartShowsBothSplashesThenTheTrialTitle()
         {
+            GameFixture.ToTitle();
+            int mark = _game.Log.ToString().Length;
+            Game.Main();
             GameFixture.Step(5000);
 
-            string[] lines = _game.Log.ToString().Split('\n').Select(l => l.Trim()).Take(4).ToArray();
+            string[] lines = _game.Log.ToString().Substring(mark).Split('\n').Select(l => l.Trim()).ToArray();
             Assert.Equal(new[]
             {
                 @"[screen] GuiSplashScreen data\images\splashStudio",
                 @"[screen] GuiSplashScreen data\images\TX_BG",
                 @"[scene] data\levels\PFPressStartScreenTrial1.txscene",
                 "[screen] GuiBlank",
+                "",
             }, lines);
             Assert.IsType<GuiBlank>(GUICanvas.Instance.ContentControl);
             Assert.Equal("king", Game.Instance.MusicCue.Name);
@@ -34,6 +38,7 @@ namespace StarterGame2D.Tests
         [Fact]
         public void PaidStartLoadsTheFullTitle()
         {
+            GameFixture.ToTitle();
             Guide.SimulateTrialMode(false);
             try
             {
@@ -47,6 +52,7 @@ namespace StarterGame2D.Tests
             finally
             {
                 Guide.SimulateTrialMode(true);
+                GameFixture.ToTitle();
                 Game.Main();
                 GameFixture.Step(5000);
             }
