@@ -38,7 +38,6 @@ namespace StarterGame2D.Tests
             StorageManager.Instance.RootFolder = Path.Combine(root, "title-" + Guid.NewGuid().ToString("N"));
             try
             {
-                GameFixture.Step(5000);   // lets a just-started game reach its title first (StartTests reads the log's first lines)
                 Guide.SimulateTrialMode(!paid);
                 GameFixture.ToTitle();
                 Game.Main();
