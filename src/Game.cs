@@ -660,8 +660,7 @@ public class Game : TorqueGame
 
 		try
 		{
-			GuiMainMenu tweenControl = new GuiMainMenu();											//Sets gui to the gui Main version.
-			GUICanvas.Instance.SetContentControl(tweenControl);										//Sets gui to the gui Main version.
+			Instance.OnFinishedLoadSplashGarageGames();											//Goes back to the title.
 		}
 
 		catch

@@ -329,9 +329,7 @@ namespace StarterGame2D
         private void On_Option1_Select()
         {
             Game.Instance.SoundGroup.PlaySound("menuclick");
-            GuiMainMenu mainMenu = new GuiMainMenu();
-            // A new main menu replaces this screen as the canvas content.
-            GUICanvas.Instance.SetContentControl(mainMenu);
+            Game.Instance.OnFinishedLoadSplashGarageGames();
         }
 
         private void On_Option2_Select()

@@ -55,8 +55,7 @@ namespace StarterGame2D
         private void On_A()
         {
             Game.Instance.SoundGroup.PlaySound("menuclick");
-            GuiMainMenu mainMenuGUI = new GuiMainMenu();
-            GUICanvas.Instance.SetContentControl(mainMenuGUI);
+            Game.Instance.OnFinishedLoadSplashGarageGames();
         }
         private void On_B()
         {

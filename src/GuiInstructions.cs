@@ -50,8 +50,7 @@ namespace StarterGame2D
 
        private void On_Accept()
        {
-           GuiMainMenu mainMenuGUI = new GuiMainMenu();
-           GUICanvas.Instance.SetContentControl(mainMenuGUI);
+           Game.Instance.OnFinishedLoadSplashGarageGames();
        }
 
        #endregion
