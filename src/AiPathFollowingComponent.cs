@@ -177,9 +177,8 @@ namespace StarterGame2D
                     }
                     else
                     {
-                        // Without reversing, the path restarts at node 0, so a node numbered 0
-                        // must exist.
-                        _currentPathNode = 0;
+                        // Without reversing, the path restarts at node 1, its first node.
+                        _currentPathNode = 1;
                     }
 
                     // Try the next path node after reversing direction.
