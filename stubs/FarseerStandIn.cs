@@ -182,7 +182,8 @@ namespace GarageGames.Torque.FarseerEngine
                 respond &= ga.Geom.CollisionResponseEnabled && gb.Geom.CollisionResponseEnabled;
             }
             respond &= _T2DCollision(a, b) & _T2DCollision(b, a);
-            if (!respond || !a.IsRegistered || !b.IsRegistered)
+            // A handler that moved either object away (a warp) leaves no contact to resolve.
+            if (!respond || !a.IsRegistered || !b.IsRegistered || !a.WorldClipRectangle.Intersects(b.WorldClipRectangle))
                 return;
 
             RectangleOverlap(a, b, out Vector2 normal, out float depth);

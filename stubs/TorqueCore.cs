@@ -112,9 +112,10 @@ namespace GarageGames.Torque.Core
             }
         }
 
+        /// <summary>True when the object carries the type; every object matches AllObjects.</summary>
         public bool TestObjectType(TorqueObjectType type)
         {
-            return (ObjectType.Bits & type.Bits) != 0;
+            return type == TorqueObjectType.AllObjects || (ObjectType.Bits & type.Bits) != 0;
         }
 
         /// <summary>A copy of the object and, through their CopyTo, of its components; not registered.</summary>
