@@ -418,6 +418,7 @@ namespace StarterGame2D.Tests
         {
             T2DAnimatedSprite[] items = new T2DAnimatedSprite[2];
             T2DAnimationData normal = new T2DAnimationData { AnimationCycle = true }, selected = new T2DAnimationData { AnimationCycle = true };
+            int controller = Game.Instance.Player1ControllerIndex;
             GameFixture.ToTitle();
             try
             {
@@ -460,6 +461,7 @@ namespace StarterGame2D.Tests
             finally
             {
                 PlayerManager.Instance.GetPlayer(0).InputMap.ClearControls();
+                Game.Instance.Player1ControllerIndex = controller;
                 GameFixture.ToTitle();
             }
         }
