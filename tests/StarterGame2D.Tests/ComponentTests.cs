@@ -371,7 +371,7 @@ namespace StarterGame2D.Tests
                 blast.PlayAnimation();
                 Reg(blast);
                 fuse = Add(Solid(new T2DStaticSprite()), "Fuse", 100, 0,
-                    new ChangeAnimationComponent { TimedChangeAnim = true, ChangeTimeLength = 1, ChangeAnimationTemplate = Obj(new T2DStaticSprite(), "Flame", 0, 0) });
+                    new ChangeAnimationComponent { TimedChangeAnim = true, ChangeTimeLength = 2, ChangeAnimationTemplate = Obj(new T2DStaticSprite(), "Flame", 0, 0) });
             });
 
             GameFixture.Step(400);
@@ -386,7 +386,7 @@ namespace StarterGame2D.Tests
             Assert.NotNull(Find("Scorch"));
 
             Assert.Null(Find("Flame"));
-            GameFixture.Step(500);
+            GameFixture.Step(1200);
             Assert.Equal(new Vector2(100, 0), Find("Flame").Position);
             Assert.True(fuse.IsRegistered);
             Assert.False(fuse.CollisionsEnabled);

@@ -10,7 +10,7 @@ namespace StarterGame2D.Tests
 {
     /// <summary>
     /// Starts the game once through Game.Main, as the program does, with the loop stepped by the
-    /// tests, saves in a temporary folder and the console lines recorded.
+    /// tests past the splashes to the title, saves in a temporary folder and the console lines recorded.
     /// </summary>
     public class GameFixture : IDisposable
     {
@@ -21,6 +21,7 @@ namespace StarterGame2D.Tests
             StorageManager.Instance.RootFolder = Path.Combine(Path.GetTempPath(), "StarterGame2D.Tests." + Guid.NewGuid().ToString("N"));
             Microsoft.Xna.Framework.Game.StepByHand = true;
             Game.Main();
+            Step(5000);
         }
 
         /// <summary>Device index of the keyboard (gamepads 0-3 are devices 0-3).</summary>
