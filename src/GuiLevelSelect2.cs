@@ -518,7 +518,7 @@ namespace StarterGame2D
             if (_currentSelection - 6 <= 0 && !_worldSelection)
             {
                 Game.Instance.Engine.GameTimeSchedule.Remove(Game.Instance.GameState.ScheduleID);
-                OriginalWorldSize();
+                OriginalSize();
                 Game.Instance.SoundGroup.PlaySound("menuclick");
                 _worldSelection = true;
                 _currentWorldSelection = Game.Instance.GameState.WorldNumber - 1;

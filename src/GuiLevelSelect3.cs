@@ -408,8 +408,8 @@ namespace StarterGame2D
             InputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickLeft, MoveLeft, null);
             InputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickRight, MoveRight, null);
             InputMap.BindCommand(PlayerIndex, ControllerState.A, Select, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.B, null, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.Start, GoBack, null);
+            InputMap.BindCommand(PlayerIndex, ControllerState.B, GoBack, null);
+            InputMap.BindCommand(PlayerIndex, ControllerState.Start, null, null);
             InputMap.BindCommand(PlayerIndex, ControllerState.Y, OnYButton, null);
         }
 
@@ -577,7 +577,7 @@ namespace StarterGame2D
             if (_currentSelection - 6 <= 0 && !_worldSelection)// We are on the edge of the list and we need to change the level selected                                                              
             {
                 Game.Instance.Engine.GameTimeSchedule.Remove(Game.Instance.GameState.ScheduleID);
-                OriginalWorldSize();
+                OriginalSize();
 
                 Game.Instance.SoundGroup.PlaySound("menuclick");
                 //goto world select

@@ -14,7 +14,7 @@ namespace StarterGame2D
 	public class GuiLevelSelect4 : GUIBitmap, IGUIScreen
 	{
 
-		private int _startingLevel;
+		private int _startingLevel = 63;
 		private GUIText _levelNumber;
 		private GUIBitmap _lvlBut;
 		private GUIBitmap _lvlLockSelect;
@@ -56,9 +56,8 @@ namespace StarterGame2D
 			Game.Instance.GameState.WorldLevelText = "AFLevel4_";
 			Game.Instance.GameState.WorldNumber = 4;	
 			Name = "GuiMainMenu";
-			// This gives a tab index of 3, while the tab arrays have length 3. Any code that
-			// indexes them by this value goes out of range.
-			_currentWorldSelection = Game.Instance.GameState.WorldNumber - 1;
+			// WorldNumber is 4 here, so 4 - 3 - 1 = 0: the first of the two tabs (worlds 4 and 5).
+			_currentWorldSelection = Game.Instance.GameState.WorldNumber - 3 - 1;
 			GUIBitmapStyle style = new GUIBitmapStyle();
 			Style = style;
 			Bitmap = "data\\images\\UI\\LevelSelectScreen1";
@@ -117,9 +116,8 @@ namespace StarterGame2D
 				_worldChosen.Bitmap = "data\\images\\UI\\WorldSelect" + (b + 4).ToString ();
 				_worldChosen.Position = world_position;
 				_worldChosen.Size = world_size;
-				// A tab starts out shown only when its index equals WorldNumber - 1, which is 3.
-				// Neither index 0 nor 1 matches, so both tabs start hidden.
-				_worldChosen.Visible = b == Game.Instance.GameState.WorldNumber - 1;
+				// Only this world's tab, index WorldNumber - 3 - 1 = 0, starts out shown.
+				_worldChosen.Visible = b == Game.Instance.GameState.WorldNumber - 3 - 1;
 				_worldChosen.Folder = this;
 				_worldList [b] = _worldChosen;
 				_worldAction [b] = new _action (On_Option2_Select);
@@ -128,7 +126,7 @@ namespace StarterGame2D
 				_worldSelected.Bitmap = "data\\images\\UI\\WorldSelect" + (b + 4).ToString () + "Highlight";
 				_worldSelected.Position = world_position;
 				_worldSelected.Size = world_size;
-				_worldSelected.Visible = b == Game.Instance.GameState.WorldNumber - 1;
+				_worldSelected.Visible = b == Game.Instance.GameState.WorldNumber - 3 - 1;
 				_worldSelected.Folder = this;
 				_worldSelectList [b] = _worldSelected;
 				world_position.X = world_position.X + world_offset_x;
@@ -441,10 +439,10 @@ namespace StarterGame2D
 				_list[_currentSelection].Visible = true;	
 
 				// The tab for the current world is hidden before the index is reset to WorldNumber
-				// - 1.
+				// - 3 - 1.
 				_worldList[_currentWorldSelection].Visible = false;	
 
-				_currentWorldSelection = Game.Instance.GameState.WorldNumber-1;
+				_currentWorldSelection = Game.Instance.GameState.WorldNumber-3-1;
 				_worldList[_currentWorldSelection].Visible = true;	
 				_worldSelectList[_currentWorldSelection].Visible = false;	
 			}
@@ -473,7 +471,7 @@ namespace StarterGame2D
 			{	
 				Game.Instance.SoundGroup.PlaySound ("menuclick");
 				_worldSelection = true;
-				_currentWorldSelection = Game.Instance.GameState.WorldNumber-1;
+				_currentWorldSelection = Game.Instance.GameState.WorldNumber-3-1;
 				_worldList[_currentWorldSelection].Visible = true;	
 				_worldSelectList[_currentWorldSelection].Visible = true;	
 			}

@@ -47,7 +47,7 @@ namespace StarterGame2D
         private Rectangle[] world_rectangle = new Rectangle[3];
 
         //variables
-        private int _startingLevel = 21;
+        private int _startingLevel = 84;
         private int index;
         private MouseState mouseState = Microsoft.Xna.Framework.Input.Mouse.GetState();
         private int _currentSelection;
@@ -352,7 +352,7 @@ namespace StarterGame2D
 
                     Vector2 starPos = BasePosition + new Vector2(16, 70);
 
-                    // Stars come from this level's own entry (index + 21), not the previous one.
+                    // Stars come from this level's own entry (index + 84), not the previous one.
                     // With no entry, no stars are drawn.
                     if (Game.Instance.SaveData.LevelInfo.Count > (index) + _startingLevel)
                     {
@@ -703,7 +703,7 @@ namespace StarterGame2D
             TorqueObject scene = TorqueObjectDatabase.Instance.FindObject<T2DSceneCamera>("Camera");
             ParallaxManager.Instance.ParallaxTarget = (T2DSceneCamera)scene;
             
-            // Selection 3 gives ID 24, scene "AFLevel5_4.txscene" and next "AFLevel5_5.txscene".
+            // Selection 3 gives ID 87, scene "AFLevel5_4.txscene" and next "AFLevel5_5.txscene".
             Game.Instance.GameState.CurrentLevelID = _currentSelection + _startingLevel;
             Game.Instance.GameState.CurrentLevelNum = _currentSelection;
             string levelu = Game.Instance.GameState.WorldLevelText + Convert.ToString((_currentSelection + 1))+".txscene" ;

@@ -1,7 +1,7 @@
 // Stand-in for the object, component, tick and scheduling core of the Torque X 2D engine
 // (GarageGames.Torque.Core and .Sim), which is not to be had here. Written from the game's call
-// sites: an object database with the register/unregister lifecycle, components, tick callbacks that
-// receive the controlling player's Move, and a game-time schedule.
+// sites: an object database with the register/unregister lifecycle, folders, components, tick
+// callbacks that receive the controlling player's Move, and a game-time schedule.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -86,6 +86,8 @@ namespace GarageGames.Torque.Core
     public class TorqueObject
     {
         private bool _markForDelete;
+        private TorqueObject _folder;
+        private List<TorqueObject> _folderObjects = new List<TorqueObject>();
 
         public TorqueObject()
         {
@@ -94,7 +96,24 @@ namespace GarageGames.Torque.Core
         }
 
         public string Name { get; set; }
-        public TorqueObject Folder { get; set; }
+
+        /// <summary>The folder the object sits in (a GUI control's folder is the control it is shown in).</summary>
+        public TorqueObject Folder
+        {
+            get { return _folder; }
+            set
+            {
+                if (_folder != null)
+                    _folder._folderObjects.Remove(this);
+                _folder = value;
+                if (value != null)
+                    value._folderObjects.Add(this);
+            }
+        }
+
+        /// <summary>The objects put in this folder, in order (what a GUI screen holds).</summary>
+        public IEnumerable<TorqueObject> FolderObjects { get { return _folderObjects; } }
+
         public TorqueObjectType ObjectType { get; set; }
         public TorqueComponentContainer Components { get; private set; }
         public bool IsRegistered { get; internal set; }
@@ -124,6 +143,9 @@ namespace GarageGames.Torque.Core
             clone.Components = new TorqueComponentContainer(clone);
             clone.IsRegistered = false;
             clone._markForDelete = false;
+            clone._folderObjects = new List<TorqueObject>();
+            if (_folder != null)
+                _folder._folderObjects.Add(clone);
             _CopyState(clone);
             foreach (TorqueComponent component in Components.List)
             {
