@@ -768,7 +768,8 @@ namespace StarterGame2D
                 inputMap.BindCommand(gamepadDevice, GamepadButtons.X, YButton, null);
 
                 // These move bindings feed the stick and button arrays that ProcessTick reads.
-                inputMap.BindMove(gamepadDevice, GamepadButtons.Start, MoveMapTypes.StickAnalogHorizontal, 0);
+                inputMap.BindMove(gamepadDevice, GamepadButtons.Start, MoveMapTypes.Button, 0);
+                inputMap.BindMove(gamepadDevice, (int)GamePadButton.RThumbX, MoveMapTypes.StickAnalogHorizontal, 1);
                 inputMap.BindCommand(gamepadDevice, GamepadButtons.X, YButton, null);
 
                 inputMap.BindMove(gamepadDevice, GamepadButtons.Back, MoveMapTypes.Button, 1);

@@ -36,6 +36,14 @@ namespace StarterGame2D.Tests
             Game.Instance.GameState.SaveFileLoaded = true;
         }
 
+        /// <summary>To the title once the start's splash screens are over (they would move on to it later).</summary>
+        internal static void ToTitle()
+        {
+            if (GUICanvas.Instance.ContentControl.GetType().Name == "GuiSplashScreen")
+                GameFixture.Step(5000);
+            GameFixture.ToTitle();
+        }
+
         /// <summary>Back to trial, restarted to the trial title, as the preamble asks after a paid run.</summary>
         internal static void BackToTrial()
         {
@@ -74,7 +82,7 @@ namespace StarterGame2D.Tests
         [Fact]
         public void WorldSelectPlaysUnlockedSlotsAndLeavesToTitleOrOptions()
         {
-            GameFixture.ToTitle();
+            ToTitle();
             Guide.SimulateTrialMode(false);
             try
             {
@@ -164,7 +172,7 @@ namespace StarterGame2D.Tests
         [InlineData(false, 500, 1, 0, true)]
         public void SlotsUnlockFromTheSave(bool paid, int world, int slot, int completed, bool unlocked)
         {
-            GameFixture.ToTitle();
+            ToTitle();
             SaveData before = Game.Instance.SaveData;
             bool loaded = Game.Instance.GameState.SaveFileLoaded;
             Guide.SimulateTrialMode(!paid);
@@ -183,8 +191,11 @@ namespace StarterGame2D.Tests
             {
                 if (paid)
                     BackToTrial();
-                Game.Instance.SaveData = before;
-                Game.Instance.GameState.SaveFileLoaded = loaded;
+                else
+                {
+                    Game.Instance.SaveData = before;
+                    Game.Instance.GameState.SaveFileLoaded = loaded;
+                }
             }
         }
 
@@ -193,7 +204,7 @@ namespace StarterGame2D.Tests
         [InlineData(5, 84)]
         public void WorldsFourAndFiveOpenOnTheirOwnSliceOfTheSave(int world, int first)
         {
-            GameFixture.ToTitle();
+            ToTitle();
             Guide.SimulateTrialMode(false);
             try
             {
@@ -224,7 +235,7 @@ namespace StarterGame2D.Tests
         [Fact]
         public void TrialSelectPlaysUnlockedTrialsAndLeavesToTitleOrOptions()
         {
-            GameFixture.ToTitle();
+            ToTitle();
             SaveData before = Game.Instance.SaveData;
             bool loaded = Game.Instance.GameState.SaveFileLoaded;
             try
