@@ -254,7 +254,7 @@ namespace StarterGame2D
         else if (_geomCat.Owner.Physics.VelocityY > _minSpeedDamage | (_geomCat.Owner.Physics.VelocityX > _minSpeedDamage))
 
         {
-            if (_cDestructiblePlayer != null)
+            if (_cDestructiblePlayer != null && _fDestructiblePlayer != null)
             {
                 // The multiplier applies only when DamageMultipliedAgainst is not named "all" and
                 // the fish matches that object type. Example: DamageDealt 10 with multiplier 3

@@ -19,6 +19,8 @@ namespace StarterGame2D.Tests
         public int TutorialLevel = 0;
         public float LevelSpeedVariance = 1;
         public float CatHealth = 10;
+        /// <summary>The camera's world limits, as the scene sets them (UnMount turns them on).</summary>
+        public Vector2 CameraWorldLimitMin = new Vector2(-1000, -1000), CameraWorldLimitMax = new Vector2(1000, 1000);
 
         public T2DSceneCamera Camera;
         public T2DAnimatedSprite Cannon;
@@ -63,6 +65,8 @@ namespace StarterGame2D.Tests
             Fish.Clear();
             Cats.Clear();
             Camera = Register(new T2DSceneCamera(), "Camera", new Vector2(0, 0), new Vector2(100, 75));
+            Camera.CameraWorldLimitMin = CameraWorldLimitMin;
+            Camera.CameraWorldLimitMax = CameraWorldLimitMax;
             Cannon = new T2DAnimatedSprite();
             Cannon.LinkPoints.AddLinkPoint("LinkPoint1", new Vector2(1, 0), 0);
             Cannon.Components.AddComponent(new AnimationComponent { PlayMyAnimation = true });
