@@ -31,7 +31,7 @@ namespace StarterGame2D.Tests
             GameFixture.ToTitle();
         }
 
-        private const int Pad = 0, Start = 16, Back = 32, LB = 256, RB = 512, A = 1024, X = 4096, Y = 8192;
+        private const int Pad = 0, Start = 16, Back = 32, RB = 512, A = 1024, X = 4096, Y = 8192;
         private const int RThumbX = 1048576, LeftTrigger = 67108864, RightTrigger = 134217728;
         private const int Enter = 13, Escape = 27, D = 68, Q = 81;
 
