@@ -315,13 +315,13 @@ namespace GarageGames.Torque.Core
         private class Entry
         {
             public int Id;
-            public float Time;
+            public double Time;
             public ScheduledEventDelegate Callback;
         }
 
         private readonly List<Entry> _entries = new List<Entry>();
         private int _nextId = 1;
-        private float _time;
+        private double _time;
 
         public int Schedule(int delayMs, ScheduledEventDelegate callback)
         {

@@ -21,6 +21,7 @@ namespace GarageGames.Torque.XNA
         private static TorqueEngineComponent _instance;
         private readonly TorqueSchedule _schedule = new TorqueSchedule();
         private readonly AudioEngine _sfxDevice = new AudioEngine();
+        private double _torqueTime;
 
         internal TorqueEngineComponent(Microsoft.Xna.Framework.Game game)
         {
@@ -34,7 +35,7 @@ namespace GarageGames.Torque.XNA
         public Microsoft.Xna.Framework.Game Game { get; private set; }
 
         /// <summary>Game time in ms; it stands still while GameTimeScale is 0.</summary>
-        public float TorqueTime { get; private set; }
+        public float TorqueTime { get { return (float)_torqueTime; } }
         public float GameTimeScale { get; set; }
         public TorqueSchedule GameTimeSchedule { get { return _schedule; } }
         public AudioEngine SFXDevice { get { return _sfxDevice; } }
@@ -46,7 +47,7 @@ namespace GarageGames.Torque.XNA
         {
             InputManager.Instance._ProcessEvents(GUICanvas.Instance.ContentControl != null ? GUICanvas.Instance.ContentControl.InputMap : null);
             float ms = realMs * GameTimeScale;
-            TorqueTime += ms;
+            _torqueTime += ms;
             _schedule._Advance(ms);
             ProcessList.Instance._Tick(ms / 1000);
             T2DScene.Instance._Tick(ms / 1000);
