@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using GarageGames.Torque.Core;
+using GarageGames.Torque.FarseerEngine;
 using GarageGames.Torque.GUI;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.Storage;
@@ -27,8 +28,6 @@ namespace StarterGame2D.Tests
         /// </summary>
         private static LevelScene Play(LevelScene scene, int levelId = 0)
         {
-            while (GUICanvas.Instance.ContentControl?.GetType().Name == "GuiSplashScreen")
-                GameFixture.Step(100);
             GameFixture.ToTitle();
             scene.Install();
             Game.Instance.GameState.WorldNumber = levelId / 21 + 1;
@@ -80,7 +79,7 @@ namespace StarterGame2D.Tests
 
         /// <summary>
         /// J10: the tutorial of a level not seen yet comes 1 s in, once; A closes it, Y restarts,
-        /// B goes back to the trial select. Space launches afterwards (its keys left with it).
+        /// B goes back to the trial select. Space launches afterwards (the tutorial's keys left with it).
         /// </summary>
         [Theory]
         [InlineData(A, "GuiPlay", 1)]
@@ -191,7 +190,7 @@ namespace StarterGame2D.Tests
                 life.AnimDmgLevel1 = hurt;
                 life.DestructionEffect = new T2DParticleEffect();
                 life.CloneOnDestruction = new T2DSceneObject();
-                life.CloneOnDestruction.Components.AddComponent(new GarageGames.Torque.FarseerEngine.FSBodyComponent());
+                life.CloneOnDestruction.Components.AddComponent(new FSBodyComponent());
                 life.NumberToClone = 2;
 
                 GameFixture.Tap(GameFixture.Keyboard, Space);
