@@ -71,12 +71,6 @@ namespace StarterGame2D.Tests
             return obj;
         }
 
-        /// <summary>OneShotComponent is internal: made by its type name, as the scene loader does.</summary>
-        private static TorqueComponent OneShot()
-        {
-            return (TorqueComponent)Activator.CreateInstance(typeof(Game).Assembly.GetType("StarterGame2D.OneShotComponent"), true);
-        }
-
         private static T2DSceneObject Find(string name)
         {
             return TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(name);
@@ -358,7 +352,7 @@ namespace StarterGame2D.Tests
             T2DSceneObject fuse = null;
             Level(() =>
             {
-                T2DAnimatedSprite smoke = Obj(new T2DAnimatedSprite(), "Smoke", 0, 0, OneShot());
+                T2DAnimatedSprite smoke = Obj(new T2DAnimatedSprite(), "Smoke", 0, 0, new OneShotComponent());
                 smoke.AnimationData = new T2DAnimationData { AnimationDuration = 0.5f };
                 smoke.PlayAnimation();
                 blast = Obj(new T2DAnimatedSprite(), "Blast", 10, 10, new ChangeAnimationComponent

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.Storage;
+using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -53,6 +54,19 @@ namespace StarterGame2D.Tests
             Game.Instance.SceneLoader.SceneBuilder = null;
             Game.Instance.OnFinishedLoadSplashGarageGames();
             Game.Instance.Tick();
+        }
+
+        /// <summary>
+        /// Starts the game again as the program does, paid or in trial (the stand-in's answer is
+        /// switched by this call), and steps it to the title. The scene on show is unloaded first,
+        /// as a restarted game's loader knows nothing of it.
+        /// </summary>
+        public static void Restart(bool paid)
+        {
+            ToTitle();
+            Guide.SimulateTrialMode(!paid);
+            Game.Main();
+            Step(5000);
         }
 
         public void Dispose()

@@ -37,8 +37,6 @@ namespace StarterGame2D.Tests
 
         private static LevelScene StartLevel(int fish)
         {
-            if (GUICanvas.Instance.ContentControl.GetType().Name == "GuiSplashScreen")
-                GameFixture.Step(5000);
             GameFixture.ToTitle();
             LevelScene scene = new LevelScene { NumOfFish = fish }.Install();
             Game.Instance.NextLevel(1);

@@ -36,21 +36,6 @@ namespace StarterGame2D.Tests
             Game.Instance.GameState.SaveFileLoaded = true;
         }
 
-        /// <summary>To the title once the start's splash screens are over (they would move on to it later).</summary>
-        internal static void ToTitle()
-        {
-            if (GUICanvas.Instance.ContentControl.GetType().Name == "GuiSplashScreen")
-                GameFixture.Step(5000);
-            GameFixture.ToTitle();
-        }
-
-        /// <summary>Back to trial, restarted to the trial title, as the preamble asks after a paid run.</summary>
-        internal static void BackToTrial()
-        {
-            Guide.SimulateTrialMode(true);
-            Game.Main();
-            GameFixture.Step(5000);
-        }
 
         private static GUIControl Screen { get { return GUICanvas.Instance.ContentControl; } }
 
@@ -82,7 +67,7 @@ namespace StarterGame2D.Tests
         [Fact]
         public void WorldSelectPlaysUnlockedSlotsAndLeavesToTitleOrOptions()
         {
-            ToTitle();
+            GameFixture.ToTitle();
             Guide.SimulateTrialMode(false);
             try
             {
@@ -153,7 +138,7 @@ namespace StarterGame2D.Tests
             }
             finally
             {
-                BackToTrial();
+                GameFixture.Restart(false);
             }
         }
 
@@ -172,7 +157,7 @@ namespace StarterGame2D.Tests
         [InlineData(false, 500, 1, 0, true)]
         public void SlotsUnlockFromTheSave(bool paid, int world, int slot, int completed, bool unlocked)
         {
-            ToTitle();
+            GameFixture.ToTitle();
             SaveData before = Game.Instance.SaveData;
             bool loaded = Game.Instance.GameState.SaveFileLoaded;
             Guide.SimulateTrialMode(!paid);
@@ -190,7 +175,7 @@ namespace StarterGame2D.Tests
             finally
             {
                 if (paid)
-                    BackToTrial();
+                    GameFixture.Restart(false);
                 else
                 {
                     Game.Instance.SaveData = before;
@@ -204,7 +189,7 @@ namespace StarterGame2D.Tests
         [InlineData(5, 84)]
         public void WorldsFourAndFiveOpenOnTheirOwnSliceOfTheSave(int world, int first)
         {
-            ToTitle();
+            GameFixture.ToTitle();
             Guide.SimulateTrialMode(false);
             try
             {
@@ -228,14 +213,14 @@ namespace StarterGame2D.Tests
             }
             finally
             {
-                BackToTrial();
+                GameFixture.Restart(false);
             }
         }
 
         [Fact]
         public void TrialSelectPlaysUnlockedTrialsAndLeavesToTitleOrOptions()
         {
-            ToTitle();
+            GameFixture.ToTitle();
             SaveData before = Game.Instance.SaveData;
             bool loaded = Game.Instance.GameState.SaveFileLoaded;
             try

@@ -321,11 +321,7 @@ namespace StarterGame2D.Tests
             }
             finally
             {
-                // The level is unloaded first: a restarted game's loader knows nothing of it.
-                GameFixture.ToTitle();
-                Guide.SimulateTrialMode(true);
-                Game.Main();
-                GameFixture.Step(5000);
+                GameFixture.Restart(false);
             }
         }
 

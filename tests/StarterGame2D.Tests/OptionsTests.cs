@@ -81,7 +81,7 @@ namespace StarterGame2D.Tests
         [InlineData(true, 2, "GuiLevelSelect2")]
         public void OptionsChangeSettingsAndSaveOnTheWayBack(bool paid, int world, string select)
         {
-            LevelSelectTests.ToTitle();
+            GameFixture.ToTitle();
             SaveData before = Game.Instance.SaveData;
             bool loaded = Game.Instance.GameState.SaveFileLoaded;
             string file = Path.Combine(StorageManager.Instance.RootFolder, "AngryFishDeepSeaSave", "playerscore.xml");
@@ -145,7 +145,7 @@ namespace StarterGame2D.Tests
                 else if (File.Exists(file))
                     File.Delete(file);
                 if (paid)
-                    LevelSelectTests.BackToTrial();
+                    GameFixture.Restart(false);
                 else
                 {
                     Game.Instance.SaveData = before;
@@ -158,7 +158,7 @@ namespace StarterGame2D.Tests
         [Fact]
         public void HoldingStartOnOptionsTogglesCodeMode()
         {
-            LevelSelectTests.ToTitle();
+            GameFixture.ToTitle();
             try
             {
                 Game.Instance.SceneLoader.SceneBuilder = BuildOptionsScene;

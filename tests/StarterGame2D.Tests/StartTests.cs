@@ -38,12 +38,9 @@ namespace StarterGame2D.Tests
         [Fact]
         public void PaidStartLoadsTheFullTitle()
         {
-            GameFixture.ToTitle();
-            Guide.SimulateTrialMode(false);
             try
             {
-                Game.Main();
-                GameFixture.Step(5000);
+                GameFixture.Restart(true);
 
                 Assert.EndsWith("[scene] data\\levels\\PFPressStartScreen1.txscene\n[screen] GuiBlank \n",
                     _game.Log.ToString().Replace("\r", ""));
@@ -51,10 +48,7 @@ namespace StarterGame2D.Tests
             }
             finally
             {
-                Guide.SimulateTrialMode(true);
-                GameFixture.ToTitle();
-                Game.Main();
-                GameFixture.Step(5000);
+                GameFixture.Restart(false);
             }
         }
     }

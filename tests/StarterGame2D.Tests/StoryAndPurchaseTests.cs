@@ -29,14 +29,11 @@ namespace StarterGame2D.Tests
         private static GUIControl Screen { get { return GUICanvas.Instance.ContentControl; } }
 
         /// <summary>
-        /// The title, once the start's splashes have run (StartTests reads them), with the keys that
-        /// screens earlier in the session bound on player 1's map (GuiStory, GuiTutorial, a level)
-        /// cleared, as GotoLevelSelect clears them.
+        /// The title, with the keys that screens earlier in the session bound on player 1's map
+        /// (GuiStory, a level) cleared, as GotoLevelSelect clears them.
         /// </summary>
         private static void Fresh()
         {
-            if (ScreenName == "GuiSplashScreen")
-                GameFixture.Step(5000);
             GameFixture.ToTitle();
             PlayerManager.Instance.GetPlayer(Game.Instance.Player1ControllerIndex).InputMap.ClearControls();
         }
@@ -60,9 +57,6 @@ namespace StarterGame2D.Tests
             return backdrop;
         }
 
-        /// <summary>The screens here are internal: they are told apart by type name.</summary>
-        private static string ScreenName { get { return Screen.GetType().Name; } }
-
         /// <summary>A rank's label on GuiGameOver (nothing is drawn, so its fields are read).</summary>
         private static GUIText Row(GUIControl screen, int rank)
         {
@@ -72,18 +66,6 @@ namespace StarterGame2D.Tests
         private static Color RowColor(GUIControl screen, int rank)
         {
             return ((GUITextStyle)Row(screen, rank).Style).TextColor[CustomColor.Primary];
-        }
-
-        private static GUIControl BuyScreen()
-        {
-            return (GUIControl)System.Activator.CreateInstance(typeof(Game).Assembly.GetType("StarterGame2D.GuiBuyScreen"));
-        }
-
-        private static void RestartTrial()
-        {
-            Guide.SimulateTrialMode(true);
-            Game.Main();
-            GameFixture.Step(5000);
         }
 
         [Fact]
@@ -127,7 +109,7 @@ namespace StarterGame2D.Tests
             }
             finally
             {
-                RestartTrial();
+                GameFixture.Restart(false);
             }
         }
 
@@ -158,7 +140,7 @@ namespace StarterGame2D.Tests
                 SaveData file = (SaveData)StorageManager.Instance.ReadData(typeof(SaveData), "playerscore");
                 Assert.Contains(file.Scores, s => s.Score == 700 && s.GamerTag == "Player 1");
                 GameFixture.Step(20);
-                Assert.Equal("GuiGameOver", ScreenName);
+                Assert.IsType<GuiGameOver>(Screen);
                 GUIControl table = Screen;
                 Assert.StartsWith("1. Ace.", Row(table, 1).Text);
                 Assert.Matches(@"^2\. Player 1\.+700$", Row(table, 2).Text);
@@ -171,7 +153,7 @@ namespace StarterGame2D.Tests
             }
             finally
             {
-                RestartTrial();
+                GameFixture.Restart(false);
             }
         }
 
@@ -195,7 +177,7 @@ namespace StarterGame2D.Tests
             }
             finally
             {
-                RestartTrial();
+                GameFixture.Restart(false);
             }
         }
 
@@ -206,7 +188,7 @@ namespace StarterGame2D.Tests
             LoadStory();
             GameFixture.Tap(0, X);
 
-            Assert.Equal("GuiBuyScreen", ScreenName);
+            Assert.IsType<GuiBuyScreen>(Screen);
             GUIBitmap buy = (GUIBitmap)Screen;
             Assert.Equal("data\\images\\UI\\buyscreen", buy.Bitmap);
             Assert.Equal(0, Game.Instance.Engine.GameTimeScale);
@@ -224,23 +206,23 @@ namespace StarterGame2D.Tests
                 // From the trial title's second item (TrialMenuComponent.Select): the level has ended.
                 GameFixture.ToTitle();
                 Game.Instance.GameState.ExitOptionOn = true;
-                GUICanvas.Instance.SetContentControl(BuyScreen());
+                GUICanvas.Instance.SetContentControl(new GuiBuyScreen());
                 GameFixture.Tap(0, A);
                 Assert.EndsWith(TrialTitle, Log);
-                GUICanvas.Instance.SetContentControl(BuyScreen());
+                GUICanvas.Instance.SetContentControl(new GuiBuyScreen());
                 GameFixture.Tap(0, B);
                 Assert.True(Game.Instance.IsExiting);
 
                 Guide.SimulateTrialMode(false);
                 Game.Instance.Tick();
-                Assert.Equal("GuiThankScreen", ScreenName);
+                Assert.IsType<GuiThankScreen>(Screen);
                 GameFixture.Tap(0, A);
                 Assert.EndsWith(FullTitle, Log);
                 Assert.False(Game.Instance.GameState.TrialMode);
             }
             finally
             {
-                RestartTrial();
+                GameFixture.Restart(false);
             }
         }
     }

@@ -38,8 +38,8 @@ namespace StarterGame2D.Tests
             StorageManager.Instance.RootFolder = Path.Combine(root, "title-" + Guid.NewGuid().ToString("N"));
             try
             {
-                Guide.SimulateTrialMode(!paid);
                 GameFixture.ToTitle();
+                Guide.SimulateTrialMode(!paid);
                 Game.Main();
                 Game.Instance.SceneLoader.SceneBuilder = BuildTitle;
                 GameFixture.Step(5000);
@@ -47,7 +47,6 @@ namespace StarterGame2D.Tests
             }
             finally
             {
-                Guide.SimulateTrialMode(true);
                 GameFixture.ToTitle();
                 for (int i = 0; i < 4; i++)
                 {
@@ -57,8 +56,7 @@ namespace StarterGame2D.Tests
                 if (Directory.Exists(StorageManager.Instance.RootFolder))
                     Directory.Delete(StorageManager.Instance.RootFolder, true);
                 StorageManager.Instance.RootFolder = root;
-                Game.Main();
-                GameFixture.Step(5000);
+                GameFixture.Restart(false);
             }
         }
 
