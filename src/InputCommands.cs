@@ -12,7 +12,6 @@ namespace StarterGame2D
         public const int XNAGamePadA = 1024;
         public const int XNAGamePadB = 2048;
         public const int XNAGamePadY = 8192;
-        public const int XNAGamePadLStick = 16384;      // left stick X axis
         public const int XNAGamePadRStick = 1048576;    // right stick X axis
         public const int XNAGamePadThumbLStickUp = 65536;
         public const int XNAGamePadThumbLStickDown = 131072;
