@@ -561,8 +561,8 @@ namespace StarterGame2D
         }
 
         /// <summary>
-        /// Unbinds Start on all four pads, so a second controller cannot claim the menu after one
-        /// already has.
+        /// Unbinds Start on all four pads, and Space/Enter on the keyboard, so a second controller
+        /// cannot claim the menu after one already has.
         /// </summary>
         private void ClearStartButton()
         {
@@ -575,6 +575,11 @@ namespace StarterGame2D
             tmpInputMap2.BindCommand(1, (int)Buttons.Start, null, null);
             tmpInputMap3.BindCommand(2, (int)Buttons.Start, null, null);
             tmpInputMap4.BindCommand(3, (int)Buttons.Start, null, null);
+            if (InputManager.Instance.FindDevice("keyboard") >= 0)
+            {
+                tmpInputMap.BindCommand(InputManager.Instance.FindDevice("keyboard"), (int)Keys.Space, null, null);
+                tmpInputMap.BindCommand(InputManager.Instance.FindDevice("keyboard"), (int)Keys.Enter, null, null);
+            }
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ using Microsoft.Xna.Framework;
 
 namespace FarseerGames.FarseerPhysics.Collisions
 {
-    public class ContactList : List<Vector2>
+    public class ContactList
     {
     }
 
@@ -174,7 +174,7 @@ namespace GarageGames.Torque.FarseerEngine
             FSGeomComponent ga = a.Components.FindComponent<FSGeomComponent>(), gb = b.Components.FindComponent<FSGeomComponent>();
             if (ga != null && gb != null)
             {
-                ContactList contacts = new ContactList { (a.Position + b.Position) / 2 };
+                ContactList contacts = new ContactList();
                 if (ga.OnCollision != null)
                     respond &= ga.OnCollision(ga.Geom, gb.Geom, contacts);
                 if (gb.OnCollision != null)

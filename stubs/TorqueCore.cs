@@ -1,7 +1,8 @@
 // Stand-in for the object, component, tick and scheduling core of the Torque X 2D engine
 // (GarageGames.Torque.Core and .Sim), which is not to be had here. Written from the game's call
 // sites: an object database with the register/unregister lifecycle, folders, components, tick
-// callbacks that receive the controlling player's Move, and a game-time schedule.
+// callbacks that receive the controlling player's Move, a game-time schedule, and input: the
+// devices (gamepads 0-3, keyboard, mouse), the players' input maps and the shown screen's map.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,11 +50,6 @@ namespace GarageGames.Torque.Core
             if (!_types.TryGetValue(name, out type))
                 _types[name] = type = new TorqueObjectType(name, name == "none" ? 0UL : 1UL << _types.Count(t => t.Value.Bits != 0));
             return type;
-        }
-
-        public static TorqueObjectType operator +(TorqueObjectType a, TorqueObjectType b)
-        {
-            return new TorqueObjectType(a.Name + "+" + b.Name, a.Bits | b.Bits);
         }
     }
 

@@ -121,10 +121,6 @@ namespace GarageGames.Torque.GameUtil
     /// <summary>Cues by name; each plays (silently) until stopped.</summary>
     public class SoundGroup
     {
-        internal SoundGroup(string name) { Name = name; }
-
-        public string Name { get; private set; }
-
         public Cue PlaySound(string cueName)
         {
             Cue cue = new Cue(cueName);
@@ -141,7 +137,7 @@ namespace GarageGames.Torque.GameUtil
 
         public SoundGroup RegisterSoundGroup(string name, string waveBankPath, string soundBankPath)
         {
-            return new SoundGroup(name);
+            return new SoundGroup();
         }
     }
 }

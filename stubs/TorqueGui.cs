@@ -19,7 +19,7 @@ namespace GarageGames.Torque.GUI
         Normal = ColorBase, NORMAL = ColorBase, Color0 = ColorBase, Primary = ColorBase
     }
 
-    public enum TextAlignment { Left, Center, Right, JustifyLeft, JustifyCenter, JustifyRight }
+    public enum TextAlignment { Left, Center, Right, JustifyLeft, JustifyCenter }
 
     public class TextColorList
     {

@@ -93,7 +93,6 @@ namespace GarageGames.Torque.T2D
 
     public struct T2DCollisionInfo
     {
-        public Vector2 Normal;
     }
 
     public class T2DCollisionMaterial
@@ -146,12 +145,10 @@ namespace GarageGames.Torque.T2D
     public class T2DWorldLimitComponent : TorqueComponent
     {
         public Vector2 MoveLimitMin { get; set; }
-        public Vector2 MoveLimitMax { get; set; }
 
         public override void CopyTo(TorqueComponent obj)
         {
             ((T2DWorldLimitComponent)obj).MoveLimitMin = MoveLimitMin;
-            ((T2DWorldLimitComponent)obj).MoveLimitMax = MoveLimitMax;
         }
     }
 
@@ -202,7 +199,6 @@ namespace GarageGames.Torque.T2D
         public float VisibilityLevel { get; set; }
         public int Layer { get; set; }
         public bool FlipX { get; set; }
-        public bool FlipY { get; set; }
         public bool CollisionsEnabled { get; set; }
         public T2DLinkPointComponent LinkPoints { get { return _linkPoints; } }
 
@@ -313,7 +309,6 @@ namespace GarageGames.Torque.T2D
         public float AnimationDuration { get; set; } = 1;
         /// <summary>Loops when true; otherwise the animation ends after one run.</summary>
         public bool AnimationCycle { get; set; }
-        public int FrameCount { get; set; } = 1;
     }
 
     public class T2DAnimatedSprite : T2DSceneObject
@@ -323,12 +318,10 @@ namespace GarageGames.Torque.T2D
 
         public T2DAnimationData AnimationData { get; set; } = new T2DAnimationData();
         public bool IsAnimationPlaying { get; private set; }
-        public int CurrentFrame { get; private set; }
 
         public void PlayAnimation()
         {
             _elapsed = 0;
-            CurrentFrame = 0;
             _paused = false;
             IsAnimationPlaying = true;
         }
@@ -342,10 +335,8 @@ namespace GarageGames.Torque.T2D
         public void PauseAnimation() { _paused = true; }
         public void ResumeAnimation() { _paused = false; }
 
-        public void AdvanceFrame()
-        {
-            CurrentFrame = (CurrentFrame + 1) % System.Math.Max(1, AnimationData.FrameCount);
-        }
+        /// <summary>No frame is drawn, so there is none to step.</summary>
+        public void AdvanceFrame() { }
 
         internal override void _Update(float dt)
         {
@@ -378,25 +369,20 @@ namespace GarageGames.Torque.T2D
 
     public class T2DSceneCamera : T2DSceneObject, ISceneCamera
     {
-        private float _shakeLeft;
-
         public float Zoom { get; set; } = 1;
         public float FarDistance { get; set; }
         public Vector2 CameraWorldLimitMin { get; set; }
         public Vector2 CameraWorldLimitMax { get; set; }
         public bool UseCameraWorldLimits { get; set; }
         public float ShakeMagnitude { get; private set; }
-        public bool IsShaking { get { return _shakeLeft > 0; } }
 
         public void StartShake(float magnitude, float duration)
         {
             ShakeMagnitude = magnitude;
-            _shakeLeft = duration;
         }
 
         internal override void _Update(float dt)
         {
-            _shakeLeft = System.Math.Max(0, _shakeLeft - dt * 1000);
             if (UseCameraWorldLimits)
                 Position = new Vector2(System.Math.Min(System.Math.Max(Position.X, CameraWorldLimitMin.X), CameraWorldLimitMax.X),
                                        System.Math.Min(System.Math.Max(Position.Y, CameraWorldLimitMin.Y), CameraWorldLimitMax.Y));

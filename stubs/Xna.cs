@@ -15,10 +15,8 @@ namespace Microsoft.Xna.Framework
         public float Y;
 
         public Vector2(float x, float y) { X = x; Y = y; }
-        public Vector2(float value) { X = value; Y = value; }
 
         public static Vector2 Zero { get { return new Vector2(0, 0); } }
-        public static Vector2 One { get { return new Vector2(1, 1); } }
 
         public float Length() { return (float)System.Math.Sqrt(X * X + Y * Y); }
         public float LengthSquared() { return X * X + Y * Y; }
@@ -36,13 +34,11 @@ namespace Microsoft.Xna.Framework
         public static Vector2 operator -(Vector2 a) { return new Vector2(-a.X, -a.Y); }
         public static Vector2 operator *(Vector2 a, float s) { return new Vector2(a.X * s, a.Y * s); }
         public static Vector2 operator *(float s, Vector2 a) { return new Vector2(a.X * s, a.Y * s); }
-        public static Vector2 operator *(Vector2 a, Vector2 b) { return new Vector2(a.X * b.X, a.Y * b.Y); }
         public static Vector2 operator /(Vector2 a, float s) { return new Vector2(a.X / s, a.Y / s); }
         public static bool operator ==(Vector2 a, Vector2 b) { return a.X == b.X && a.Y == b.Y; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
         public override bool Equals(object obj) { return obj is Vector2 && (Vector2)obj == this; }
         public override int GetHashCode() { return X.GetHashCode() ^ (Y.GetHashCode() << 1); }
-        public override string ToString() { return "{X:" + X + " Y:" + Y + "}"; }
     }
 
     public struct Color
@@ -100,7 +96,7 @@ namespace Microsoft.Xna.Framework
     /// Each tick advances game time by TargetElapsedTime. With StepByHand set, Run returns after
     /// BeginRun and the caller advances the game with Tick.
     /// </summary>
-    public class Game : IDisposable
+    public class Game
     {
         private readonly GameTime _gameTime = new GameTime();
         private bool _exiting;
@@ -150,8 +146,6 @@ namespace Microsoft.Xna.Framework
         protected virtual void BeginRun() { }
         protected virtual void Update(GameTime gameTime) { }
         protected virtual void Draw(GameTime gameTime) { }
-
-        public void Dispose() { }
     }
 }
 
@@ -160,7 +154,7 @@ namespace Microsoft.Xna.Framework.Input
     /// <summary>Key codes, numbered as the keyboard device reports them.</summary>
     public enum Keys
     {
-        None = 0, Back = 8, Tab = 9, Enter = 13, Escape = 27, Space = 32,
+        None = 0, Enter = 13, Escape = 27, Space = 32,
         Left = 37, Up = 38, Right = 39, Down = 40,
         A = 65, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         NumPad0 = 96, Add = 107, Subtract = 109, F3 = 114, OemPlus = 187, OemMinus = 189
@@ -203,7 +197,7 @@ namespace Microsoft.Xna.Framework.Input
 
 namespace Microsoft.Xna.Framework.Audio
 {
-    public enum AudioStopOptions { AsAuthored, Immediate }
+    public enum AudioStopOptions { Immediate }
 
     /// <summary>The audio device: nothing is heard; categories keep their volume.</summary>
     public class AudioEngine
@@ -214,16 +208,15 @@ namespace Microsoft.Xna.Framework.Audio
         {
             AudioCategory category;
             if (!_categories.TryGetValue(name, out category))
-                _categories[name] = category = new AudioCategory(name);
+                _categories[name] = category = new AudioCategory();
             return category;
         }
     }
 
     public class AudioCategory
     {
-        internal AudioCategory(string name) { Name = name; Volume = 1; }
+        internal AudioCategory() { Volume = 1; }
 
-        public string Name { get; private set; }
         public float Volume { get; private set; }
 
         public void SetVolume(float volume) { Volume = volume; }
@@ -307,7 +300,6 @@ namespace Microsoft.Xna.Framework.GamerServices
     {
         public SignedInGamer this[int index] { get { return null; } }
         public SignedInGamer this[PlayerIndex index] { get { return null; } }
-        public int Count { get { return 0; } }
     }
 
     public static class Gamer

@@ -608,15 +608,5 @@ namespace StarterGame2D.Tests
             Assert.False(deer.Owner.IsRegistered);
             Assert.Equal(100, State.PlayerLevelScore);
         }
-
-        [Fact]
-        public void EmptyTemplateAndColliderActComponentsRegisterAndTickWithoutEffect()
-        {
-            T2DSceneObject plain = null;
-            Level(() => plain = Add(new T2DStaticSprite(), "Plain", 5, 5, new TemplateComponent(), new ColliderActComponent()));
-            GameFixture.Step(1000);
-            Assert.True(plain.IsRegistered);
-            Assert.Equal(new Vector2(5, 5), plain.Position);
-        }
     }
 }

@@ -144,6 +144,26 @@ namespace StarterGame2D.Tests
             });
         }
 
+        /// <summary>Once pad 2 has claimed the title, the keyboard cannot claim it again on a later screen.</summary>
+        [Fact]
+        public void FullTitle_AfterAPadClaimsEnterOnlySelectsOnTheNextScreen()
+        {
+            OnTitle(true, () =>
+            {
+                GameFixture.Tap(2, Start);
+                SaveData save = LevelSelectTests.Save();
+                save.LevelInfo[0].Completed = true;
+                LevelSelectTests.UseSave(save);
+                GameFixture.Tap(2, A);
+                GameFixture.Tap(2, Down);
+                GameFixture.Tap(2, 8);
+                GameFixture.Tap(Kb, KeyEnter);
+                Assert.Equal(2, Game.Instance.Player1ControllerIndex);
+                Assert.IsType<GuiPlay>(GUICanvas.Instance.ContentControl);
+                Assert.Equal(1, Game.Instance.GameState.CurrentLevelID);
+            });
+        }
+
         // ---- J3 ----
 
         [Fact]
