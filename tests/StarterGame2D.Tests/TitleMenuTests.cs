@@ -16,7 +16,7 @@ namespace StarterGame2D.Tests
     [Collection("Game")]
     public class TitleMenuTests
     {
-        private const int Start = 16, Back = 32, Up = 1, Down = 2, Left = 4, A = 1024, B = 2048, Y = 8192, StickUp = 65536;
+        private const int Start = 16, Back = 32, Up = 1, Down = 2, Left = 4, Right = 8, A = 1024, B = 2048, Y = 8192, StickUp = 65536;
         private const int Pad0 = 0, Kb = GameFixture.Keyboard;
         private const int KeyEnter = 13, KeyEscape = 27, KeySpace = 32, KeyUp = 38, KeyRight = 39, KeyDown = 40, KeyD = 68, KeyS = 83, KeyW = 87;
 
@@ -156,7 +156,7 @@ namespace StarterGame2D.Tests
                 LevelSelectTests.UseSave(save);
                 GameFixture.Tap(2, A);
                 GameFixture.Tap(2, Down);
-                GameFixture.Tap(2, 8);
+                GameFixture.Tap(2, Right);
                 GameFixture.Tap(Kb, KeyEnter);
                 Assert.Equal(2, Game.Instance.Player1ControllerIndex);
                 Assert.IsType<GuiPlay>(GUICanvas.Instance.ContentControl);
@@ -291,7 +291,7 @@ namespace StarterGame2D.Tests
                 Assert.Equal((false, ""), (state.CodeMode, state.CodeString));
 
                 HoldStart();
-                Enter((Pad0, Up), (Pad0, Up), (Pad0, Down), (Pad0, Down), (Pad0, Left), (Pad0, 8), (Pad0, Left), (Pad0, 8),
+                Enter((Pad0, Up), (Pad0, Up), (Pad0, Down), (Pad0, Down), (Pad0, Left), (Pad0, Right), (Pad0, Left), (Pad0, Right),
                     (Pad0, B), (Pad0, A), (Pad0, Back));
                 SaveData saved = SavedFile();
                 Assert.Equal(63, saved.LevelInfo.Count);
