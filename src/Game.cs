@@ -407,8 +407,12 @@ public class Game : TorqueGame
 			// WorldNumber - 1.
 			if (_levelID + 1 > Instance.StaticWorldInfo[Instance.GameState.WorldNumber - 1].NumberOfLevels)	//Checks to see if it is the last level.
 			{
-				// Nothing here limits WorldNumber. Going past the last entry of StaticWorldInfo
-				// makes the indexing on the next line throw.
+				// After the last level of the last world there is no next world: the title is shown.
+				if (Instance.GameState.WorldNumber == Instance.StaticWorldInfo.Count)					//Checks to see if it is the last world.
+				{
+					Instance.OnFinishedLoadSplashGarageGames();
+					return;																				//The title is shown, not a level.
+				}
 				Instance.GameState.WorldNumber += 1;													//Increments up a world.
 				Instance.GameState.CurrentLevelNum = 0;													//Resets the level.
 				_levelID = 0;																			//Resets the level.

@@ -89,7 +89,7 @@ namespace StarterGame2D
             _playerTotalScore.Position = new Vector2(x, y - h * (1));
             _playerTotalScore.Visible = true;
             _playerTotalScore.Folder = this;
-            _playerTotalScore.Text = "";
+            _playerTotalScore.Text = "Player Total Score: " + Game.Instance.GameState.PlayerTotalScore;
 
             _score1n = new GUIText();
             _score1n.Style = styleScore;

@@ -173,6 +173,8 @@ namespace StarterGame2D
             
             bitmapStyle = new GUIBitmapStyle();
             bitmapStyle.SizeToBitmap = false;
+            _pauseBackground.Style = bitmapStyle;
+            _buyGame.Style = bitmapStyle;
         }
 
         /// <summary>

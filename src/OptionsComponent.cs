@@ -210,12 +210,14 @@ namespace StarterGame2D
 
         }
         /// <summary>
-        /// The component's fields are not copied into the clone; only the base state is.
+        /// Copies the menu group name and item count to the clone.
         /// </summary>
         public override void CopyTo(TorqueComponent obj)
         {
             base.CopyTo(obj);
-            LevelComponent _obj = (LevelComponent)obj;
+            OptionsComponent _obj = (OptionsComponent)obj;
+            _obj.MenuGroupName = MenuGroupName;
+            _obj.NumOfMenuItems = NumOfMenuItems;
         }
 
         /// <summary>

@@ -104,7 +104,9 @@ namespace StarterGame2D
         public override void CopyTo(TorqueComponent obj)
         {
             base.CopyTo(obj);
-            LevelComponent lc = (LevelComponent)obj;            
+            TrialMenuComponent menu = (TrialMenuComponent)obj;
+            menu.MenuGroupName = MenuGroupName;
+            menu.NumOfMenuItems = NumOfMenuItems;
         }
 
         protected override bool _OnRegister(TorqueObject owner)

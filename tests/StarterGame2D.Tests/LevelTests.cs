@@ -326,6 +326,32 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
+        /// Paid: going on from the last level of the last world (5-21), as GuiScore's A goes on,
+        /// leads to the full title; there is no world after it.
+        /// </summary>
+        [Fact]
+        public void PaidNextLevelAfterTheLastWorldGoesToTheTitle()
+        {
+            Guide.SimulateTrialMode(false);
+            try
+            {
+                GameFixture.ToTitle();
+                Game.Instance.GameState.WorldNumber = Game.Instance.StaticWorldInfo.Count;
+                Game.Instance.NextLevel(20);
+                Game.Instance.NextLevel(21);
+
+                string[] scenes = _game.Log.ToString().Split('\n').Where(l => l.StartsWith("[scene]")).Select(l => l.Trim()).ToArray();
+                Assert.EndsWith(@"\AFLevel5_21.txscene", scenes[scenes.Length - 2]);
+                Assert.EndsWith(@"\PFPressStartScreen1.txscene", scenes[scenes.Length - 1]);
+                Assert.IsType<GuiBlank>(GUICanvas.Instance.ContentControl);
+            }
+            finally
+            {
+                GameFixture.Restart(false);
+            }
+        }
+
+        /// <summary>
         /// Rest tests compare speeds: a fish flying up and to the left is neither removed as spent
         /// nor taken for the last fish at rest (which would end the level while it flies).
         /// </summary>

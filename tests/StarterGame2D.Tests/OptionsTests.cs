@@ -155,6 +155,39 @@ namespace StarterGame2D.Tests
             }
         }
 
+        /// <summary>An options object cloned from a template, as the engine clones one, runs the same menu.</summary>
+        [Fact]
+        public void AClonedOptionsObjectRunsTheSameMenu()
+        {
+            GameFixture.ToTitle();
+            try
+            {
+                Game.Instance.SceneLoader.SceneBuilder = path =>
+                {
+                    BuildOptionsScene(path);
+                    T2DSceneObject options = Find("Options");
+                    if (options == null)
+                        return;
+                    TorqueObjectDatabase.Instance.Unregister(options);
+                    TorqueObjectDatabase.Instance.Register(options.Clone());
+                };
+                Game.Instance.GotoLevelSelect(500);
+                GameFixture.Tap(0, Y);
+
+                // The clone's ticks move the selected bar: the stick held left for four ticks takes 3 off.
+                float width = Find("Bar0").Size.X;
+                InputManager.Instance.SetValue(0, RightStickX, -1);
+                for (int tick = 0; tick < 4; tick++)
+                    Game.Instance.Tick();
+                InputManager.Instance.SetValue(0, RightStickX, 0);
+                Assert.Equal(width - 3, Find("Bar0").Size.X, 3);
+            }
+            finally
+            {
+                GameFixture.ToTitle();
+            }
+        }
+
         [Fact]
         public void HoldingStartOnOptionsTogglesCodeMode()
         {

@@ -218,6 +218,28 @@ namespace StarterGame2D.Tests
             });
         }
 
+        /// <summary>The trial title's menu object cloned from a template, as the engine clones one, runs the same menu.</summary>
+        [Fact]
+        public void TrialTitle_AClonedMenuObjectRunsTheSameMenu()
+        {
+            OnTitle(false, () =>
+            {
+                Game.Instance.SceneLoader.SceneBuilder = path =>
+                {
+                    BuildTitle(path);
+                    T2DSceneObject menu = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("menu");
+                    TorqueObjectDatabase.Instance.Unregister(menu);
+                    TorqueObjectDatabase.Instance.Register(menu.Clone());
+                };
+                Game.Instance.OnFinishedLoadSplashGarageGames();
+                GameFixture.Tap(Pad0, Start);
+                Assert.True(Item(1).Visible);
+                GameFixture.Tap(Pad0, Down);
+                GameFixture.Tap(Pad0, A);
+                Assert.Equal("GuiBuyScreen", GUICanvas.Instance.ContentControl.GetType().Name);
+            });
+        }
+
         // ---- J5 ----
 
         [Fact]
