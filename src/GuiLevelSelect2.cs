@@ -482,6 +482,9 @@ namespace StarterGame2D
                 _currentSelection = 0;
                 // Entering the grid always starts at slot 0, whatever slot was highlighted before.
                 _list[_currentSelection].Visible = true;
+                // The bubble's pending restore is done now, as the tile's pop takes its schedule id.
+                Game.Instance.Engine.GameTimeSchedule.Remove(Game.Instance.GameState.ScheduleID);
+                OriginalWorldSize();
 
                 PopLevelSelect();
                 _worldList[_currentWorldSelection].Visible = false;
@@ -538,6 +541,11 @@ namespace StarterGame2D
                 _list[_currentSelection].Visible = true;
 
                 PopLevelSelect();
+            }
+            else
+            {
+                // Already on the bubbles: the bubble's restore was cancelled above, so do it now.
+                OriginalWorldSize();
             }
         }
 

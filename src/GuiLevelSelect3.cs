@@ -540,6 +540,9 @@ namespace StarterGame2D
                 // Entering the grid always lands on slot 0, whatever was selected before.
                 _currentSelection = 0;
                 _list[_currentSelection].Visible = true;
+                // The bubble's pending restore is done now, as the tile's pop takes its schedule id.
+                Game.Instance.Engine.GameTimeSchedule.Remove(Game.Instance.GameState.ScheduleID);
+                OriginalWorldSize();
                 PopLevelSelect();
                 _worldList[_currentWorldSelection].Visible = false;
                 // Going down snaps the bubble row back to the world actually loaded, undoing any
@@ -598,6 +601,11 @@ namespace StarterGame2D
 
                 _list[_currentSelection].Visible = true;
                 PopLevelSelect();
+            }
+            else
+            {
+                // Already on the bubbles: the bubble's restore was cancelled above, so do it now.
+                OriginalWorldSize();
             }
         }
         private void MoveRight()

@@ -577,6 +577,9 @@ namespace StarterGame2D
                 _worldSelection = false;
                 _currentSelection = 0;
                 _list[_currentSelection].Visible = true;
+                // The bubble's pending restore is done now, as the slot's pop takes its schedule id.
+                Game.Instance.Engine.GameTimeSchedule.Remove(Game.Instance.GameState.ScheduleID);
+                OriginalWorldSize();
 
                 PopLevelSelect();
                 this._worldList[_currentWorldSelection].Visible = false;
@@ -623,8 +626,13 @@ namespace StarterGame2D
                 PopWorldSelect();
                 return;
             }
-            // Up while already on the bubble row only hides the current grid highlight.
-            if(_worldSelection) return;
+            // Up while already on the bubble row hides the current grid highlight and puts back
+            // the bubble whose restore was cancelled above.
+            if (_worldSelection)
+            {
+                OriginalWorldSize();
+                return;
+            }
             Game.Instance.Engine.GameTimeSchedule.Remove(Game.Instance.GameState.ScheduleID);
             OriginalSize();
             Game.Instance.SoundGroup.PlaySound("menuclick");

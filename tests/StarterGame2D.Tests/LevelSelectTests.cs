@@ -217,6 +217,38 @@ namespace StarterGame2D.Tests
             }
         }
 
+        /// <summary>
+        /// Up puts back what its cancel leaves popped: the tile when the grid's top row leaves for
+        /// the bubbles, the bubble when the bubble row already has focus, also when Down and Up
+        /// come before the opening pop of the bubble is over.
+        /// </summary>
+        [Fact]
+        public void UpRestoresThePoppedTileAndBubble()
+        {
+            GameFixture.ToTitle();
+            try
+            {
+                UseSave(Save());
+                Game.Instance.GotoLevelSelect(2);
+
+                GameFixture.Tap(0, Down);
+                GameFixture.Tap(0, Up);
+                GameFixture.Tap(0, Up);
+                GameFixture.Step(300);
+
+                GUIBitmap bubble = Bitmaps("Level2Bubble1Selected")[0];
+                Assert.Equal(new Vector2(556, 50), bubble.Position);
+                Assert.Equal(new Vector2(176, 176), bubble.Size);
+                GUIBitmap tile = Bitmaps("LevelLockedHigh2")[0];
+                Assert.Equal(Slot(0), tile.Position);
+                Assert.Equal(new Vector2(128, 128), tile.Size);
+            }
+            finally
+            {
+                GameFixture.Restart(false);
+            }
+        }
+
         [Fact]
         public void TrialSelectPlaysUnlockedTrialsAndLeavesToTitleOrOptions()
         {
