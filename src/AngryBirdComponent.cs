@@ -424,8 +424,11 @@ namespace StarterGame2D
            }
            else {
               // Setting _launched again makes ProcessTick re-check the bird and schedule a new
-              // KillBird. Removal therefore waits until the game is unpaused.
+              // KillBird. Removal therefore waits until the game is unpaused. The cat fish, which
+              // that check skips, is scheduled again here.
               _launched = true;
+              if (_catFish)
+                 Game.Instance.Engine.GameTimeSchedule.Schedule(3000, KillBird);
            }
         }
 

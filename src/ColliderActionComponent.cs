@@ -231,7 +231,7 @@ namespace StarterGame2D
             // If the other object has DestroyOnImpact, the fish takes damage equal to its
             // MaxHealth whatever the speed. The speed checks still run afterwards, so further
             // damage can stack on the same contact.
-            if (_cDestructiblePlayer != null)
+            if (_cDestructiblePlayer != null && _fDestructiblePlayer != null)
             {
             if(_cDestructiblePlayer.DestroyOnImpact == true)
             {

@@ -284,7 +284,7 @@ namespace StarterGame2D
         public void ReduceHealth( float value, TorqueObject damageSource )
         {
             // Any exception thrown inside is swallowed, so a failing step silently skips every
-            // step after it, including MarkForDelete.
+            // step after it; a dead object is still marked for delete by the catch.
             try
             {
                 // No lower clamp; health can go well below zero, which still counts as dead.
@@ -335,8 +335,7 @@ namespace StarterGame2D
                     //clone objects
                     if ( _clonedOnDestruction != null )
                     {
-                        // Needs the template to carry an FSBodyComponent; CloneObjects sets its
-                        // velocity without a null check.
+                        // A template without an FSBodyComponent is placed but not set moving.
                         CloneObjects();
                     }
                     //clone second objects
@@ -455,6 +454,8 @@ namespace StarterGame2D
             catch ( Exception e )
             {
                 Console.WriteLine( "Got here" );
+                if ( _dead )
+                    Owner.MarkForDelete = true;
             }
         }
 
@@ -490,7 +491,8 @@ namespace StarterGame2D
 
                 FSBodyComponent cloneBody = clone.Components.FindComponent<FSBodyComponent>();
                 // Each velocity component is NextDouble()*20 - 10, i.e. within [-10, 10).
-                cloneBody.LinearVelocity = new Vector2( (float)( _random.NextDouble() * Math.Abs( 20 ) - 10.0 ), (float)( _random.NextDouble() * Math.Abs( 20 ) - 10.0 ) );
+                if ( cloneBody != null )
+                    cloneBody.LinearVelocity = new Vector2( (float)( _random.NextDouble() * Math.Abs( 20 ) - 10.0 ), (float)( _random.NextDouble() * Math.Abs( 20 ) - 10.0 ) );
 
                 string areaShape = "Rectangle";
 
@@ -560,7 +562,8 @@ namespace StarterGame2D
                 clone.Name = Owner.Name + "Clone" + i;
 
                 FSBodyComponent cloneBody = clone.Components.FindComponent<FSBodyComponent>();
-                cloneBody.LinearVelocity = new Vector2( (float)( _random.NextDouble() * Math.Abs( 20 ) - 10.0 ), (float)( _random.NextDouble() * Math.Abs( 20 ) - 10.0 ) );
+                if ( cloneBody != null )
+                    cloneBody.LinearVelocity = new Vector2( (float)( _random.NextDouble() * Math.Abs( 20 ) - 10.0 ), (float)( _random.NextDouble() * Math.Abs( 20 ) - 10.0 ) );
 
                 string areaShape = "Rectangle";
 

@@ -16,8 +16,8 @@ using GarageGames.Torque.FarseerEngine;
 namespace StarterGame2D
 {
 /// <summary>
-/// Makes the owner bob when Float is set and spawns clones of SpawnTemplate at random intervals. It
-/// must be registered on a T2DSceneObject.
+/// Makes the owner bob when Float is set and spawns clones of SpawnTemplate at random intervals
+/// (only once with SpawnOnce, none with SpawnEnabled off). It must be registered on a T2DSceneObject.
 /// </summary>
 [TorqueXmlSchemaType]
 public class FloatComponent : TorqueComponent, ITickObject
@@ -56,8 +56,8 @@ public class FloatComponent : TorqueComponent, ITickObject
     private bool _useRandomStartup = true;
     private bool _spawnOnce = true;
     private float _nextSpawn;
-    private float _minSpawnTime = 0.5f;
-    private float _maxSpawnTime = 0.5f;
+    private float _minSpawnTime = 500f;
+    private float _maxSpawnTime = 500f;
     private T2DSceneObject _spawnTemplate;
 
 
@@ -175,11 +175,12 @@ public class FloatComponent : TorqueComponent, ITickObject
             }
 
             // Adds dt * 1000 per tick, e.g. dt 0.016 adds 16. _nextSpawn starts at 0, so the first
-            // unpaused tick always spawns.
+            // unpaused tick spawns while spawning is enabled; a spawn-once component then stops.
             _currentTime += dt * 1000;
-            if (_currentTime >= _nextSpawn)
+            if (_spawnEnabled && _currentTime >= _nextSpawn)
             {
                 DoSpawn();
+                _spawnEnabled = !_spawnOnce;
    
                 // spacing
                 if (_maxSpawnTime < _minSpawnTime)
@@ -191,7 +192,7 @@ public class FloatComponent : TorqueComponent, ITickObject
                 if (_nextSpawn < 0)
                     _nextSpawn = 0;
                 // The next spawn is measured from now, so at most one clone spawns per tick. With
-                // the default Min and Max of 0.5 and 16 added per tick, every tick spawns.
+                // the default Min and Max of 500, a clone spawns every half second.
                 _nextSpawn += _currentTime;
             }       
         }

@@ -147,7 +147,7 @@ namespace StarterGame2D
 
                     // Buttons 1 and 4 are bound in _SetupInputMap. Space on the keyboard also maps
                     // to button 1.
-                    if ( move.Buttons[1].Pushed | move.Buttons[4].Pushed )
+                    if ( move != null && ( move.Buttons[1].Pushed | move.Buttons[4].Pushed ) )
                     {
                         // "Player" must exist in the object database. A failed lookup throws on
                         // the first use below and is caught.

@@ -94,8 +94,8 @@ namespace StarterGame2D
     private bool _useRandomStartup = true;
     private bool _spawnOnce = true;
 
-    private float _minSpawnTime = 0.5f;
-    private float _maxSpawnTime = 0.5f;
+    private float _minSpawnTime = 500f;
+    private float _maxSpawnTime = 500f;
 
     /// <summary>
     /// The template for the object we'll spawn.
@@ -216,14 +216,16 @@ namespace StarterGame2D
             SceneObject.Physics.VelocityY = _bobVelocityUp;
         }
 
-        // dt is scaled by 1000 to match spawn times. With the defaults of 0.5, a spawn is due
-        // every 0.5 units of dt*1000.
+        // dt is scaled by 1000 to match spawn times in milliseconds. With the defaults of 500, a
+        // spawn is due every half second.
         _currentTime += dt * 1000;
 
         //Check and see if its my turn to spawn a new object in.
-        if (_currentTime >= _nextSpawn)
+        if (_spawnEnabled && _currentTime >= _nextSpawn)
         {
           DoSpawn();
+          // A spawn-once component stops after its first spawn.
+          _spawnEnabled = !_spawnOnce;
 
           //Ohh this is fun, lets spawn objects every couple secondss.
           if (_maxSpawnTime < _minSpawnTime)

@@ -56,10 +56,13 @@ namespace StarterGame2D
         {
             // The elapsed time is measured on GameState.GameTimer and must strictly exceed the
             // length. For example, registering at 12.0 with a length of 3 fires on the first tick
-            // after the timer passes 15.0.
+            // after the timer passes 15.0. It happens once, as the owner may stay in place.
             if (_timedTranform && 
                 ((Game.Instance.GameState.GameTimer - _starTime) > _tranformInTime))
+            {
+                _timedTranform = false;
                 Transform();
+            }
             
         }
 

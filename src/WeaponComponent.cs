@@ -176,9 +176,12 @@ namespace StarterGame2D
             // before that, so the first collision test already uses it.
             TorqueObjectDatabase.Instance.Register(bullet);
  
-            // New wave and sound banks are loaded on every shot.
-            _waveBank = new WaveBank(Game.Instance.Engine.SFXDevice, @"data\sounds\Win\Wave Bank.xwb");
-            _soundBank = new SoundBank(Game.Instance.Engine.SFXDevice, @"data\sounds\Win\Sound Bank.xsb");
+            // The wave and sound banks are loaded on the first shot and kept for later ones.
+            if (_soundBank == null)
+            {
+                _waveBank = new WaveBank(Game.Instance.Engine.SFXDevice, @"data\sounds\Win\Wave Bank.xwb");
+                _soundBank = new SoundBank(Game.Instance.Engine.SFXDevice, @"data\sounds\Win\Sound Bank.xsb");
+            }
             _30_ot_6 = _soundBank.GetCue("30_ot_6_deer_hunter_01");
             if (_30_ot_6.IsPlaying == false)
                 _30_ot_6.Play();
@@ -209,8 +212,7 @@ namespace StarterGame2D
 
         #region CopyTo
         /// <summary>
-        /// Direction and Flip have no getters and are not copied, so copies start with the default
-        /// direction and no flip.
+        /// Direction and Flip have no getters, so their fields are copied directly.
         /// </summary>
         public override void CopyTo(TorqueComponent obj)
         {
@@ -222,6 +224,8 @@ namespace StarterGame2D
             weapon.ShotSpeed = ShotSpeed;
             weapon.ProjectileTemplate = ProjectileTemplate;
             weapon.FireWeaponEventName = FireWeaponEventName;
+            weapon._direction = _direction;
+            weapon._flip = _flip;
         }
         #endregion
 
@@ -246,6 +250,8 @@ namespace StarterGame2D
 
         protected override void _OnUnregister()
         {
+            // Stop listening, so later fire events no longer reach this weapon.
+            TorqueEventManager.Instance.MgrSilenceEvents<string>(_fireweaponEvent, FireEventHandler, null);
             base._OnUnregister();
         }
 
@@ -263,11 +269,11 @@ namespace StarterGame2D
         /// <param name="ProjectileTemplateName">the weapon's ProjectiTemplateName (string data)</param>
         protected void FireEventHandler(string eventName, string ProjectileTemplateName)
         {
-            // A null payload keeps the current template, and a name that is found replaces it for
-            // this and all later shots.
+            // A null payload or a name that is not found keeps the current template, and a name
+            // that is found replaces it for this and all later shots.
             if (ProjectileTemplateName != null)
             {
-                this.ProjectileTemplate = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(ProjectileTemplateName);
+                this.ProjectileTemplate = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(ProjectileTemplateName) ?? this.ProjectileTemplate;
             }
             FireWeapon();
         }

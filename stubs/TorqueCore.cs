@@ -290,6 +290,13 @@ namespace GarageGames.Torque.Core
             list.Add(handler);
         }
 
+        public void MgrSilenceEvents<T>(TorqueEvent<T> ev, TorqueEventDelegate<T> handler, object data)
+        {
+            List<Delegate> list;
+            if (_listeners.TryGetValue(ev.Name, out list))
+                list.Remove(handler);
+        }
+
         public void MgrPostEvent<T>(TorqueEvent<T> ev, T data)
         {
             List<Delegate> list;

@@ -98,7 +98,7 @@ namespace StarterGame2D.Tests
                     new FloatComponent { Float = true, StartTimeOffset = 500, DistanceLimit = 5, BobVelocityUp = -10, BobVelocityDown = 5 });
                 T2DStaticSprite bubble = Obj(new T2DStaticSprite(), "Bubble", 0, 0, new DistanceLimitComponent { DistanceLimit = 20 });
                 bubble.Physics.VelocityY = -30;
-                Add(new T2DStaticSprite(), "Vent", 200, 50, new FloatComponent { SpawnTemplate = bubble, MinSpawnTime = 400, MaxSpawnTime = 600 });
+                Add(new T2DStaticSprite(), "Vent", 200, 50, new FloatComponent { SpawnTemplate = bubble, MinSpawnTime = 400, MaxSpawnTime = 600, SpawnOnce = false });
                 before = Game.Instance.MusicCue;
                 Add(new T2DStaticSprite(), "Jukebox", 0, 0, new SoundEffectComponent { SoundEffect = "level2", MainMusic = true });
             });
@@ -132,6 +132,37 @@ namespace StarterGame2D.Tests
             Assert.InRange(bubbles.Count, 4, 8);
             Assert.InRange(lowest, 5f, 6f);
             Assert.True(rose);
+        }
+
+        private static int Count(string name)
+        {
+            return TorqueObjectDatabase.Instance.FindRegisteredObjects<T2DSceneObject>().Count(o => o.Name == name);
+        }
+
+        /// <summary>Float and pig spawners: once (the default), not at all, or every 500 ms by default.</summary>
+        [Fact]
+        public void SpawnersSpawnOnceNotAtAllOrEveryHalfSecondAsTheirFlagsSay()
+        {
+            Level(() =>
+            {
+                Add(new T2DStaticSprite(), "FloatOnce", 0, 0, new FloatComponent { SpawnTemplate = Obj(new T2DStaticSprite(), "FloatOnceShot", 0, 0) });
+                Add(new T2DStaticSprite(), "FloatOff", 0, 0, new FloatComponent { SpawnTemplate = Obj(new T2DStaticSprite(), "FloatOffShot", 0, 0), SpawnEnabled = false });
+                Add(new T2DStaticSprite(), "FloatOn", 0, 0, new FloatComponent { SpawnTemplate = Obj(new T2DStaticSprite(), "FloatOnShot", 0, 0), SpawnOnce = false });
+                Add(new T2DStaticSprite(), "PigOnce", 0, 0, new FSBodyComponent { IsStatic = true },
+                    new PigComponent { SpawnTemplate = Obj(new T2DStaticSprite(), "PigOnceShot", 0, 0) });
+                Add(new T2DStaticSprite(), "PigOff", 0, 0, new FSBodyComponent { IsStatic = true },
+                    new PigComponent { SpawnTemplate = Obj(new T2DStaticSprite(), "PigOffShot", 0, 0), SpawnEnabled = false });
+                Add(new T2DStaticSprite(), "PigOn", 0, 0, new FSBodyComponent { IsStatic = true },
+                    new PigComponent { SpawnTemplate = Obj(new T2DStaticSprite(), "PigOnShot", 0, 0), SpawnOnce = false });
+            });
+
+            GameFixture.Step(2000);
+            foreach (string kind in new[] { "Float", "Pig" })
+            {
+                Assert.Equal(1, Count(kind + "OnceShot"));
+                Assert.Equal(0, Count(kind + "OffShot"));
+                Assert.InRange(Count(kind + "OnShot"), 4, 5);
+            }
         }
 
         [Theory]
@@ -222,6 +253,19 @@ namespace StarterGame2D.Tests
             GameFixture.Step(400);
             Assert.False(egg.IsRegistered);
             Assert.Equal(new Vector2(0, 200), Find("Chick").Position);
+        }
+
+        [Fact]
+        public void ATimedTransformWithOnlyAnEffectHappensOnce()
+        {
+            Level(() => Add(new T2DStaticSprite(), "Alarm", 0, 0, new TransformerComponent
+            {
+                TimedTranform = true, TranformLength = 1, TransformEffect = Obj(new T2DParticleEffect(), "Flash", 0, 0), ScorePoints = 10
+            }));
+
+            GameFixture.Step(2000);
+            Assert.Equal(1, Count("Flash"));
+            Assert.Equal(10, State.PlayerLevelScore);
         }
 
         /// <summary>A ball that falls into a warp zone above which the zone's targets lie.</summary>
@@ -487,6 +531,35 @@ namespace StarterGame2D.Tests
             Assert.Equal(100, State.PlayerLevelScore);
         }
 
+        /// <summary>
+        /// Destroyed objects score and go though debris has no body or a bomb fish's fragments
+        /// have none (its blast fails).
+        /// </summary>
+        [Fact]
+        public void DestroyedObjectsWithBodilessDebrisOrFragmentsStillScoreAndGo()
+        {
+            T2DSceneObject bird = null, bomb = null;
+            Level(() =>
+            {
+                Add(Solid(new T2DStaticSprite { Size = new Vector2(100, 10) }), "Water", 0, 120);
+                bird = Obj(new T2DStaticSprite(), "Bird", 0, 100, new FSBodyComponent(), new DestructibleComponent
+                {
+                    Health = 10, MaxHealth = 10, ScorePoints = 100, CloneOnDestruction = Obj(new T2DStaticSprite(), "Feather", 0, 0), NumberToClone = 2
+                });
+                bird.Collision.ResolveCollision = ColliderActionComponent.KillBird;
+                Reg(bird);
+                bomb = Obj(new T2DStaticSprite(), "Bomb", 30, 100, new FSBodyComponent(), new FSGeomComponent(),
+                    new DestructibleComponent { Health = 10, MaxHealth = 10, ScorePoints = 50 },
+                    new AngryBirdComponent { BombBird = true, SuperSound = "", BombMaterial = Obj(new T2DStaticSprite(), "Shrapnel", 0, 0) });
+                bomb.Collision.ResolveCollision = ColliderActionComponent.KillBird;
+                Reg(bomb);
+            });
+
+            Assert.True(StepUntil(() => !bird.IsRegistered && !bomb.IsRegistered, 2000));
+            Assert.Equal(150, State.PlayerLevelScore);
+            Assert.NotNull(Find("BirdClone1"));
+        }
+
         // ---------------------------------------------------------------- J24
 
         [Fact]
@@ -607,6 +680,34 @@ namespace StarterGame2D.Tests
             GameFixture.Step(1000);
             Assert.False(deer.Owner.IsRegistered);
             Assert.Equal(100, State.PlayerLevelScore);
+        }
+
+        /// <summary>
+        /// A weapon spawned from a flipped template fires flipped shots, keeps its own shot when the
+        /// event names no object, and hears no fire event once removed.
+        /// </summary>
+        [Fact]
+        public void ASpawnedFlippedWeaponKeepsItsShotForAnUnknownNameAndStopsFiringOnceRemoved()
+        {
+            Level(() =>
+            {
+                T2DStaticSprite archer = Obj(new T2DStaticSprite(), "Archer", 0, 0, new WeaponComponent
+                {
+                    ProjectileTemplate = Obj(new T2DStaticSprite(), "Dart", 0, 0), FireWeaponEventName = "FireWeapon", Flip = true
+                });
+                Add(new T2DStaticSprite(), "Tent", 0, 0, new FloatComponent { SpawnTemplate = archer });
+            });
+            Game.Instance.Tick();
+
+            TorqueEvent<string> fire = new TorqueEvent<string>("FireWeapon");
+            TorqueEventManager.Instance.MgrPostEvent(fire, "NoSuchShot");
+            Assert.Equal(1, Count("Dart"));
+            Assert.True(Find("Dart").FlipX);
+
+            Find("Archer").MarkForDelete = true;
+            Game.Instance.Tick();
+            TorqueEventManager.Instance.MgrPostEvent(fire, null);
+            Assert.Equal(1, Count("Dart"));
         }
     }
 }

@@ -106,6 +106,28 @@ namespace StarterGame2D.Tests
             Assert.False(scene.Fish[0].IsRegistered);
         }
 
+        /// <summary>
+        /// A cat that destroys on impact rests on the ground, which has no destructible, and
+        /// destroys the fish that hits it.
+        /// </summary>
+        [Fact]
+        public void ACatThatDestroysOnImpactRestsOnTheGroundAndDestroysTheFishThatHitsIt()
+        {
+            GameFixture.ToTitle();
+            LevelScene scene = new LevelScene { NumOfFish = 1, LevelSpeedVariance = 3 }.Install();
+            Game.Instance.NextLevel(1);
+            scene.Cats[0].Components.FindComponent<DestructibleComponent>().DestroyOnImpact = true;
+            scene.Cats[0].Position = new Vector2(35, 35);
+            scene.Cannon.Position = new Vector2(0, 33);
+            scene.Cannon.Rotation = 0;
+            GameFixture.Step(500);
+
+            GameFixture.Tap(Pad, A);
+            GameFixture.Step(1000);
+            Assert.True(scene.Cats[0].IsRegistered);
+            Assert.False(scene.Fish[0].IsRegistered);
+        }
+
         [Theory]
         [InlineData("WoodPecker")]
         [InlineData("BombBird")]
@@ -179,6 +201,45 @@ namespace StarterGame2D.Tests
                     Assert.Equal(5, fish.Components.FindComponent<FSBodyComponent>().Mass);
                     Assert.Same(kirby, fish.AnimationData);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// A cat fish whose removal falls due while the window is inactive (play paused, time
+        /// running) is removed after play resumes.
+        /// </summary>
+        [Fact]
+        public void ACatFishDueWhilePlayIsPausedGoesAfterItResumes()
+        {
+            LevelScene scene = StartLevel(1);
+            T2DAnimatedSprite fish = scene.Fish[0];
+            AngryBirdComponent bird = fish.Components.FindComponent<AngryBirdComponent>();
+            bird.CatFish = true;
+            bird.BlackHoleDistance = 1000;
+            TorqueObjectDatabase.Instance.Register(new T2DAnimatedSprite { Name = "Player" });
+            T2DSceneObject rules = new T2DSceneObject { Name = "Rules" };
+            rules.Components.AddComponent(new GameComponent());
+            TorqueObjectDatabase.Instance.Register(rules);
+            try
+            {
+                GameFixture.Tap(Pad, A);
+                GameFixture.Step(300);
+                GameFixture.Tap(Pad, Y);
+                GameFixture.Step(1000);
+                Game.Instance.IsActive = false;
+                GameFixture.Step(3000);
+                Assert.True(Game.Instance.GameState.Paused);
+                Assert.True(fish.IsRegistered);
+
+                Game.Instance.IsActive = true;
+                GameFixture.Step(3000);
+                Assert.False(Game.Instance.GameState.Paused);
+                Assert.False(fish.IsRegistered);
+            }
+            finally
+            {
+                Game.Instance.IsActive = true;
+                Game.Instance.GameState.GuidePaused = false;
             }
         }
 
