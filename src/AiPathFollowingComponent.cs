@@ -186,10 +186,9 @@ namespace StarterGame2D
                     _targetObject = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(pathNodeName);
                 }
 
-                // Set even if the lookup failed; the next tick then reads _targetObject.Position,
-                // so a null target throws there. A reversing path needs at least two consecutive
-                // nodes.
-                _destinationReached = false;
+                // A failed lookup (a single-node path that reverses) leaves the flag set, so the
+                // next tick picks a node again instead of reading a null target's position.
+                _destinationReached = _targetObject == null;
             }
             else
             {

@@ -65,7 +65,7 @@ namespace StarterGame2D
     public T2DSceneObject PlayOtherObjAnim
     {
       get { return _otherObject; }
-      set { _otherObject = value; }
+      set { _otherObject = value; _otherAnimation = value as T2DAnimatedSprite; }
     }
 
     /// <summary>
@@ -144,7 +144,7 @@ namespace StarterGame2D
     }
     /// <summary>
     /// This is called by the game-time schedule after the delay. It is only scheduled when an other
-    /// object is set.
+    /// object that is an animated sprite is set.
     /// </summary>
     public void TimePlayAnimation(object sender, ScheduledEventArguments scheduleEventArguments)
     {
@@ -175,12 +175,12 @@ namespace StarterGame2D
 
       // The delay is in seconds and the schedule takes milliseconds, so 1.5 becomes 1500. The
       // fraction below a millisecond is truncated.
-      if (_otherTimeDelaySeconds > 0 & _otherObject != null)
+      if (_otherTimeDelaySeconds > 0 & _otherAnimation != null)
         Game.Instance.Engine.GameTimeSchedule.Schedule((int)(_otherTimeDelaySeconds * 1000), new ScheduledEventDelegate(TimePlayAnimation));
       else
       {
         //---------------- Other Object Animation
-        if (_otherObject != null && !_otherAnimation.IsAnimationPlaying)
+        if (_otherAnimation != null && !_otherAnimation.IsAnimationPlaying)
         {
           _otherAnimation.PlayAnimation();
           if (_otherSoundEffect != null & _otherSoundEffect != "")
@@ -197,18 +197,18 @@ namespace StarterGame2D
       if (!base._OnRegister(owner))
         return false;
 
-      // This component can only be attached to T2DSceneObjects.
-      if (!(owner is T2DSceneObject))
+      // This component can only be attached to T2DAnimatedSprites.
+      if (!(owner is T2DAnimatedSprite))
         return false;
     
 
       _sceneObject = owner as T2DSceneObject;
-      // The calls on _animation assume the owner is an animated sprite. After this the owner is
-      // paused, so it only plays when PlayAnimation is called.
+      // The owner is an animated sprite, checked above. After this the owner is paused, so it only
+      // plays when PlayAnimation is called.
       _animation = _sceneObject as T2DAnimatedSprite;
 
-      // The other object's animation is resolved only here. Setting PlayOtherObjAnim after
-      // registration leaves _otherAnimation unchanged.
+      // The other object's animation is also resolved when PlayOtherObjAnim is set, so setting it
+      // after registration takes effect.
       if(_otherObject != null)
         _otherAnimation = _otherObject as T2DAnimatedSprite;
 

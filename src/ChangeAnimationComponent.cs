@@ -246,8 +246,9 @@ namespace StarterGame2D
     protected override bool _OnRegister(TorqueObject owner)
     {
       // Owners that are not scene objects are rejected, because SceneObject is cast from Owner
-      // throughout.
-      if (!base._OnRegister(owner) || !(owner is T2DSceneObject))
+      // throughout. An untimed change waits on the owner's animation, so it needs an animated
+      // sprite.
+      if (!base._OnRegister(owner) || !(owner is T2DSceneObject) || (!_timedChangeAnim && !(owner is T2DAnimatedSprite)))
       {
         return false;
       }

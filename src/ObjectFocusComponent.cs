@@ -60,7 +60,9 @@ namespace StarterGame2D
             if (_enabled && _activate )
             {
                  
-                // The position is refreshed every tick so the object follows the camera.
+                // The position is refreshed every tick so the object follows the camera. A camera
+                // registered after this object is looked up again here.
+                if (_camera == null) _camera = TorqueObjectDatabase.Instance.FindObject<T2DSceneCamera>(_cameraName);
                 SceneObject.Position = _camera.Position + _position;
 
                 if (!_beginDisplyTimer)
@@ -88,8 +90,11 @@ namespace StarterGame2D
                         {
                             SceneObject.VisibilityLevel = 0.0f;
                             // Deactivation comes only after visibility reaches zero, and
-                            // unregistering happens only when UnregisterOnFadeOut is set.
+                            // unregistering happens only when UnregisterOnFadeOut is set. The fade
+                            // and hold start over when Activate is set again.
                             _activate = false;
+                            _beginDisplyTimer = false;
+                            _currentTime = 0;
                             if (_unregister) TorqueObjectDatabase.Instance.Unregister(SceneObject);
                         }
                         else
@@ -114,6 +119,17 @@ namespace StarterGame2D
         public override void CopyTo(TorqueComponent obj)
         {
             base.CopyTo(obj);
+
+            // A clone of a template keeps the template's settings; its fade starts fresh.
+            ObjectFocusComponent component = (ObjectFocusComponent)obj;
+            component.Activate = Activate;
+            component.CameraName = CameraName;
+            component.Position = Position;
+            component.DisplayTime = DisplayTime;
+            component.FadeInSpeed = FadeInSpeed;
+            component.FadeOutSpeed = FadeOutSpeed;
+            component.UnregisterOnFadeOut = UnregisterOnFadeOut;
+            component.Enable = Enable;
         }
         #endregion
 
@@ -127,16 +143,20 @@ namespace StarterGame2D
                 return false;
 
             _camera = TorqueObjectDatabase.Instance.FindObject<T2DSceneCamera>(_cameraName);
-            // The material is taken from whichever sprite type the owner is. Translucency and
-            // colour blending are turned on so partial VisibilityLevel values show as a fade.
+            // The material is taken from whichever sprite type the owner is; other owners have
+            // none. Translucency and colour blending are turned on so partial VisibilityLevel
+            // values show as a fade.
             if (SceneObject is T2DStaticSprite)
                 _material = (SimpleMaterial)((T2DStaticSprite)SceneObject).Material;
             if (SceneObject is T2DAnimatedSprite)
                 _material = (SimpleMaterial)((T2DAnimatedSprite)SceneObject).AnimationData.Material;
             if (SceneObject is T2DScroller)
                 _material = (SimpleMaterial)((T2DScroller)SceneObject).Material;
-            _material.IsTranslucent = true;
-            _material.IsColorBlended = true;
+            if (_material != null)
+            {
+                _material.IsTranslucent = true;
+                _material.IsColorBlended = true;
+            }
 
             // The object starts fully invisible so the first activation fades in from zero.
             SceneObject.VisibilityLevel = 0.0f;

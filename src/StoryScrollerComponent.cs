@@ -102,12 +102,11 @@ namespace StarterGame2D
 
         protected override bool _OnRegister(TorqueObject owner)
         {
-            // -- Make sure we get a scene object
-            if (base._OnRegister(owner) == false || ((owner as T2DSceneObject) == null))
+            // -- Make sure we get a scroller
+            if (base._OnRegister(owner) == false || ((owner as T2DScroller) == null))
                 return false;
 
-            // Only a T2DSceneObject is checked for above; if the owner is not a T2DScroller,
-            // _scroller is null and the accesses below and in ProcessTick throw.
+            // The owner was checked above to be a T2DScroller, so _scroller is never null.
             _scroller = Owner as T2DScroller;
 
             // The offset is reset to 0 so each register starts scrolling from the start toward

@@ -102,10 +102,9 @@ namespace StarterGame2D
         {
             if (_isFadingOut)
             {
-                // Each tick moves visibility by FadeSeconds / 1000, so the default 1.0 changes it
-                // by 0.001 per tick. A larger FadeSeconds gives a faster fade. StartOpacity and
-                // EndOpacity are not read here.
-                SceneObject.VisibilityLevel -= (_fadeSeconds / 1000);
+                // Each tick moves visibility by dt / FadeSeconds, so a full fade lasts FadeSeconds.
+                // StartOpacity and EndOpacity are not read here.
+                SceneObject.VisibilityLevel -= (dt / _fadeSeconds);
                 // Only deletes when RemoveOnFadeout is set. Otherwise the object stays with
                 // visibility still being lowered on every tick.
                 if (SceneObject.VisibilityLevel <= 0 && _removeOnFadeout)
@@ -116,7 +115,7 @@ namespace StarterGame2D
             else if (_isFadingIn)
             {
                 // Nothing stops the fade-in, so visibility keeps rising past 1 on later ticks.
-                SceneObject.VisibilityLevel += (_fadeSeconds / 1000);
+                SceneObject.VisibilityLevel += (dt / _fadeSeconds);
             }
         }
 
@@ -179,7 +178,7 @@ namespace StarterGame2D
             if (SceneObject is T2DScroller) m = (LightingMaterial)((T2DScroller)SceneObject).Material;
 
             // The material has to be translucent for a VisibilityLevel below 1 to show as a fade.
-            m.IsTranslucent = true;
+            if (m != null) m.IsTranslucent = true;
 
              // Starting on creation goes through FadeOut, so StartOpacity and EndOpacity are reset
              // to 1 and 0.

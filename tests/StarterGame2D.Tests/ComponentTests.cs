@@ -393,13 +393,13 @@ namespace StarterGame2D.Tests
             Level(() =>
             {
                 debris = Add(new T2DStaticSprite { Material = new LightingMaterial() }, "Debris", 0, 0,
-                    new T2DFadeoutComponentLighted { FadeOutOnCreate = true, FadeSeconds = 25, RemoveOnFadeout = true });
+                    new T2DFadeoutComponentLighted { FadeOutOnCreate = true, FadeSeconds = 0.5f, RemoveOnFadeout = true });
                 ghost = Add(new T2DStaticSprite { Material = new LightingMaterial() }, "Ghost", 20, 0,
-                    new T2DFadeoutComponentLighted { FadeOutOnCreate = true, FadeSeconds = 25 });
+                    new T2DFadeoutComponentLighted { FadeOutOnCreate = true, FadeSeconds = 0.5f });
             });
 
             Assert.True(debris.Material.IsTranslucent);
-            GameFixture.Step(333);
+            GameFixture.Step(250);
             Assert.Equal(0.5f, debris.VisibilityLevel, 3);
             GameFixture.Step(1000);
             Assert.False(debris.IsRegistered);
@@ -607,6 +607,99 @@ namespace StarterGame2D.Tests
             GameFixture.Step(1000);
             Assert.False(deer.Owner.IsRegistered);
             Assert.Equal(100, State.PlayerLevelScore);
+        }
+
+        // ---------------------------------------------------------------- J23: objects of other kinds
+
+        [Fact]
+        public void AnimationsOnlyPlayOtherObjectsThatAnimateIncludingOnesSetAfterRegistration()
+        {
+            T2DAnimatedSprite bell = null, chime = null, drum = null, lamp = null;
+            T2DAnimatedSprite Struck(string name, float y, AnimationComponent component)
+            {
+                T2DAnimatedSprite sprite = Obj(new T2DAnimatedSprite(), name, 0, y, component);
+                sprite.Collision.OnCollision = ColliderActionComponent.PlayMyAnimation;
+                Reg(sprite);
+                Reg(Mover(name + "Ball", -20, y, 30, 0));
+                return sprite;
+            }
+            Level(() =>
+            {
+                T2DStaticSprite post = Add(new T2DStaticSprite(), "Post", 50, 0);
+                Add(new T2DStaticSprite(), "Sign", 50, 300, new AnimationComponent { PlayMyAnimation = true });
+                lamp = Add(new T2DAnimatedSprite(), "Lamp", 50, 200);
+                bell = Struck("Bell", 0, new AnimationComponent { PlayMyAnimation = true, PlayOtherObjAnim = post });
+                chime = Struck("Chime", 100, new AnimationComponent { PlayMyAnimation = true, PlayOtherObjAnim = post, OtherDelaySeconds = 0.5f });
+                drum = Struck("Drum", 200, new AnimationComponent { PlayMyAnimation = true });
+            });
+            drum.Components.FindComponent<AnimationComponent>().PlayOtherObjAnim = lamp;
+
+            Assert.True(StepUntil(() => bell.IsAnimationPlaying, 1000));
+            Assert.True(chime.IsAnimationPlaying);
+            Assert.True(drum.IsAnimationPlaying);
+            Assert.True(lamp.IsAnimationPlaying);
+            // The chime's delay passes with nothing scheduled for the post.
+            GameFixture.Step(600);
+        }
+
+        [Fact]
+        public void UntimedAnimationChangeOnAnObjectThatDoesNotAnimateChangesNothing()
+        {
+            T2DSceneObject rock = null;
+            Level(() => rock = Add(new T2DStaticSprite(), "Rock", 0, 0,
+                new ChangeAnimationComponent { ChangeAnimationTemplate = Obj(new T2DStaticSprite(), "Rubble", 0, 0), RemoveWhenFinished = true }));
+
+            GameFixture.Step(500);
+            Assert.True(rock.IsRegistered);
+            Assert.Null(Find("Rubble"));
+        }
+
+        [Fact]
+        public void FadeOutOnCreateRemovesAnObjectWithoutASpriteMaterial()
+        {
+            T2DSceneObject dust = null;
+            Level(() => dust = Add(new T2DParticleEffect(), "Dust", 0, 0,
+                new T2DFadeoutComponentLighted { FadeOutOnCreate = true, FadeSeconds = 0.5f, RemoveOnFadeout = true }));
+
+            Assert.True(StepUntil(() => !dust.IsRegistered, 1000));
+        }
+
+        [Fact]
+        public void FocusShowsAnObjectWithoutASpriteMaterialAgainEachTimeItsTriggerIsEntered()
+        {
+            T2DSceneObject label = null, zone = null;
+            Level(() =>
+            {
+                Add(new T2DSceneCamera(), "Camera", 0, 0);
+                label = Add(Solid(new T2DSceneObject()), "Label", 100, 0,
+                    new ObjectFocusComponent { CameraName = "Camera", Position = new Vector2(0, -20), DisplayTime = 1, FadeInSpeed = 2, FadeOutSpeed = 2 });
+                zone = Add(new T2DSceneObject(), "FocusZone", 100, 0, new T2DTriggerComponent { OnEnter = ColliderActionComponent.ShowObjectFocus });
+            });
+
+            for (int shown = 0; shown < 2; shown++)
+            {
+                Assert.True(StepUntil(() => label.VisibilityLevel == 1f, 1000));
+                Assert.True(StepUntil(() => label.VisibilityLevel == 0f, 3000));
+                zone.Position = label.Position;
+            }
+        }
+
+        [Fact]
+        public void ASpawnedFocusObjectKeepsItsTemplatesSettings()
+        {
+            Level(() =>
+            {
+                Add(new T2DSceneCamera(), "Camera", 30, 0);
+                T2DStaticSprite banner = Obj(new T2DStaticSprite(), "Banner", 0, 0,
+                    new ObjectFocusComponent { Activate = true, CameraName = "Camera", Position = new Vector2(0, -20), DisplayTime = 1, FadeInSpeed = 2, FadeOutSpeed = 2 });
+                Add(new T2DStaticSprite(), "Fuse", 100, 0,
+                    new ChangeAnimationComponent { TimedChangeAnim = true, ChangeTimeLength = 0.5f, ChangeAnimationTemplate = banner });
+            });
+
+            GameFixture.Step(600);
+            T2DSceneObject spawned = Find("Banner");
+            Assert.Equal(new Vector2(30, -20), spawned.Position);
+            Assert.True(StepUntil(() => spawned.VisibilityLevel == 1f, 1000));
         }
     }
 }
