@@ -134,11 +134,6 @@ namespace StarterGame2D.Tests
             Assert.True(rose);
         }
 
-        private static int Count(string name)
-        {
-            return TorqueObjectDatabase.Instance.FindRegisteredObjects<T2DSceneObject>().Count(o => o.Name == name);
-        }
-
         /// <summary>Float and pig spawners: once (the default), not at all, or every 500 ms by default.</summary>
         [Fact]
         public void SpawnersSpawnOnceNotAtAllOrEveryHalfSecondAsTheirFlagsSay()
@@ -159,9 +154,9 @@ namespace StarterGame2D.Tests
             GameFixture.Step(2000);
             foreach (string kind in new[] { "Float", "Pig" })
             {
-                Assert.Equal(1, Count(kind + "OnceShot"));
-                Assert.Equal(0, Count(kind + "OffShot"));
-                Assert.InRange(Count(kind + "OnShot"), 4, 5);
+                Assert.Equal(1, GameFixture.Count(kind + "OnceShot"));
+                Assert.Equal(0, GameFixture.Count(kind + "OffShot"));
+                Assert.InRange(GameFixture.Count(kind + "OnShot"), 4, 5);
             }
         }
 
@@ -264,7 +259,7 @@ namespace StarterGame2D.Tests
             }));
 
             GameFixture.Step(2000);
-            Assert.Equal(1, Count("Flash"));
+            Assert.Equal(1, GameFixture.Count("Flash"));
             Assert.Equal(10, State.PlayerLevelScore);
         }
 
@@ -701,13 +696,13 @@ namespace StarterGame2D.Tests
 
             TorqueEvent<string> fire = new TorqueEvent<string>("FireWeapon");
             TorqueEventManager.Instance.MgrPostEvent(fire, "NoSuchShot");
-            Assert.Equal(1, Count("Dart"));
+            Assert.Equal(1, GameFixture.Count("Dart"));
             Assert.True(Find("Dart").FlipX);
 
             Find("Archer").MarkForDelete = true;
             Game.Instance.Tick();
             TorqueEventManager.Instance.MgrPostEvent(fire, null);
-            Assert.Equal(1, Count("Dart"));
+            Assert.Equal(1, GameFixture.Count("Dart"));
         }
 
         // ---------------------------------------------------------------- J23: objects of other kinds

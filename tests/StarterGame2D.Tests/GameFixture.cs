@@ -1,7 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
+using GarageGames.Torque.Core;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.Storage;
+using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
@@ -45,6 +48,12 @@ namespace StarterGame2D.Tests
             Game.Instance.Tick();
             InputManager.Instance.Release(device, code);
             Game.Instance.Tick();
+        }
+
+        /// <summary>How many registered scene objects have the given name.</summary>
+        public static int Count(string name)
+        {
+            return TorqueObjectDatabase.Instance.FindRegisteredObjects<T2DSceneObject>().Count(o => o.Name == name);
         }
 
         /// <summary>Back to the title as the game returns there, with nothing pressed and no scene builder.</summary>

@@ -52,11 +52,6 @@ namespace StarterGame2D.Tests
 
         private static bool Near(Vector2 a, Vector2 b) { return Vector2.Distance(a, b) < 5; }
 
-        private static int Count(string name)
-        {
-            return TorqueObjectDatabase.Instance.FindRegisteredObjects<T2DSceneObject>().Count(o => o.Name == name);
-        }
-
         private static T2DAnimatedSprite Template(string name, bool bird = false)
         {
             T2DAnimatedSprite template = new T2DAnimatedSprite { Name = name };
@@ -168,12 +163,12 @@ namespace StarterGame2D.Tests
                     break;
                 case "BombBird":
                     Assert.Equal(500, Game.Instance.Camera.ShakeMagnitude);
-                    Assert.Equal(8, Count("Fragment"));
-                    Assert.Equal(1, Count("Blast"));
+                    Assert.Equal(8, GameFixture.Count("Fragment"));
+                    Assert.Equal(1, GameFixture.Count("Blast"));
                     Assert.False(fish.IsRegistered);
                     break;
                 case "BlueJay":
-                    Assert.Equal(3, Count("Jay"));
+                    Assert.Equal(3, GameFixture.Count("Jay"));
                     Assert.Equal("Jay", Game.Instance.Camera.MountedTo.Name);
                     Assert.False(fish.IsRegistered);
                     break;

@@ -147,7 +147,7 @@ namespace StarterGame2D.Tests
                 Assert.Equal(Color.Crimson, RowColor(table, 2));
                 Assert.NotEqual(Color.Crimson, RowColor(table, 1));
                 Assert.NotEqual(Color.Crimson, RowColor(table, 3));
-                Assert.Equal("Player Total Score: 700", ((GUIText)table.GetType().GetField("_playerTotalScore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(table)).Text);
+                Assert.Contains(table.FolderObjects.OfType<GUIText>(), t => t.Text == "Player Total Score: 700");
 
                 GameFixture.Tap(GameFixture.Keyboard, (int)Keys.Enter);
                 Assert.EndsWith(FullTitle, Log);
