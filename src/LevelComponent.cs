@@ -592,7 +592,7 @@ namespace StarterGame2D
 
                 // Saves the whole SaveData object under the "playerscore" key, whichever branch
                 // ran.
-                StorageManager.Instance.SaveData((object)Game.Instance.SaveData, "playerscore");
+                StorageManager.Instance.SaveData(Game.Instance.SaveData, "playerscore");
             }
             catch
             {
@@ -914,7 +914,7 @@ namespace StarterGame2D
 
             Game.Instance.GameState.ExitOptionOn = false;
             GuiTutorial _tutorialScreen = new GuiTutorial();
-            _tutorialScreen.Camera = (ISceneCamera)Game.Instance.Camera;
+            _tutorialScreen.Camera = Game.Instance.Camera;
             GUICanvas.Instance.SetContentControl(_tutorialScreen);
         }
 
