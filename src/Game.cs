@@ -439,8 +439,8 @@ public class Game : TorqueGame
 			Instance.SceneLoader.Load("data\\levels\\" + sceneName);
 		}
 
-		GuiPlay tweenControl = new GuiPlay();														//Sets gui to the gui Play version.
-		GUICanvas.Instance.SetContentControl(tweenControl);											//Sets gui to the gui Play version.
+		GuiPlay gui = new GuiPlay();														//Sets gui to the gui Play version.
+		GUICanvas.Instance.SetContentControl(gui);											//Sets gui to the gui Play version.
 
 	}
 
@@ -455,8 +455,8 @@ public class Game : TorqueGame
 		GC.Collect();																		//Collects the garbage.
 		Instance.SceneLoader.Load("data\\levels\\" + _levelName );							//Loads the level based on input from the level select.
 
-		GuiStory tweenControl = new GuiStory();												//Sets gui to the gui Story version.
-		GUICanvas.Instance.SetContentControl(tweenControl);									//Sets gui to the gui Story version.
+		GuiStory gui = new GuiStory();												//Sets gui to the gui Story version.
+		GUICanvas.Instance.SetContentControl(gui);									//Sets gui to the gui Story version.
 
 	}
 
@@ -634,14 +634,14 @@ public class Game : TorqueGame
 
 		if (!Guide.IsTrialMode)
 		{
-			GuiGameOver tweenControl1 = new GuiGameOver();											//Sets gui to the gui GameOver version.
-			GUICanvas.Instance.SetContentControl(tweenControl1);									//Sets gui to the gui GameOver version.
+			GuiGameOver gui = new GuiGameOver();											//Sets gui to the gui GameOver version.
+			GUICanvas.Instance.SetContentControl(gui);									//Sets gui to the gui GameOver version.
 		}
 
 		else
 		{
-			GuiGameOverPurchase tweenControl1 = new GuiGameOverPurchase();							//Sets gui to the gui GameOverPurchase version.
-			GUICanvas.Instance.SetContentControl(tweenControl1);									//Sets gui to the gui GameOverPurchase version.
+			GuiGameOverPurchase gui = new GuiGameOverPurchase();							//Sets gui to the gui GameOverPurchase version.
+			GUICanvas.Instance.SetContentControl(gui);									//Sets gui to the gui GameOverPurchase version.
 		}
 
 
