@@ -617,11 +617,11 @@ namespace StarterGame2D
         /// CameraMovement object, which gets a velocity of 400 toward the target. ProcessTick stops
         /// it within 5 units.
         /// </summary>
-        public void _smoothMoveToTarget(T2DSceneObject _sceneObject)
+        public void _smoothMoveToTarget(T2DSceneObject target)
         {
             try
             {
-                _targetObject = _sceneObject;
+                _targetObject = target;
                 // Targets already within 5 units are skipped, because the stop test in ProcessTick
                 // would end the move at once.
                 if (Vector2.Distance(Game.Instance.Camera.Position, _targetObject.Position) > 5)
