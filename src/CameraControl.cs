@@ -21,11 +21,11 @@ namespace StarterGame2D
 
         T2DSceneObject _cameraMovement = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>( "CameraMovement" );
 
-        float _tempZoom;
-        float _tempUnZoom;
+        float _lastZoom;
+        float _lastUnZoom;
         float _maxZ;
         bool _mounted;
-        float _tempY;
+        float _worldLimitMaxY;
         int i;
 
         public bool Mounted
@@ -66,10 +66,10 @@ namespace StarterGame2D
             _camera = Game.Instance.Camera;
             if ( _camera != null )
             {
-                if ( _zoomOffset + ( _zoomMultiplier * z ) > _tempZoom )
+                if ( _zoomOffset + ( _zoomMultiplier * z ) > _lastZoom )
                 {
                     _camera.Zoom = ( _zoomOffset + ( _zoomMultiplier * z ) );
-                    _tempZoom = _zoomOffset + ( _zoomMultiplier * z );
+                    _lastZoom = _zoomOffset + ( _zoomMultiplier * z );
 
                     if ( z > _maxZ )
                     {
@@ -85,17 +85,17 @@ namespace StarterGame2D
             {
                 // Zooms out by 0.5*z only for a z larger than the last one applied and only while
                 // staying above base; overshooting snaps to base and resets the z memory.
-                if ( ( ( _tempZoom - ( _zoomMultiplier * z ) ) > _zoomOffset ) & ( z > _tempUnZoom ) )
+                if ( ( ( _lastZoom - ( _zoomMultiplier * z ) ) > _zoomOffset ) & ( z > _lastUnZoom ) )
                 {
-                    _camera.Zoom = ( _tempZoom - ( _zoomMultiplier * z ) );
-                    _tempZoom = _tempZoom - ( _zoomMultiplier * z );
-                    _tempUnZoom = z;
+                    _camera.Zoom = ( _lastZoom - ( _zoomMultiplier * z ) );
+                    _lastZoom = _lastZoom - ( _zoomMultiplier * z );
+                    _lastUnZoom = z;
                 }
-                else if ( ( _tempZoom - ( _zoomMultiplier * z ) ) < _zoomOffset )
+                else if ( ( _lastZoom - ( _zoomMultiplier * z ) ) < _zoomOffset )
                 {
                     _camera.Zoom = ( _zoomOffset );
-                    _tempZoom = _zoomOffset;
-                    _tempUnZoom = 0f;
+                    _lastZoom = _zoomOffset;
+                    _lastUnZoom = 0f;
                 }
 
                 // Each call lowers the upper world limit by 10 and fixes its X at 75, until Y
@@ -140,7 +140,7 @@ namespace StarterGame2D
             {
                 _camera.Zoom -= .005f;
             }
-            _tempY = Game.Instance.Camera.CameraWorldLimitMax.Y;
+            _worldLimitMaxY = Game.Instance.Camera.CameraWorldLimitMax.Y;
         }
 
         public void UnMount()
