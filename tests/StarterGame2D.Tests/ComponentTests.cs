@@ -16,7 +16,7 @@ using Xunit;
 namespace StarterGame2D.Tests
 {
     /// <summary>
-    /// J23/J24: scene components do what their code says once a level scene attaches them. Each test
+    /// Scene components do what their code says once a level scene attaches them. Each test
     /// builds what the level's scene would hold and starts it as the game does (Game.NextLevel, trial
     /// level 1), then steps the game.
     /// </summary>
@@ -83,7 +83,7 @@ namespace StarterGame2D.Tests
             return done();
         }
 
-        // ---------------------------------------------------------------- J23
+        // ---------------------------------------------------------------- scene dressing and objects
 
         [Fact]
         public void DressingTurnsBobsSpawnsBubblesThatExpireAndSwitchesTheMusic()
@@ -555,7 +555,7 @@ namespace StarterGame2D.Tests
             Assert.NotNull(Find("BirdClone1"));
         }
 
-        // ---------------------------------------------------------------- J24
+        // ---------------------------------------------------------------- flippers, pause and weapons
 
         [Fact]
         public void FlipperTriggersDriveTheFlippersStartPausesAndBackLeavesForTheMenu()
@@ -705,7 +705,7 @@ namespace StarterGame2D.Tests
             Assert.Equal(1, GameFixture.Count("Dart"));
         }
 
-        // ---------------------------------------------------------------- J23: objects of other kinds
+        // ---------------------------------------------------------------- objects of other kinds
 
         [Fact]
         public void AnimationsOnlyPlayOtherObjectsThatAnimateIncludingOnesSetAfterRegistration()

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace StarterGame2D.Tests
 {
-    /// <summary>Play in a level: losing, spent fish and special moves, pause, camera (J15, J17-J19).</summary>
+    /// <summary>Play in a level: losing, spent fish and special moves, pause, camera.</summary>
     [Collection("Game")]
     public class LevelPlayTests : IDisposable
     {

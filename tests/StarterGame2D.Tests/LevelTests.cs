@@ -78,7 +78,7 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
-        /// J10: the tutorial of a level not seen yet comes 1 s in, once; A closes it, Y restarts,
+        /// The tutorial of a level not seen yet comes 1 s in, once; A closes it, Y restarts,
         /// B goes back to the trial select. Space launches afterwards (the tutorial's keys left with it).
         /// </summary>
         [Theory]
@@ -109,7 +109,7 @@ namespace StarterGame2D.Tests
             });
         }
 
-        /// <summary>J11: arrows and the left stick move the cannon; DPad left and '-' set the power within 0..83.2.</summary>
+        /// <summary>Arrows and the left stick move the cannon; DPad left and '-' set the power within 0..83.2.</summary>
         [Fact]
         public void CannonMovesAndThePowerMeterStaysInRange()
         {
@@ -134,7 +134,7 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
-        /// J12: Space puts fish 1 at the cannon mouth with rotation x power x variance, the cannon
+        /// Space puts fish 1 at the cannon mouth with rotation x power x variance, the cannon
         /// animates and the camera follows; while paused Space only resumes; nothing after the last fish.
         /// </summary>
         [Fact]
@@ -168,7 +168,7 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
-        /// J13: a fast hit takes the cat through its damage stage, the next one kills it: effect,
+        /// A fast hit takes the cat through its damage stage, the next one kills it: effect,
         /// debris, score (shown by GuiPlay), removal. The cannon is low and near the cat so the fish
         /// hits nearly level: a shot to the left hurts like one to the right.
         /// </summary>
@@ -212,7 +212,7 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
-        /// J14: the cat dies to the first fish, both unused fish add their bonus, 20500 beats T-1's
+        /// The cat dies to the first fish, both unused fish add their bonus, 20500 beats T-1's
         /// two-star mark (20000): GuiScore, and TutLevelInfo saved with the high score and stars.
         /// </summary>
         [Fact]
@@ -238,7 +238,7 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
-        /// J16 in the trial, on T-2 (T-7 for the buy screen): GuiScore A goes on, Y replays, B goes
+        /// In the trial, on T-2 (T-7 for the buy screen): GuiScore A goes on, Y replays, B goes
         /// back to the trial select; GuiFail A goes on only when the level was completed before.
         /// </summary>
         [Theory]

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace StarterGame2D.Tests
 {
-    /// <summary>Story (J20), game over and high scores (J21), buy and thank-you screens (J22).</summary>
+    /// <summary>Story, game over and high scores, buy and thank-you screens.</summary>
     [Collection("Game")]
     public class StoryAndPurchaseTests
     {

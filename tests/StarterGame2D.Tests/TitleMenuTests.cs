@@ -111,7 +111,7 @@ namespace StarterGame2D.Tests
             return (SaveData)StorageManager.Instance.ReadData(typeof(SaveData), "playerscore");
         }
 
-        // ---- J2 ----
+        // ---- claiming a controller ----
 
         [Theory]
         [InlineData(2, Start, true)]
@@ -164,7 +164,7 @@ namespace StarterGame2D.Tests
             });
         }
 
-        // ---- J3 ----
+        // ---- title navigation ----
 
         [Fact]
         public void FullTitle_UpDownWrapAndSelectOpensLevelSelectOrExits()
@@ -193,7 +193,7 @@ namespace StarterGame2D.Tests
             });
         }
 
-        // ---- J4 ----
+        // ---- trial title ----
 
         [Fact]
         public void TrialTitle_ItemsOpenTrialSelectAndBuyScreenWithExitOption()
@@ -240,7 +240,7 @@ namespace StarterGame2D.Tests
             });
         }
 
-        // ---- J5 ----
+        // ---- cheat codes ----
 
         [Fact]
         public void FullTitle_HoldingStartEntersCodeModeAndEachCodeDoesItsEffect()
