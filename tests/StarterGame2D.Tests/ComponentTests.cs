@@ -12,6 +12,7 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using GamePadObjects = GarageGames.Torque.Platform.XGamePadDevice.GamePadObjects;
 
 namespace StarterGame2D.Tests
 {
@@ -468,7 +469,7 @@ namespace StarterGame2D.Tests
                 };
                 Game.Instance.OnFinishedLoadSplashGarageGames();
 
-                GameFixture.Tap(0, 16);
+                GameFixture.Tap(0, (int)GamePadObjects.Start);
                 Assert.Same(selected, items[0].AnimationData);
                 Assert.Equal(new Vector2(15, 15), items[0].Size);
                 float min = 0, max = 0;
@@ -482,7 +483,7 @@ namespace StarterGame2D.Tests
                 Assert.Equal(10f, max);
                 Assert.Equal(-10f, min);
 
-                GameFixture.Tap(0, 2);
+                GameFixture.Tap(0, (int)GamePadObjects.Down);
                 Assert.Same(normal, items[0].AnimationData);
                 Assert.Equal(0f, items[0].Rotation);
                 Assert.Equal(new Vector2(15, 15), items[1].Size);
@@ -576,26 +577,26 @@ namespace StarterGame2D.Tests
                     ball = Add(new T2DAnimatedSprite(), "Player", 0, 0, new MovementComponent { MoveSpeedX = 60 });
                 });
 
-                InputManager.Instance.SetValue(0, 67108864, 0.5f);
-                InputManager.Instance.SetValue(0, 134217728, 1f);
+                InputManager.Instance.SetValue(0, (int)GamePadButton.LeftTrigger, 0.5f);
+                InputManager.Instance.SetValue(0, (int)GamePadButton.RightTrigger, 1f);
                 GameFixture.Step(500);
                 Assert.Equal(new Vector2(30, -30), flippers["leftFlipper3"].Physics.Velocity);
                 Assert.Equal(new Vector2(-60, -60), flippers["rightFlipper"].Physics.Velocity);
                 Assert.True(flippers["leftFlipper"].Position.Y < 50);
-                InputManager.Instance.SetValue(0, 67108864, 0);
-                InputManager.Instance.SetValue(0, 134217728, 0);
+                InputManager.Instance.SetValue(0, (int)GamePadButton.LeftTrigger, 0);
+                InputManager.Instance.SetValue(0, (int)GamePadButton.RightTrigger, 0);
                 Game.Instance.Tick();
                 Assert.Equal(Vector2.Zero, flippers["leftFlipper"].Physics.Velocity);
 
-                GameFixture.Tap(0, 16);
+                GameFixture.Tap(0, (int)GamePadObjects.Start);
                 Assert.True(State.Paused);
                 Assert.Equal(0f, Game.Instance.Engine.GameTimeScale);
-                InputManager.Instance.SetValue(0, 67108864, 1f);
+                InputManager.Instance.SetValue(0, (int)GamePadButton.LeftTrigger, 1f);
                 Game.Instance.Tick();
                 Assert.Equal(Vector2.Zero, flippers["leftFlipper"].Physics.Velocity);
-                InputManager.Instance.SetValue(0, 67108864, 0);
+                InputManager.Instance.SetValue(0, (int)GamePadButton.LeftTrigger, 0);
 
-                GameFixture.Tap(0, 32);
+                GameFixture.Tap(0, (int)GamePadObjects.Back);
                 Assert.True(State.InMenu);
                 Assert.False(State.Paused);
                 Assert.True(Game.Instance.Engine.GameTimeScale > 0);

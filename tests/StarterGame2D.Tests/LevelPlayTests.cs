@@ -9,6 +9,7 @@ using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using GamePadObjects = GarageGames.Torque.Platform.XGamePadDevice.GamePadObjects;
 
 namespace StarterGame2D.Tests
 {
@@ -31,9 +32,9 @@ namespace StarterGame2D.Tests
             GameFixture.ToTitle();
         }
 
-        private const int Pad = 0, Start = 16, Back = 32, RB = 512, A = 1024, X = 4096, Y = 8192;
-        private const int RThumbX = 1048576, LeftTrigger = 67108864, RightTrigger = 134217728;
-        private const int Enter = 13, Escape = 27, D = 68, Q = 81;
+        private const int Pad = 0, Start = (int)GamePadObjects.Start, Back = (int)GamePadObjects.Back, RB = (int)GamePadButton.RightShoulder, A = (int)GamePadObjects.A, X = (int)GamePadObjects.X, Y = (int)GamePadObjects.Y;
+        private const int RThumbX = (int)GamePadButton.RThumbX, LeftTrigger = (int)GamePadButton.LeftTrigger, RightTrigger = (int)GamePadButton.RightTrigger;
+        private const int Enter = (int)Keys.Enter, Escape = (int)Keys.Escape, D = (int)Keys.D, Q = (int)Keys.Q;
 
         private static LevelScene StartLevel(int fish)
         {

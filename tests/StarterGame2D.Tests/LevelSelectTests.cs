@@ -3,7 +3,9 @@ using System.Linq;
 using GarageGames.Torque.GUI;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
+using GamePadObjects = GarageGames.Torque.Platform.XGamePadDevice.GamePadObjects;
 
 namespace StarterGame2D.Tests
 {
@@ -11,8 +13,8 @@ namespace StarterGame2D.Tests
     [Collection("Game")]
     public class LevelSelectTests
     {
-        private const int Up = 1, Down = 2, Left = 4, Right = 8, A = 1024, B = 2048, X = 4096, Y = 8192;
-        private const int Enter = 13, Escape = 27, Space = 32;
+        private const int Up = (int)GamePadObjects.Up, Down = (int)GamePadObjects.Down, Left = (int)GamePadObjects.Left, Right = (int)GamePadObjects.Right, A = (int)GamePadObjects.A, B = (int)GamePadObjects.B, X = (int)GamePadObjects.X, Y = (int)GamePadObjects.Y;
+        private const int Enter = (int)Keys.Enter, Escape = (int)Keys.Escape, Space = (int)Keys.Space;
 
         private readonly GameFixture _game;
 

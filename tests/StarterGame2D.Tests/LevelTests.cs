@@ -9,14 +9,16 @@ using GarageGames.Torque.Storage;
 using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
+using GamePadObjects = GarageGames.Torque.Platform.XGamePadDevice.GamePadObjects;
 
 namespace StarterGame2D.Tests
 {
     [Collection("Game")]
     public class LevelTests
     {
-        private const int Pad = 0, A = 1024, B = 2048, Y = 8192, Space = 32, Escape = 27;
+        private const int Pad = 0, A = (int)GamePadObjects.A, B = (int)GamePadObjects.B, Y = (int)GamePadObjects.Y, Space = (int)Keys.Space, Escape = (int)Keys.Escape;
         private readonly GameFixture _game;
 
         public LevelTests(GameFixture game) { _game = game; }
@@ -117,18 +119,18 @@ namespace StarterGame2D.Tests
             {
                 LevelScene scene = Play(new LevelScene());
                 Vector2 start = scene.Cannon.Position;
-                Hold(GameFixture.Keyboard, 38, 500);
+                Hold(GameFixture.Keyboard, (int)Keys.Up, 500);
                 Assert.InRange(start.Y - scene.Cannon.Position.Y, 9, 11);
                 Assert.Equal(Vector2.Zero, scene.Cannon.Physics.Velocity);
 
-                InputManager.Instance.SetValue(Pad, 16384, 0.5f);
+                InputManager.Instance.SetValue(Pad, (int)GamePadButton.LThumbX, 0.5f);
                 GameFixture.Step(50);
                 Assert.Equal(10, scene.Cannon.Physics.VelocityX);
-                InputManager.Instance.SetValue(Pad, 16384, 0);
+                InputManager.Instance.SetValue(Pad, (int)GamePadButton.LThumbX, 0);
 
-                Hold(Pad, 4, 5000);
+                Hold(Pad, (int)GamePadObjects.Left, 5000);
                 Assert.InRange(scene.Meter.Size.Y, 83.2f, 83.45f);
-                Hold(GameFixture.Keyboard, 189, 8000);
+                Hold(GameFixture.Keyboard, (int)Keys.OemMinus, 8000);
                 Assert.Equal(new Vector2(18, 0), scene.Meter.Size);
             });
         }

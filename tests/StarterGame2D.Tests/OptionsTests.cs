@@ -9,6 +9,7 @@ using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
+using GamePadObjects = GarageGames.Torque.Platform.XGamePadDevice.GamePadObjects;
 
 namespace StarterGame2D.Tests
 {
@@ -16,7 +17,7 @@ namespace StarterGame2D.Tests
     [Collection("Game")]
     public class OptionsTests
     {
-        private const int Up = 1, Down = 2, Start = 16, A = 1024, B = 2048, X = 4096, Y = 8192, RightStickX = 1048576;
+        private const int Up = (int)GamePadObjects.Up, Down = (int)GamePadObjects.Down, Start = (int)GamePadObjects.Start, A = (int)GamePadObjects.A, B = (int)GamePadObjects.B, X = (int)GamePadObjects.X, Y = (int)GamePadObjects.Y, RightStickX = (int)GamePadButton.RThumbX;
         private const float BarWidth = 30;
 
         private static readonly string[] Descriptions =

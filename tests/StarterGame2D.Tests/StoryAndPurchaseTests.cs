@@ -9,6 +9,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using GamePadObjects = GarageGames.Torque.Platform.XGamePadDevice.GamePadObjects;
 
 namespace StarterGame2D.Tests
 {
@@ -16,7 +17,7 @@ namespace StarterGame2D.Tests
     [Collection("Game")]
     public class StoryAndPurchaseTests
     {
-        private const int A = 1024, B = 2048, X = 4096;
+        private const int A = (int)GamePadObjects.A, B = (int)GamePadObjects.B, X = (int)GamePadObjects.X;
         private const string TrialTitle = "[scene] data\\levels\\PFPressStartScreenTrial1.txscene\n[screen] GuiBlank \n";
         private const string FullTitle = "[scene] data\\levels\\PFPressStartScreen1.txscene\n[screen] GuiBlank \n";
 

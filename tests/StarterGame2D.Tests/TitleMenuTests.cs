@@ -8,7 +8,9 @@ using GarageGames.Torque.Sim;
 using GarageGames.Torque.Storage;
 using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
+using GamePadObjects = GarageGames.Torque.Platform.XGamePadDevice.GamePadObjects;
 
 namespace StarterGame2D.Tests
 {
@@ -16,9 +18,9 @@ namespace StarterGame2D.Tests
     [Collection("Game")]
     public class TitleMenuTests
     {
-        private const int Start = 16, Back = 32, Up = 1, Down = 2, Left = 4, Right = 8, A = 1024, B = 2048, Y = 8192, StickUp = 65536;
+        private const int Start = (int)GamePadObjects.Start, Back = (int)GamePadObjects.Back, Up = (int)GamePadObjects.Up, Down = (int)GamePadObjects.Down, Left = (int)GamePadObjects.Left, Right = (int)GamePadObjects.Right, A = (int)GamePadObjects.A, B = (int)GamePadObjects.B, Y = (int)GamePadObjects.Y, StickUp = (int)GamePadObjects.LeftThumbUp;
         private const int Pad0 = 0, Kb = GameFixture.Keyboard;
-        private const int KeyEnter = 13, KeyEscape = 27, KeySpace = 32, KeyUp = 38, KeyRight = 39, KeyDown = 40, KeyD = 68, KeyS = 83, KeyW = 87;
+        private const int KeyEnter = (int)Keys.Enter, KeyEscape = (int)Keys.Escape, KeySpace = (int)Keys.Space, KeyUp = (int)Keys.Up, KeyRight = (int)Keys.Right, KeyDown = (int)Keys.Down, KeyD = (int)Keys.D, KeyS = (int)Keys.S, KeyW = (int)Keys.W;
 
         private readonly T2DAnimationData _default = new T2DAnimationData();
         private readonly T2DAnimationData _selected = new T2DAnimationData { AnimationCycle = true };
