@@ -9,14 +9,16 @@ using GarageGames.Torque.Storage;
 using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
+using GamePadObjects = GarageGames.Torque.Platform.XGamePadDevice.GamePadObjects;
 
 namespace StarterGame2D.Tests
 {
     [Collection("Game")]
     public class LevelTests
     {
-        private const int Pad = 0, A = 1024, B = 2048, Y = 8192, Space = 32, Escape = 27;
+        private const int Pad = 0, A = (int)GamePadObjects.A, B = (int)GamePadObjects.B, Y = (int)GamePadObjects.Y, Space = (int)Keys.Space, Escape = (int)Keys.Escape;
         private readonly GameFixture _game;
 
         public LevelTests(GameFixture game) { _game = game; }
@@ -78,7 +80,7 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
-        /// J10: the tutorial of a level not seen yet comes 1 s in, once; A closes it, Y restarts,
+        /// The tutorial of a level not seen yet comes 1 s in, once; A closes it, Y restarts,
         /// B goes back to the trial select. Space launches afterwards (the tutorial's keys left with it).
         /// </summary>
         [Theory]
@@ -109,7 +111,7 @@ namespace StarterGame2D.Tests
             });
         }
 
-        /// <summary>J11: arrows and the left stick move the cannon; DPad left and '-' set the power within 0..83.2.</summary>
+        /// <summary>Arrows and the left stick move the cannon; DPad left and '-' set the power within 0..83.2.</summary>
         [Fact]
         public void CannonMovesAndThePowerMeterStaysInRange()
         {
@@ -117,24 +119,24 @@ namespace StarterGame2D.Tests
             {
                 LevelScene scene = Play(new LevelScene());
                 Vector2 start = scene.Cannon.Position;
-                Hold(GameFixture.Keyboard, 38, 500);
+                Hold(GameFixture.Keyboard, (int)Keys.Up, 500);
                 Assert.InRange(start.Y - scene.Cannon.Position.Y, 9, 11);
                 Assert.Equal(Vector2.Zero, scene.Cannon.Physics.Velocity);
 
-                InputManager.Instance.SetValue(Pad, 16384, 0.5f);
+                InputManager.Instance.SetValue(Pad, (int)GamePadButton.LThumbX, 0.5f);
                 GameFixture.Step(50);
                 Assert.Equal(10, scene.Cannon.Physics.VelocityX);
-                InputManager.Instance.SetValue(Pad, 16384, 0);
+                InputManager.Instance.SetValue(Pad, (int)GamePadButton.LThumbX, 0);
 
-                Hold(Pad, 4, 5000);
+                Hold(Pad, (int)GamePadObjects.Left, 5000);
                 Assert.InRange(scene.Meter.Size.Y, 83.2f, 83.45f);
-                Hold(GameFixture.Keyboard, 189, 8000);
+                Hold(GameFixture.Keyboard, (int)Keys.OemMinus, 8000);
                 Assert.Equal(new Vector2(18, 0), scene.Meter.Size);
             });
         }
 
         /// <summary>
-        /// J12: Space puts fish 1 at the cannon mouth with rotation x power x variance, the cannon
+        /// Space puts fish 1 at the cannon mouth with rotation x power x variance, the cannon
         /// animates and the camera follows; while paused Space only resumes; nothing after the last fish.
         /// </summary>
         [Fact]
@@ -168,7 +170,7 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
-        /// J13: a fast hit takes the cat through its damage stage, the next one kills it: effect,
+        /// A fast hit takes the cat through its damage stage, the next one kills it: effect,
         /// debris, score (shown by GuiPlay), removal. The cannon is low and near the cat so the fish
         /// hits nearly level: a shot to the left hurts like one to the right.
         /// </summary>
@@ -212,7 +214,7 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
-        /// J14: the cat dies to the first fish, both unused fish add their bonus, 20500 beats T-1's
+        /// The cat dies to the first fish, both unused fish add their bonus, 20500 beats T-1's
         /// two-star mark (20000): GuiScore, and TutLevelInfo saved with the high score and stars.
         /// </summary>
         [Fact]
@@ -238,7 +240,7 @@ namespace StarterGame2D.Tests
         }
 
         /// <summary>
-        /// J16 in the trial, on T-2 (T-7 for the buy screen): GuiScore A goes on, Y replays, B goes
+        /// In the trial, on T-2 (T-7 for the buy screen): GuiScore A goes on, Y replays, B goes
         /// back to the trial select; GuiFail A goes on only when the level was completed before.
         /// </summary>
         [Theory]
