@@ -134,7 +134,7 @@ namespace StarterGame2D
                     // Sorted ascending and then reversed, so the highest score comes first.
                     Game.Instance.SaveData.Scores.Sort((HighScore s1, HighScore s2) =>
                             {
-                                return (int)s1.Score.CompareTo(s2.Score);
+                                return s1.Score.CompareTo(s2.Score);
                             });
             
                     Game.Instance.SaveData.Scores.Reverse();
