@@ -56,9 +56,8 @@ namespace StarterGame2D
         {
             if (move != null)
             {
-                ReadOnlyArray<MoveButton> list = move.Buttons;
                 // Ticks without buttons skip both the hold timer and the code check.
-                if (list.Count > 0)
+                if (move.Buttons.Count > 0)
                 {
                     if (move.Buttons[0].Pushed)
                     {
