@@ -274,8 +274,8 @@ namespace StarterGame2D
                             // (max - min) * fullWidth. For example, a value of 5 in a 0 to 10
                             // range on a 20-unit bar gives a width of 10. When max equals min, the
                             // division is by zero.
-                            float percent = ((Game.Instance.SaveData.CameraMoveSpeed - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
-                            btn.optBar.Size = new Vector2(percent, _optBarSizeY);
+                            float width = ((Game.Instance.SaveData.CameraMoveSpeed - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
+                            btn.optBar.Size = new Vector2(width, _optBarSizeY);
                         }
                     }
                     else if (btn.optCannonMoveSpeed == true)
@@ -284,8 +284,8 @@ namespace StarterGame2D
                         {
                             _optBarSizeX = btn.optBar.Size.X;
                             _optBarSizeY = btn.optBar.Size.Y;
-                            float percent = ((Game.Instance.SaveData.CannonMoveSpeed - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
-                            btn.optBar.Size = new Vector2(percent, _optBarSizeY);
+                            float width = ((Game.Instance.SaveData.CannonMoveSpeed - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
+                            btn.optBar.Size = new Vector2(width, _optBarSizeY);
                         }
                     }
                     else if (btn.optMusicVolume == true)
@@ -294,8 +294,8 @@ namespace StarterGame2D
                         {
                             _optBarSizeX = btn.optBar.Size.X;
                             _optBarSizeY = btn.optBar.Size.Y;
-                            float percent = ((Game.Instance.SaveData.MusicVolume - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
-                            btn.optBar.Size = new Vector2(percent, _optBarSizeY);
+                            float width = ((Game.Instance.SaveData.MusicVolume - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
+                            btn.optBar.Size = new Vector2(width, _optBarSizeY);
                         }
                     }
                     else if (btn.optSFXVolume == true)
@@ -304,8 +304,8 @@ namespace StarterGame2D
                         {
                             _optBarSizeX = btn.optBar.Size.X;
                             _optBarSizeY = btn.optBar.Size.Y;
-                            float percent = ((Game.Instance.SaveData.SFXVolume - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
-                            btn.optBar.Size = new Vector2(percent, _optBarSizeY);
+                            float width = ((Game.Instance.SaveData.SFXVolume - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
+                            btn.optBar.Size = new Vector2(width, _optBarSizeY);
                         }
                     }
                     else if (btn.optAnalogSensitivity == true)
@@ -314,8 +314,8 @@ namespace StarterGame2D
                         {
                             _optBarSizeX = btn.optBar.Size.X;
                             _optBarSizeY = btn.optBar.Size.Y;
-                            float percent = ((Game.Instance.SaveData.AnalogSensitivity - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
-                            btn.optBar.Size = new Vector2(percent, _optBarSizeY);
+                            float width = ((Game.Instance.SaveData.AnalogSensitivity - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
+                            btn.optBar.Size = new Vector2(width, _optBarSizeY);
                         }
                     }
                     else if (btn.optAutoCamera == true)
@@ -412,40 +412,40 @@ namespace StarterGame2D
                     {
                         if (btn.optBar != null)
                         {
-                            float percent = ((Game.Instance.SaveData.CameraMoveSpeed - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
-                            btn.optBar.Size = new Vector2(percent, _optBarSizeY);
+                            float width = ((Game.Instance.SaveData.CameraMoveSpeed - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
+                            btn.optBar.Size = new Vector2(width, _optBarSizeY);
                         }
                     }
                     else if (btn.optCannonMoveSpeed == true)
                     {
                         if (btn.optBar != null)
                         {
-                            float percent = ((Game.Instance.SaveData.CannonMoveSpeed - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
-                            btn.optBar.Size = new Vector2(percent, _optBarSizeY);
+                            float width = ((Game.Instance.SaveData.CannonMoveSpeed - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
+                            btn.optBar.Size = new Vector2(width, _optBarSizeY);
                         }
                     }
                     else if (btn.optMusicVolume == true)
                     {
                         if (btn.optBar != null)
                         {
-                            float percent = ((Game.Instance.SaveData.MusicVolume - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
-                            btn.optBar.Size = new Vector2(percent, _optBarSizeY);
+                            float width = ((Game.Instance.SaveData.MusicVolume - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
+                            btn.optBar.Size = new Vector2(width, _optBarSizeY);
                         }
                     }
                     else if (btn.optSFXVolume == true)
                     {
                         if (btn.optBar != null)
                         {
-                            float percent = ((Game.Instance.SaveData.SFXVolume - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
-                            btn.optBar.Size = new Vector2(percent, _optBarSizeY);
+                            float width = ((Game.Instance.SaveData.SFXVolume - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
+                            btn.optBar.Size = new Vector2(width, _optBarSizeY);
                         }
                     }
                     else if (btn.optAnalogSensitivity == true)
                     {
                         if (btn.optBar != null)
                         {
-                            float percent = ((Game.Instance.SaveData.AnalogSensitivity - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
-                            btn.optBar.Size = new Vector2(percent, _optBarSizeY);
+                            float width = ((Game.Instance.SaveData.AnalogSensitivity - btn.OptionMinValue) / (btn.OptionMaxValue - btn.OptionMinValue) * _optBarSizeX);
+                            btn.optBar.Size = new Vector2(width, _optBarSizeY);
                         }
                     }
                     else if (btn.optAutoCamera == true)
