@@ -60,16 +60,16 @@ namespace StarterGame2D
         private void SetupInputMap()
         {
             // Only player 1's gamepad drives the menu.
-            int playerNum = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            int gamepadDevice = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
 
             // Movement is bound to the press delegate; Select is bound to the release delegate.
-            this.InputMap.BindCommand(playerNum, PadUp, MoveUp, null);
-            this.InputMap.BindCommand(playerNum, PadDown, MoveDown, null);
-            this.InputMap.BindCommand(playerNum, StickUp, MoveUp, null);
-            this.InputMap.BindCommand(playerNum, StickDown, MoveDown, null);
-            this.InputMap.BindCommand(playerNum, PadA, null, Select);
-            this.InputMap.BindCommand(playerNum, PadStart, null, null);
-            this.InputMap.BindCommand(playerNum, PadB, null, null);
+            this.InputMap.BindCommand(gamepadDevice, PadUp, MoveUp, null);
+            this.InputMap.BindCommand(gamepadDevice, PadDown, MoveDown, null);
+            this.InputMap.BindCommand(gamepadDevice, StickUp, MoveUp, null);
+            this.InputMap.BindCommand(gamepadDevice, StickDown, MoveDown, null);
+            this.InputMap.BindCommand(gamepadDevice, PadA, null, Select);
+            this.InputMap.BindCommand(gamepadDevice, PadStart, null, null);
+            this.InputMap.BindCommand(gamepadDevice, PadB, null, null);
         }
 
         private void MoveDown()
@@ -126,8 +126,8 @@ namespace StarterGame2D
             if (!Guide.IsTrialMode)
             {
                 Game.Instance.SoundGroup.PlaySound("menuclick");
-                GuiGameOver _play = new GuiGameOver();
-                GUICanvas.Instance.SetContentControl(_play);
+                GuiGameOver screen = new GuiGameOver();
+                GUICanvas.Instance.SetContentControl(screen);
                 try
                 {
                     Game.Instance.SaveData = (SaveData)StorageManager.Instance.ReadData(typeof(SaveData), "playerscore");
@@ -149,29 +149,29 @@ namespace StarterGame2D
             else
             {
                 Game.Instance.SoundGroup.PlaySound("menuclick");
-                GuiGameOverPurchase _play = new GuiGameOverPurchase();
-                GUICanvas.Instance.SetContentControl(_play);
+                GuiGameOverPurchase screen = new GuiGameOverPurchase();
+                GUICanvas.Instance.SetContentControl(screen);
             }
         }
         void On_Option3_Select()
         {
             Game.Instance.SaveData = (SaveData)StorageManager.Instance.ReadData(typeof(SaveData), "playerscore");
-            GuiLevelSelect1 _play = new GuiLevelSelect1();
-            GUICanvas.Instance.SetContentControl(_play);
+            GuiLevelSelect1 screen = new GuiLevelSelect1();
+            GUICanvas.Instance.SetContentControl(screen);
         }
 
         void On_Option4_Select()
         {
             Game.Instance.SoundGroup.PlaySound("menuclick");
-            GuiInstructions _play = new GuiInstructions();
-            GUICanvas.Instance.SetContentControl(_play);
+            GuiInstructions screen = new GuiInstructions();
+            GUICanvas.Instance.SetContentControl(screen);
         }
 
         void On_Option5_Select()
         {
             Game.Instance.SoundGroup.PlaySound("menuclick");
-            GuiBuyScreen _play = new GuiBuyScreen();
-            GUICanvas.Instance.SetContentControl(_play);
+            GuiBuyScreen screen = new GuiBuyScreen();
+            GUICanvas.Instance.SetContentControl(screen);
         }
 
         void On_Option6_Select()
@@ -180,8 +180,8 @@ namespace StarterGame2D
             if (Guide.IsTrialMode)
             {
                 Game.Instance.SoundGroup.PlaySound("menuclick");
-                GuiBuyScreen _play = new GuiBuyScreen();
-                GUICanvas.Instance.SetContentControl(_play);
+                GuiBuyScreen screen = new GuiBuyScreen();
+                GUICanvas.Instance.SetContentControl(screen);
             }
             else
             {
