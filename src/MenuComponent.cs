@@ -470,7 +470,7 @@ namespace StarterGame2D
 
             PlayerInfo tmpPlayerInfo = null;
 
-            int tmpInt = 0;
+            int profileIndex = 0;
 
             try
             {
@@ -478,12 +478,12 @@ namespace StarterGame2D
                 // catch then treats this the same as "no matching profile".
                 tmpPlayerInfo = Game.Instance.SaveData.Players.FirstOrDefault(_tmpPlayer => _tmpPlayer.GamerTag == Gamer.SignedInGamers[Game.Instance.GameState.PlayerIndex].Gamertag);
 
-                tmpInt = Game.Instance.SaveData.Players.IndexOf(tmpPlayerInfo);
+                profileIndex = Game.Instance.SaveData.Players.IndexOf(tmpPlayerInfo);
             }
             catch
             {
                 tmpPlayerInfo = null;
-                tmpInt = 0;
+                profileIndex = 0;
             }
 
             // Without a profile for the signed-in gamertag, a shared "Generic Player" profile is
@@ -491,12 +491,12 @@ namespace StarterGame2D
             if (tmpPlayerInfo == null)
             {
                 tmpPlayerInfo = Game.Instance.SaveData.Players.FirstOrDefault(_tmpPlayer => _tmpPlayer.GamerTag == "Generic Player");
-                tmpInt = Game.Instance.SaveData.Players.IndexOf(tmpPlayerInfo);
+                profileIndex = Game.Instance.SaveData.Players.IndexOf(tmpPlayerInfo);
             }
 
             if (tmpPlayerInfo != null)
             {
-                Game.Instance.GameState.CurrentPlayer = tmpInt;
+                Game.Instance.GameState.CurrentPlayer = profileIndex;
             }
             else
             {
@@ -540,10 +540,10 @@ namespace StarterGame2D
             _playerSet = true;
 
             // The "start" prompt object is removed once a controller has claimed the menu.
-            T2DSceneObject tmpSceneObject1 = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("start");
-            if (tmpSceneObject1 != null)
+            T2DSceneObject start = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("start");
+            if (start != null)
             {
-                tmpSceneObject1.MarkForDelete = true;
+                start.MarkForDelete = true;
             }
 
             //make all objects visible in the group
