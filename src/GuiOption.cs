@@ -12,7 +12,7 @@ namespace StarterGame2D
     /// </summary>
     public class GuiOption : GUISceneview, IGUIScreen
     {
-        private GUIText _levelText;
+        private GUIText _descriptionText;
         private GUIBitmap _menuBackground;
         private GUIBitmap _codeMode;
 
@@ -59,16 +59,16 @@ namespace StarterGame2D
             _code.Folder = this;
             _code.Text = "";
 
-            //GUI level text
-            _levelText = new GUIText();
-            _levelText.Style = styleMain;
-            _levelText.Position = new Vector2(240, 568);
-            _levelText.Size = new Vector2(1100, 140);
-            _levelText.Visible = true;
-            _levelText.Folder = this;
-            _levelText.Text = "";
+            //GUI description text
+            _descriptionText = new GUIText();
+            _descriptionText.Style = styleMain;
+            _descriptionText.Position = new Vector2(240, 568);
+            _descriptionText.Size = new Vector2(1100, 140);
+            _descriptionText.Visible = true;
+            _descriptionText.Folder = this;
+            _descriptionText.Text = "";
             // Layer 1 sets where the description draws relative to the other controls.
-            _levelText.Layer = 1;
+            _descriptionText.Layer = 1;
 
             bitmapStyle = new GUIBitmapStyle();
             bitmapStyle.SizeToBitmap = false;
@@ -90,7 +90,7 @@ namespace StarterGame2D
         /// </summary>
         public override void OnRender(Vector2 offset, RectangleF updateRect)
         {
-            _levelText.Text = Game.Instance.WrapText(Game.Instance.GameState.OptionDescription, styleMain.Font.Instance, 1000);
+            _descriptionText.Text = Game.Instance.WrapText(Game.Instance.GameState.OptionDescription, styleMain.Font.Instance, 1000);
 
             // The overlay bitmap and the code text are shown and hidden together. The code text is
             // refreshed only while code mode is on, so it may still hold an old value when it
