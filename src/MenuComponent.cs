@@ -129,11 +129,11 @@ namespace StarterGame2D
         {
             base.CopyTo(obj);
 
-            MenuComponent ac = (MenuComponent)obj;
-            ac.MenuGroupName = MenuGroupName;
-            ac.NumOfMenuItems = NumOfMenuItems;
-            ac.NotStartMenu = NotStartMenu;
-            ac.UpgradeMenu = UpgradeMenu;
+            MenuComponent menu = (MenuComponent)obj;
+            menu.MenuGroupName = MenuGroupName;
+            menu.NumOfMenuItems = NumOfMenuItems;
+            menu.NotStartMenu = NotStartMenu;
+            menu.UpgradeMenu = UpgradeMenu;
         }
 
         /// <summary>

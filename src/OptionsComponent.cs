@@ -215,9 +215,9 @@ namespace StarterGame2D
         public override void CopyTo(TorqueComponent obj)
         {
             base.CopyTo(obj);
-            OptionsComponent _obj = (OptionsComponent)obj;
-            _obj.MenuGroupName = MenuGroupName;
-            _obj.NumOfMenuItems = NumOfMenuItems;
+            OptionsComponent options = (OptionsComponent)obj;
+            options.MenuGroupName = MenuGroupName;
+            options.NumOfMenuItems = NumOfMenuItems;
         }
 
         /// <summary>
