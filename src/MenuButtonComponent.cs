@@ -582,8 +582,7 @@ namespace StarterGame2D
                         // The pop multiplies the current size, not the stored original. If the
                         // button is selected again before OriginalSize runs, it grows again, for
                         // example 1.1 × 1.1 = 1.21 of the original.
-                        Vector2 objectSize = new Vector2(_objectAnimation.Size.X * _popSize, _objectAnimation.Size.Y * _popSize);
-                        _objectAnimation.Size = objectSize;
+                        _objectAnimation.Size = new Vector2(_objectAnimation.Size.X * _popSize, _objectAnimation.Size.Y * _popSize);
                     }
                 }
             }
