@@ -153,7 +153,7 @@ namespace StarterGame2D
                 }
 
                 pathNodeName = _pathName + _currentPathNode;
-                _targetObject = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(pathNodeName);
+                _targetObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(pathNodeName);
 
                 // Did we make it to the end of the path?
                 if (_targetObject == null)
@@ -183,7 +183,7 @@ namespace StarterGame2D
 
                     // Try the next path node after reversing direction.
                     pathNodeName = _pathName + _currentPathNode;
-                    _targetObject = (T2DSceneObject)TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(pathNodeName);
+                    _targetObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(pathNodeName);
                 }
 
                 // A failed lookup (a single-node path that reverses) leaves the flag set, so the
@@ -200,8 +200,8 @@ namespace StarterGame2D
                 _sceneObject.Physics.Velocity = T2DVectorUtil.VelocityFromTarget(_sceneObject.Position, _targetObject.Position, _speed);
 
                 // Did we make it to the _target?
-                float dx = (float)Math.Abs(_sceneObject.Position.X - _targetObject.Position.X);
-                float dy = (float)Math.Abs(_sceneObject.Position.Y - _targetObject.Position.Y);
+                float dx = Math.Abs(_sceneObject.Position.X - _targetObject.Position.X);
+                float dy = Math.Abs(_sceneObject.Position.Y - _targetObject.Position.Y);
 
                 double d = Math.Sqrt(dx * dx + dy * dy);
 

@@ -27,9 +27,9 @@ public class FloatComponent : TorqueComponent, ITickObject
     /// the engine exists.
     /// </summary>
     private float _gameTime = Game.Instance.Engine.TorqueTime;
-    private float _lastCallTime = (float)Game.Instance.Engine.TorqueTime + 1;
+    private float _lastCallTime = Game.Instance.Engine.TorqueTime + 1;
     private float _tickTime = 30;
-    private float _lastFloatTime = (float)Game.Instance.Engine.TorqueTime + 1;
+    private float _lastFloatTime = Game.Instance.Engine.TorqueTime + 1;
 
     public T2DSceneObject SceneObject
     {
