@@ -77,7 +77,7 @@ namespace StarterGame2D
         [TorqueXmlSchemaType]
         public static T2DTriggerComponentOnEnterDelegate ShowObjectFocus
         {
-            get { return new T2DTriggerComponentOnEnterDelegate(_displayObj1); }
+            get { return new T2DTriggerComponentOnEnterDelegate(_ShowObjectFocus); }
         }
         [TorqueXmlSchemaType]
         public static T2DOnCollisionDelegate ColliderChangeDirection
@@ -145,10 +145,10 @@ namespace StarterGame2D
         /// Trigger-enter callback that switches on focus for the object entering the trigger.
         /// Precondition: that object carries an ObjectFocusComponent.
         /// </summary>
-        public static void _displayObj1(T2DSceneObject ourObject, T2DSceneObject theirObject)
+        public static void _ShowObjectFocus(T2DSceneObject ourObject, T2DSceneObject theirObject)
         {
-            ObjectFocusComponent oFocusSpeed = theirObject.Components.FindComponent<ObjectFocusComponent>();
-            oFocusSpeed.Activate = true;
+            ObjectFocusComponent focusComponent = theirObject.Components.FindComponent<ObjectFocusComponent>();
+            focusComponent.Activate = true;
         }
         /// <summary>
         /// Our object is the warp source and the other object is what moves. Only objects with a
