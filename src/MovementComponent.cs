@@ -284,7 +284,7 @@ namespace StarterGame2D
             T2DSceneCamera camera = TorqueObjectDatabase.Instance.FindObject<T2DSceneCamera>( "Camera" );
 
             _camera = Game.Instance.Camera;
-            T2DAnimatedSprite _player = TorqueObjectDatabase.Instance.FindObject<T2DAnimatedSprite>( "Player" );
+            T2DAnimatedSprite player = TorqueObjectDatabase.Instance.FindObject<T2DAnimatedSprite>( "Player" );
 
             if ( _camera != null )
             {
@@ -295,8 +295,8 @@ namespace StarterGame2D
 
                 // The position is set before mounting, so the camera starts on the player rather
                 // than travelling from its old spot.
-                _camera.Position = _player.Position + new Vector2( 0, 0 );
-                _camera.Mount( _player, string.Empty, new Vector2( 0, _cameraMountLocation ), 0.0f, true );
+                _camera.Position = player.Position + new Vector2( 0, 0 );
+                _camera.Mount( player, string.Empty, new Vector2( 0, _cameraMountLocation ), 0.0f, true );
                 _camera.UseMountForce = true;
                 _camera.MountForce = _cameramountForce;
                 _camera.UseCameraWorldLimits = true;
@@ -307,7 +307,7 @@ namespace StarterGame2D
                 _camera.FarDistance = 10000.0f;
 
                 // ZoomScope must be assigned before this call, because it is dereferenced here.
-                _zoomScope.Position = _player.Position;
+                _zoomScope.Position = player.Position;
 
                 _hasMountedCamera = true;
                 Game.Instance.Camera = _camera;
