@@ -515,20 +515,20 @@ namespace StarterGame2D
             if ( gamePadDevice >= 0 )
             {
                 // Sticks, buttons and triggers
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 16384, MoveMapTypes.StickAnalogHorizontal, 0 );
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 32768, MoveMapTypes.StickAnalogVertical, 0 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.LThumbX, MoveMapTypes.StickAnalogHorizontal, 0 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.LThumbY, MoveMapTypes.StickAnalogVertical, 0 );
                 // Button numbers 1 and 4 and trigger numbers 2 and 3 must match the indices read
                 // in ProcessTick.
                 playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 536870912, MoveMapTypes.Button, 1 );
                 playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 268435456, MoveMapTypes.Button, 4 );
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 67108864, MoveMapTypes.TriggerAnalog, 2 );
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 134217728, MoveMapTypes.TriggerAnalog, 3 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.LeftTrigger, MoveMapTypes.TriggerAnalog, 2 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.RightTrigger, MoveMapTypes.TriggerAnalog, 3 );
 
                 // Menu
-                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, 32, _OnBackButton );
-                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, 16, _OnStartButton );
-                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, 4096, _OnXButton, null );
-                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, 8192, _OnYButton, null );
+                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.Back, _OnBackButton );
+                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.Start, _OnStartButton );
+                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.X, _OnXButton, null );
+                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.Y, _OnYButton, null );
             }
 
             // Keyboard
