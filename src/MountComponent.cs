@@ -79,11 +79,11 @@ namespace StarterGame2D
             base.CopyTo(obj);
             // The template reference is shared with the copy, not cloned; _obj1Clone is left out
             // so each copy mounts its own clone.
-            MountComponent obj1 = (MountComponent)obj;
-            obj1._mountObject1 = _mountObject1;
-            obj1._object1LinkPoint = _object1LinkPoint;
-            obj1._object1OwnedByMount = _object1OwnedByMount;
-            obj1._triggeredMount = _triggeredMount;
+            MountComponent component = (MountComponent)obj;
+            component._mountObject1 = _mountObject1;
+            component._object1LinkPoint = _object1LinkPoint;
+            component._object1OwnedByMount = _object1OwnedByMount;
+            component._triggeredMount = _triggeredMount;
         }
         public void Mount()
         {

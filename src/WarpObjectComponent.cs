@@ -51,10 +51,10 @@ namespace StarterGame2D
         public override void CopyTo(TorqueComponent obj)
         {
             base.CopyTo(obj);
-            var temp = (WarpObjectComponent)obj;
-            temp._warpToPosition = _warpToPosition;
+            var component = (WarpObjectComponent)obj;
+            component._warpToPosition = _warpToPosition;
             // The copy shares the same Random instance rather than getting its own seed.
-            temp._random = _random;
+            component._random = _random;
 
 
         }
