@@ -64,8 +64,6 @@ namespace StarterGame2D
       {
          base.CopyTo(obj);
 
-         TemplateComponent obj1 = (TemplateComponent)obj;
-
       }
 
       /// <summary>

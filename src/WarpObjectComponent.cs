@@ -154,7 +154,6 @@ namespace StarterGame2D
                
             }
 
-            bool temp = _warpToComponent.MissionObject;
 
 
         }
