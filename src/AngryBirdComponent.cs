@@ -673,14 +673,14 @@ namespace StarterGame2D
                     // The vertical component always ends up negative, whatever its sign before.
                     // Both (10, 3) and (10, -3) become (20, -15).
                     SceneObject.Physics.VelocityY = Math.Abs(SceneObject.Physics.VelocityY) * -5.0f;
-                    T2DSceneObject har = _bombObject.Clone() as T2DSceneObject;
-                    har.Position = (Owner as T2DSceneObject).Position;
-                    FSBodyComponent c = har.Components.FindComponent<FSBodyComponent>();
+                    T2DSceneObject bomb = _bombObject.Clone() as T2DSceneObject;
+                    bomb.Position = (Owner as T2DSceneObject).Position;
+                    FSBodyComponent c = bomb.Components.FindComponent<FSBodyComponent>();
                     
                     // The dropped bomb starts at the bird's position moving only along Y,
                     // independent of the bird's velocity.
                     c.LinearVelocity = new Vector2(0.0f, 50.0f);
-                    TorqueObjectDatabase.Instance.Register(har);
+                    TorqueObjectDatabase.Instance.Register(bomb);
                 }
 
                 if (_implodeBird)
@@ -731,8 +731,8 @@ namespace StarterGame2D
                     SceneObject.Physics.VelocityY = _nemoSpeed;
                     DestructibleComponent c = SceneObject.Components.FindComponent<DestructibleComponent>();
                     c.AnimatedObject = false;
-                    FSBodyComponent temp = SceneObject.Components.FindComponent<FSBodyComponent>();
-                    temp.Mass = _nemoMass;
+                    FSBodyComponent body = SceneObject.Components.FindComponent<FSBodyComponent>();
+                    body.Mass = _nemoMass;
                 }
             }
             // This sits outside the once-only guard, so it applies on every call while
@@ -776,8 +776,8 @@ namespace StarterGame2D
                         if (tso.Visible == false)
                         {
                             // Hidden objects in range are made dynamic so the pull can move them.
-                            FSBodyComponent temp = tso.Components.FindComponent<FSBodyComponent>();
-                            temp.IsStatic = false;
+                            FSBodyComponent body = tso.Components.FindComponent<FSBodyComponent>();
+                            body.IsStatic = false;
                         }
                         Console.WriteLine("MaxHealth:" + c.MaxHealth);
                         Console.WriteLine("Velocity:" + (((_blackHoleDistance - _tmpDistance) / _blackHoleDistance) * (400.0f)));
