@@ -70,7 +70,7 @@ namespace StarterGame2D
         /// The cue is fetched fresh on every shot, so its IsPlaying check is always against a new
         /// cue.
         /// </summary>
-        Cue _30_ot_6;
+        Cue _shotCue;
         #endregion
  
         #region Public properties for editting
@@ -182,9 +182,9 @@ namespace StarterGame2D
                 _waveBank = new WaveBank(Game.Instance.Engine.SFXDevice, @"data\sounds\Win\Wave Bank.xwb");
                 _soundBank = new SoundBank(Game.Instance.Engine.SFXDevice, @"data\sounds\Win\Sound Bank.xsb");
             }
-            _30_ot_6 = _soundBank.GetCue("30_ot_6_deer_hunter_01");
-            if (_30_ot_6.IsPlaying == false)
-                _30_ot_6.Play();
+            _shotCue = _soundBank.GetCue("30_ot_6_deer_hunter_01");
+            if (_shotCue.IsPlaying == false)
+                _shotCue.Play();
         }
  
         public void KillWeapon()
