@@ -284,7 +284,7 @@ namespace StarterGame2D
             T2DSceneCamera camera = TorqueObjectDatabase.Instance.FindObject<T2DSceneCamera>( "Camera" );
 
             _camera = Game.Instance.Camera;
-            T2DAnimatedSprite _player = TorqueObjectDatabase.Instance.FindObject<T2DAnimatedSprite>( "Player" );
+            T2DAnimatedSprite player = TorqueObjectDatabase.Instance.FindObject<T2DAnimatedSprite>( "Player" );
 
             if ( _camera != null )
             {
@@ -295,8 +295,8 @@ namespace StarterGame2D
 
                 // The position is set before mounting, so the camera starts on the player rather
                 // than travelling from its old spot.
-                _camera.Position = _player.Position + new Vector2( 0, 0 );
-                _camera.Mount( _player, string.Empty, new Vector2( 0, _cameraMountLocation ), 0.0f, true );
+                _camera.Position = player.Position + new Vector2( 0, 0 );
+                _camera.Mount( player, string.Empty, new Vector2( 0, _cameraMountLocation ), 0.0f, true );
                 _camera.UseMountForce = true;
                 _camera.MountForce = _cameramountForce;
                 _camera.UseCameraWorldLimits = true;
@@ -307,7 +307,7 @@ namespace StarterGame2D
                 _camera.FarDistance = 10000.0f;
 
                 // ZoomScope must be assigned before this call, because it is dereferenced here.
-                _zoomScope.Position = _player.Position;
+                _zoomScope.Position = player.Position;
 
                 _hasMountedCamera = true;
                 Game.Instance.Camera = _camera;
@@ -515,20 +515,20 @@ namespace StarterGame2D
             if ( gamePadDevice >= 0 )
             {
                 // Sticks, buttons and triggers
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 16384, MoveMapTypes.StickAnalogHorizontal, 0 );
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 32768, MoveMapTypes.StickAnalogVertical, 0 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.LThumbX, MoveMapTypes.StickAnalogHorizontal, 0 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.LThumbY, MoveMapTypes.StickAnalogVertical, 0 );
                 // Button numbers 1 and 4 and trigger numbers 2 and 3 must match the indices read
                 // in ProcessTick.
                 playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 536870912, MoveMapTypes.Button, 1 );
                 playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 268435456, MoveMapTypes.Button, 4 );
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 67108864, MoveMapTypes.TriggerAnalog, 2 );
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 134217728, MoveMapTypes.TriggerAnalog, 3 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.LeftTrigger, MoveMapTypes.TriggerAnalog, 2 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.RightTrigger, MoveMapTypes.TriggerAnalog, 3 );
 
                 // Menu
-                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, 32, _OnBackButton );
-                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, 16, _OnStartButton );
-                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, 4096, _OnXButton, null );
-                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, 8192, _OnYButton, null );
+                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.Back, _OnBackButton );
+                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.Start, _OnStartButton );
+                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.X, _OnXButton, null );
+                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.Y, _OnYButton, null );
             }
 
             // Keyboard
