@@ -7,6 +7,7 @@ using GarageGames.Torque.XNA;
 using GarageGames.Torque.Util;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.T2D;
+using GarageGames.Torque.Platform;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.GamerServices;
 
@@ -327,22 +328,22 @@ namespace StarterGame2D
         private void SetupInputMap()
         {
             int playerControllerIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP, MoveUp, null);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN, MoveDown, null);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT, MoveLeft, null);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT, MoveRight, null);
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Up, MoveUp, null);
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Down, MoveDown, null);
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Left, MoveLeft, null);
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Right, MoveRight, null);
 
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP_2, MoveUp, null);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN_2, MoveDown, null);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT_2, MoveLeft, null);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT_2, MoveRight, null);
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, MoveUp, null);
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, MoveDown, null);
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, MoveLeft, null);
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, MoveRight, null);
 
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.SELECT_CONTROL, Select, null);
-            // Binding CURSOR_NONE to null leaves that action with no handler on this screen.
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_NONE, null, null);
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CANCEL, GoBack, null);
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.A, Select, null);
+            // Binding Start to null leaves that button with no handler on this screen.
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.B, GoBack, null);
 
-            InputMap.BindCommand(playerControllerIndex, (int)GuiInputAction.Y_BUTTON_ON_PRESS, OnYButton, null);
+            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Y, OnYButton, null);
         }
 
         private void SetupInputMap2()
@@ -350,23 +351,23 @@ namespace StarterGame2D
             int playerControllerIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
             //Remove select shortcuts for player 1 so it won't conflict with keyboard.
             InputMap gameMap = PlayerManager.Instance.GetPlayer(Game.Instance.Player1ControllerIndex).InputMap;
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT_2, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT_2, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.SELECT_CONTROL, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Down, null, null);
 
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_LEFT_2, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_RIGHT_2, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_UP_2, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CURSOR_DOWN_2, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
 
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.Y_BUTTON_ON_RELEASE, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)GuiInputAction.CANCEL, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Y, null, null);
+            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.B, null, null);
             int keyboardId = InputManager.Instance.FindDevice("keyboard");
             // FindDevice returns a negative value when no keyboard is present. Keyboard bindings
             // are then skipped and only the gamepad works.
@@ -375,20 +376,20 @@ namespace StarterGame2D
 
                 // Space and Enter fire Select on release, unlike the gamepad select, which is
                 // bound as a press command.
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.SPACE_ON_RELEASE, null, Select);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ENTER_ON_RELEASE, null, Select);
+                gameMap.BindCommand(keyboardId, (int)Keys.Space, null, Select);
+                gameMap.BindCommand(keyboardId, (int)Keys.Enter, null, Select);
 
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_UP, MoveUp, null);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_LEFT, MoveLeft, null);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_RIGHT, MoveRight, null);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ARROW_DOWN, MoveDown, null);
+                gameMap.BindCommand(keyboardId, (int)Keys.Up, MoveUp, null);
+                gameMap.BindCommand(keyboardId, (int)Keys.Left, MoveLeft, null);
+                gameMap.BindCommand(keyboardId, (int)Keys.Right, MoveRight, null);
+                gameMap.BindCommand(keyboardId, (int)Keys.Down, MoveDown, null);
 
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.ESCAPE, GoBack, null);
+                gameMap.BindCommand(keyboardId, (int)Keys.Escape, GoBack, null);
 
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.W, MoveUp, null);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.A, MoveLeft, null);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.S, MoveDown, null);
-                gameMap.BindCommand(keyboardId, (int)GuiInputAction.D, MoveRight, null);
+                gameMap.BindCommand(keyboardId, (int)Keys.W, MoveUp, null);
+                gameMap.BindCommand(keyboardId, (int)Keys.A, MoveLeft, null);
+                gameMap.BindCommand(keyboardId, (int)Keys.S, MoveDown, null);
+                gameMap.BindCommand(keyboardId, (int)Keys.D, MoveRight, null);
             }
         }
         #endregion
