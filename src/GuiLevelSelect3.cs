@@ -5,6 +5,7 @@ using GarageGames.Torque.Core;
 using GarageGames.Torque.GUI;
 using GarageGames.Torque.XNA;
 using GarageGames.Torque.Sim;
+using GarageGames.Torque.Platform;
 
 using GarageGames.Torque.T2D;
 using GarageGames.Torque.MathUtil;
@@ -399,18 +400,18 @@ namespace StarterGame2D
             //adding to the inputmap in this way has no effect, InputMap.Empty supports
             //EventMapping action mapping only.
             int PlayerIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
-            InputMap.BindCommand(PlayerIndex, ControllerState.Up, MoveUp, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.Down, MoveDown, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.Left, MoveLeft, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.Right, MoveRight, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickUp, MoveUp, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickDown, MoveDown, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickLeft, MoveLeft, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickRight, MoveRight, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.A, Select, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.B, GoBack, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.Start, null, null);
-            InputMap.BindCommand(PlayerIndex, ControllerState.Y, OnYButton, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Up, MoveUp, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Down, MoveDown, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Left, MoveLeft, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Right, MoveRight, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, MoveUp, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, MoveDown, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, MoveLeft, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, MoveRight, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.A, Select, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.B, GoBack, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Y, OnYButton, null);
         }
 
         private void SetupInputMap2() //This is the one thats working
@@ -421,24 +422,24 @@ namespace StarterGame2D
 
             // Binding null to these gamepad controls replaces whatever handlers the player's map
             // held for them while this screen is shown.
-            inputMap.BindCommand(PlayerIndex, ControllerState.Left, null, null);
-            inputMap.BindCommand(PlayerIndex, ControllerState.Right, null, null);
-            inputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickLeft, null, null);
-            inputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickRight, null, null);
-            inputMap.BindCommand(PlayerIndex, ControllerState.A, null, null);
-            inputMap.BindCommand(PlayerIndex, ControllerState.Left, null, null);
-            inputMap.BindCommand(PlayerIndex, ControllerState.Right, null, null);
-            inputMap.BindCommand(PlayerIndex, ControllerState.Up, null, null);
-            inputMap.BindCommand(PlayerIndex, ControllerState.Down, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Down, null, null);
 
-            inputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickLeft, null, null);
-            inputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickRight, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
 
-            inputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickUp, null, null);
-            inputMap.BindCommand(PlayerIndex, ControllerState.LeftThumbstickDown, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
 
-            inputMap.BindCommand(PlayerIndex, ControllerState.X, null, null);
-            inputMap.BindCommand(PlayerIndex, ControllerState.Start, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.X, null, null);
+            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
 
 
             int KeyboardIndex = InputManager.Instance.FindDevice("keyboard");
