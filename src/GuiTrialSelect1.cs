@@ -274,22 +274,22 @@ namespace StarterGame2D
         private void SetupInputMap()
         {
             int guiDevice = GarageGames.Torque.Sim.InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.PadUp, new InputMap.MakeDelegate(this.MoveUp), null);
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.PadDown, new InputMap.MakeDelegate(this.MoveDown), null);
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.PadLeft, new InputMap.MakeDelegate(this.MoveLeft), null);
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.PadRight, new InputMap.MakeDelegate(this.MoveRight), null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, new InputMap.MakeDelegate(this.MoveUp), null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, new InputMap.MakeDelegate(this.MoveDown), null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, new InputMap.MakeDelegate(this.MoveLeft), null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, new InputMap.MakeDelegate(this.MoveRight), null);
 
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.DPadUp, new InputMap.MakeDelegate(this.MoveUp), null);
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.DPadDown, new InputMap.MakeDelegate(this.MoveDown), null);
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.DPadLeft, new InputMap.MakeDelegate(this.MoveLeft), null);
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.DPadRight, new InputMap.MakeDelegate(this.MoveRight), null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Up, new InputMap.MakeDelegate(this.MoveUp), null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Down, new InputMap.MakeDelegate(this.MoveDown), null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Left, new InputMap.MakeDelegate(this.MoveLeft), null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Right, new InputMap.MakeDelegate(this.MoveRight), null);
 
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.A, new InputMap.MakeDelegate(this.Select), null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.A, new InputMap.MakeDelegate(this.Select), null);
             // B is bound with no handler, so pressing it does nothing here.
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.B, null, null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.B, null, null);
 
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.X, new InputMap.MakeDelegate(this.GoBack), null);
-            base.InputMap.BindCommand(guiDevice, (int)GamePadButtons.Y, new InputMap.MakeDelegate(this.OnYButton), null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.X, new InputMap.MakeDelegate(this.GoBack), null);
+            base.InputMap.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Y, new InputMap.MakeDelegate(this.OnYButton), null);
         }
         private void SetupInputMap2()
         {
@@ -304,26 +304,26 @@ namespace StarterGame2D
 
             // Clears the player's own gameplay bindings for these buttons, so menu input does not
             // also drive the player while this screen is active.
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.PadLeft, null, null);
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.PadRight, null, null);
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.DPadLeft, null, null);
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.DPadRight, null, null);
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.A, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.A, null, null);
 
 
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.PadLeft, null, null);
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.PadRight, null, null);
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.PadUp, null, null);
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.PadDown, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
 
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.DPadLeft, null, null);
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.DPadRight, null, null);
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.DPadUp, null, null);
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.DPadDown, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Down, null, null);
 
 
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.Select, null, null);
-            playerControls.BindCommand(guiDevice, (int)GamePadButtons.X, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.Back, null, null);
+            playerControls.BindCommand(guiDevice, (int)XGamePadDevice.GamePadObjects.X, null, null);
         }
 
         private void GoBack() 
