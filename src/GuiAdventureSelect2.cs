@@ -131,7 +131,7 @@ namespace StarterGame2D
 
             //should be bindcommand the right way to do inputs for digital on off 
             //the second arguement is a bitmask, you can find different bitmask values in the 
-            // InputActionDefs.cs file. 
+            // XGamePadDevice.GamePadObjects enum. 
             //For each action that you want to set in the input map, you just need to define it internally 
             // and then bind a kind of behavior to it so that you can get either Off/On or a value of a button press.
 
@@ -146,24 +146,24 @@ namespace StarterGame2D
 
             // A, B and X act on release (break), so a held button fires once when it is let go
             // rather than on press.
-            InputMap.BindCommand(device1, (int)InputActionDefs.Action0, null, breakDelegate1);
-            InputMap.BindCommand(device1, (int)InputActionDefs.Action1, null, breakDelegate2);
-            InputMap.BindCommand(device1, (int)InputActionDefs.Action2, null, breakDelegate3);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.A, null, breakDelegate1);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.B, null, breakDelegate2);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.X, null, breakDelegate3);
 
-            // Left and right act on press (make), and the right stick and d-pad both call the same
+            // Left and right act on press (make), and the left stick and d-pad both call the same
             // handlers.
-            InputMap.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_LEFT, leftBd, null);
-            InputMap.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_RIGHT, rightBd, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, leftBd, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, rightBd, null);
 
-            InputMap.BindCommand(device1, (int)InputActionDefs.DPAD_LEFT, leftBd, null);
-            InputMap.BindCommand(device1, (int)InputActionDefs.DPAD_RIGHT, rightBd, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Left, leftBd, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Right, rightBd, null);
 
-            // Up and down on the d-pad and right stick are bound with no handlers, so they do
+            // Up and down on the d-pad and left stick are bound with no handlers, so they do
             // nothing while this screen has input.
-            InputMap.BindCommand(device1, (int)InputActionDefs.UP, null, null);
-            InputMap.BindCommand(device1, (int)InputActionDefs.DOWN, null, null);
-            InputMap.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_DOWN, null, null);
-            InputMap.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_UP, null, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
         }
 
 
@@ -180,24 +180,24 @@ namespace StarterGame2D
 
             // Each gamepad binding set here has null handlers, so that input does nothing through
             // player 1's map.
-            map.BindCommand(device1, (int)InputActionDefs.DPAD_LEFT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.DPAD_RIGHT, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Right, null, null);
 
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_LEFT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_RIGHT, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
 
-            map.BindCommand(device1, (int)InputActionDefs.Action0, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.DPAD_LEFT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.DPAD_RIGHT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.UP, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.DOWN, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_LEFT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_RIGHT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_DOWN, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_UP, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
 
 
-            map.BindCommand(device1, (int)InputActionDefs.Action2, null, null);
+            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.X, null, null);
 
             // The variable is called mouse but holds the keyboard device; a negative value means
             // no keyboard was found and no keys are bound.
