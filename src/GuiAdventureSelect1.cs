@@ -2,6 +2,7 @@ using GarageGames.Torque.GUI;
 using GarageGames.Torque.Core;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.Sim;
+using GarageGames.Torque.Platform;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
@@ -15,22 +16,6 @@ namespace StarterGame2D
     /// </summary>
     public class GuiAdventureSelect1 : GUIBitmap, IGUIScreen
     {
-        /// <summary>
-        /// Each pad constant is a distinct power of two and is passed to BindCommand as the object
-        /// index for that control.
-        /// </summary>
-        private const int PadLeftThumbstickDown = 1;
-        private const int PadLeftThumbstickUp = 2;
-        private const int PadLeftThumbstickLeft = 4;
-        private const int PadLeftThumbstickRight = 8;
-        private const int PadA = 1024;
-        private const int PadB = 2048;
-        private const int PadX = 4096;
-        private const int PadDPadDown = 65536;
-        private const int PadDPadUp = 131072;
-        private const int PadDPadLeft = 262144;
-        private const int PadDPadRight = 524288;
-
         private GUIBitmap _leftArrow;
         private GUIBitmap _rightArrow;
         private GUIBitmap _adventureGraphic;
@@ -128,19 +113,19 @@ namespace StarterGame2D
             int gamepadIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
 
             // Confirm, back and X act on release, while the left and right moves act on press.
-            InputMap.BindCommand(gamepadIndex, PadA, null, new InputMap.BreakDelegate(On_A));
-            InputMap.BindCommand(gamepadIndex, PadB, null, new InputMap.BreakDelegate(On_B));
-            InputMap.BindCommand(gamepadIndex, PadX, null, new InputMap.BreakDelegate(On_X));
-            InputMap.BindCommand(gamepadIndex, PadDPadLeft, new InputMap.MakeDelegate(MoveLeft), null);
-            InputMap.BindCommand(gamepadIndex, PadDPadRight, new InputMap.MakeDelegate(MoveRight), null);
-            InputMap.BindCommand(gamepadIndex, PadLeftThumbstickLeft, new InputMap.MakeDelegate(MoveLeft), null);
-            InputMap.BindCommand(gamepadIndex, PadLeftThumbstickRight, new InputMap.MakeDelegate(MoveRight), null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.A, null, new InputMap.BreakDelegate(On_A));
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.B, null, new InputMap.BreakDelegate(On_B));
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.X, null, new InputMap.BreakDelegate(On_X));
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, new InputMap.MakeDelegate(MoveLeft), null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, new InputMap.MakeDelegate(MoveRight), null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, new InputMap.MakeDelegate(MoveLeft), null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, new InputMap.MakeDelegate(MoveRight), null);
             // Vertical inputs are bound with no handlers, so up and down do nothing on this
             // screen.
-            InputMap.BindCommand(gamepadIndex, PadLeftThumbstickDown, null, null);
-            InputMap.BindCommand(gamepadIndex, PadLeftThumbstickUp, null, null);
-            InputMap.BindCommand(gamepadIndex, PadDPadDown, null, null);
-            InputMap.BindCommand(gamepadIndex, PadDPadUp, null, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
  
 
 
@@ -151,20 +136,20 @@ namespace StarterGame2D
         {
             int gamepadIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
             InputMap playerMap = PlayerManager.Instance.GetPlayer(Game.Instance.Player1ControllerIndex).InputMap;
-            playerMap.BindCommand(gamepadIndex, PadLeftThumbstickLeft, null, null);
-            playerMap.BindCommand(gamepadIndex, PadLeftThumbstickRight, null, null);
-            playerMap.BindCommand(gamepadIndex, PadDPadLeft, null, null);
-            playerMap.BindCommand(gamepadIndex, PadDPadRight, null, null);
-            playerMap.BindCommand(gamepadIndex, PadA, null, null);
-            playerMap.BindCommand(gamepadIndex, PadLeftThumbstickLeft, null, null);
-            playerMap.BindCommand(gamepadIndex, PadLeftThumbstickRight, null,null);
-            playerMap.BindCommand(gamepadIndex, PadLeftThumbstickDown, null, null);
-            playerMap.BindCommand(gamepadIndex, PadLeftThumbstickUp, null, null);
-            playerMap.BindCommand(gamepadIndex, PadDPadLeft, null, null);
-            playerMap.BindCommand(gamepadIndex, PadDPadRight, null, null);
-            playerMap.BindCommand(gamepadIndex, PadDPadDown, null, null);
-            playerMap.BindCommand(gamepadIndex, PadDPadUp, null, null);
-            playerMap.BindCommand(gamepadIndex, PadX, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, null,null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            playerMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.X, null, null);
 
             int keyboardIndex = InputManager.Instance.FindDevice("keyboard");
             // Keyboard commands are bound only when a keyboard device is found.

@@ -4,6 +4,7 @@ using GarageGames.Torque.Core;
 using GarageGames.Torque.XNA;
 using GarageGames.Torque.TorqueScript;
 using GarageGames.Torque.Sim;
+using GarageGames.Torque.Platform;
 using GarageGames.Torque.Materials;
 using Microsoft.Xna.Framework.Input;
 using GarageGames.Torque.MathUtil;
@@ -16,19 +17,6 @@ namespace StarterGame2D
     /// </summary>
     public class GuiAdventureSelect3 : GUIBitmap, IGUIScreen
     {
-        // gamepad object codes used by the input map
-        private const int GamepadUp = 1;
-        private const int GamepadDown = 2;
-        private const int GamepadLeft = 4;
-        private const int GamepadRight = 8;
-        private const int GamepadA = 1024;
-        private const int GamepadB = 2048;
-        private const int GamepadX = 4096;
-        private const int StickUp = 65536;
-        private const int StickDown = 131072;
-        private const int StickLeft = 262144;
-        private const int StickRight = 524288;
-
         private GUIBitmap _leftArrow;
         private GUIBitmap _rightArrow;
         private GUIBitmap _adventureGraphic;
@@ -130,9 +118,9 @@ namespace StarterGame2D
                  controlDeviceID, controlDeviceID, controlDeviceID, controlDeviceID,                   // Left Right
                  controlDeviceID, controlDeviceID, controlDeviceID, controlDeviceID};                  // Up Down
             int[] buttonCodes =
-                {GamepadA, GamepadB, GamepadX,
-                 StickLeft, StickRight, GamepadLeft, GamepadRight,
-                 GamepadUp, GamepadDown, StickUp, StickDown};
+                {(int)XGamePadDevice.GamePadObjects.A, (int)XGamePadDevice.GamePadObjects.B, (int)XGamePadDevice.GamePadObjects.X,
+                 (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, (int)XGamePadDevice.GamePadObjects.Left, (int)XGamePadDevice.GamePadObjects.Right,
+                 (int)XGamePadDevice.GamePadObjects.Up, (int)XGamePadDevice.GamePadObjects.Down, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, (int)XGamePadDevice.GamePadObjects.LeftThumbDown};
             // This array has the same length and order as deviceCodes and buttonCodes. The d-pad
             // and the stick share MoveLeft and MoveRight, and up and down have no handler.
             InputMap.MakeDelegate[] makeMethods = {null, null, null,
@@ -159,20 +147,20 @@ namespace StarterGame2D
                 InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
             InputMap inputMap = PlayerManager.Instance.GetPlayer(Game.Instance.Player1ControllerIndex).InputMap;
 
-            inputMap.BindCommand(controlDeviceID, GamepadLeft, null, null);
-            inputMap.BindCommand(controlDeviceID, GamepadRight, null, null);
-            inputMap.BindCommand(controlDeviceID, StickLeft, null, null);
-            inputMap.BindCommand(controlDeviceID, StickRight, null, null);
-            inputMap.BindCommand(controlDeviceID, GamepadA, null, null);
-            inputMap.BindCommand(controlDeviceID, GamepadLeft, null, null);
-            inputMap.BindCommand(controlDeviceID, GamepadRight, null, null);
-            inputMap.BindCommand(controlDeviceID, GamepadUp, null, null);
-            inputMap.BindCommand(controlDeviceID, GamepadDown, null, null);
-            inputMap.BindCommand(controlDeviceID, StickLeft, null, null);
-            inputMap.BindCommand(controlDeviceID, StickRight, null, null);
-            inputMap.BindCommand(controlDeviceID, StickUp, null, null);
-            inputMap.BindCommand(controlDeviceID, StickDown, null, null);
-            inputMap.BindCommand(controlDeviceID, GamepadX, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            inputMap.BindCommand(controlDeviceID, (int)XGamePadDevice.GamePadObjects.X, null, null);
 
             //setup the keyboard
             int keyboardDevice = InputManager.Instance.FindDevice("keyboard");

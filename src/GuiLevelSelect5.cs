@@ -69,21 +69,6 @@ namespace StarterGame2D
         private float _timeMultiplier;
         private int ticks;
 
-        // gamepad object codes
-        private const int PadUp = 1;
-        private const int PadDown = 2;
-        private const int PadLeft = 4;
-        private const int PadRight = 8;
-        private const int PadStart = 16;
-        private const int PadA = 1024;
-        private const int PadB = 2048;
-        private const int PadX = 4096;
-        private const int PadY = 8192;
-        private const int PadThumbUp = 65536;
-        private const int PadThumbDown = 131072;
-        private const int PadThumbLeft = 262144;
-        private const int PadThumbRight = 524288;
-
         //Mouse
         int rectX = 0;
         int rectY = 0;
@@ -458,20 +443,20 @@ namespace StarterGame2D
         private void SetupInputMap()
         {
             int index = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
-            InputMap.BindCommand(index, PadUp, this.MoveUp, null);
-            InputMap.BindCommand(index, PadDown, this.MoveDown, null);
-            InputMap.BindCommand(index, PadLeft, this.MoveLeft, null);
-            InputMap.BindCommand(index, PadRight, this.MoveRight, null);
-            InputMap.BindCommand(index, PadThumbUp, this.MoveUp, null);
-            InputMap.BindCommand(index, PadThumbDown, this.MoveDown, null);
-            InputMap.BindCommand(index, PadThumbLeft, this.MoveLeft, null);
-            InputMap.BindCommand(index, PadThumbRight, this.MoveRight, null);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Up, this.MoveUp, null);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Down, this.MoveDown, null);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Left, this.MoveLeft, null);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Right, this.MoveRight, null);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, this.MoveUp, null);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, this.MoveDown, null);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, this.MoveLeft, null);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, this.MoveRight, null);
             // Moves are bound to the press delegate. A, B and Y are bound to the release delegate,
             // so they fire when the button comes up.
-            InputMap.BindCommand(index, PadA, null, this.Select);
-            InputMap.BindCommand(index, PadStart, null, null);
-            InputMap.BindCommand(index, PadB, null, this.GoBack);
-            InputMap.BindCommand(index, PadY, null, this.OnYButton);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.A, null, this.Select);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.B, null, this.GoBack);
+            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Y, null, this.OnYButton);
             
         }
 
@@ -481,21 +466,21 @@ namespace StarterGame2D
             // reach only the menu bindings.
             int _gamepadDevice = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
             InputMap _input = PlayerManager.Instance.GetPlayer(Game.Instance.Player1ControllerIndex).InputMap;
-            _input.BindCommand(_gamepadDevice, PadLeft, null, null);
-            _input.BindCommand(_gamepadDevice, PadRight, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbLeft, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbRight, null, null);
-            _input.BindCommand(_gamepadDevice, PadA, null, null);
-            _input.BindCommand(_gamepadDevice, PadLeft, null, null);
-            _input.BindCommand(_gamepadDevice, PadRight, null, null);
-            _input.BindCommand(_gamepadDevice, PadUp, null, null);
-            _input.BindCommand(_gamepadDevice, PadDown, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbLeft, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbRight, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbUp, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbDown, null, null);
-            _input.BindCommand(_gamepadDevice, PadX, null, null);
-            _input.BindCommand(_gamepadDevice, PadB, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.X, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.B, null, null);
 
             int _keyDevice = InputManager.Instance.FindDevice("keyboard");
             // FindDevice gives a negative value when no keyboard is present. In that case only the
