@@ -81,7 +81,7 @@ namespace StarterGame2D
 
             styleMain = new GUITextStyle();
             styleMain.FontType = @"data\fonts\Comic_Sans_24";
-            styleMain.TextColor[CustomColor.NORMAL] = Color.White;
+            styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
             styleMain.Alignment = TextAlignment.Center;
             styleMain.PreserveAspectRatio = true;

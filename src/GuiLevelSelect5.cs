@@ -105,7 +105,7 @@ namespace StarterGame2D
 
             this.styleMain = new GUITextStyle();
             this.styleMain.FontType = "data\\fonts\\Comic_Sans_24";
-            this.styleMain.TextColor[(GarageGames.Torque.GUI.CustomColor)0] = Color.White;
+            this.styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             this.styleMain.SizeToText = false;
             this.styleMain.Alignment = (TextAlignment)2;
             this.styleMain.PreserveAspectRatio = true;
