@@ -128,7 +128,7 @@ namespace StarterGame2D
             back.Style = style;
             back.Bitmap = "data\\images\\UI\\BBackIcon1";
             back.Size = new Vector2(128, 128);
-            back.Position = new Vector2((float)174, (float)90);
+            back.Position = new Vector2(174, 90);
             back.Visible = true;
             back.Folder = this;
 
@@ -137,7 +137,7 @@ namespace StarterGame2D
             options.Style = style;
             options.Bitmap = "data\\images\\UI\\YOptions1";
             options.Size = new Vector2(128, 128);
-            options.Position = new Vector2((float)964, (float)90);
+            options.Position = new Vector2(964, 90);
             options.Visible = true;
             options.Folder = this;
 
@@ -495,10 +495,10 @@ namespace StarterGame2D
                 _input.BindCommand(_keyDevice, (int)Keys.Down, this.MoveDown, null);
                 // Escape fires on press, while the pad's B fires on release.
                 _input.BindCommand(_keyDevice, (int)Keys.Escape, this.GoBack, null);
-                _input.BindCommand(_keyDevice, (int)'W', this.MoveUp, null);
-                _input.BindCommand(_keyDevice, (int)'A', this.MoveLeft, null);
-                _input.BindCommand(_keyDevice, (int)'S', this.MoveDown, null);
-                _input.BindCommand(_keyDevice, (int)'D', this.MoveRight, null);
+                _input.BindCommand(_keyDevice, (int)Keys.W, this.MoveUp, null);
+                _input.BindCommand(_keyDevice, (int)Keys.A, this.MoveLeft, null);
+                _input.BindCommand(_keyDevice, (int)Keys.S, this.MoveDown, null);
+                _input.BindCommand(_keyDevice, (int)Keys.D, this.MoveRight, null);
             }
         }
 
