@@ -685,8 +685,8 @@ namespace StarterGame2D
             // The game state is reset before the level identifiers are set, so the reset cannot
             // clear the new values.
             Game.Instance.GameState.ResetGame();
-            TorqueObject scene = TorqueObjectDatabase.Instance.FindObject<T2DSceneCamera>("Camera");
-            ParallaxManager.Instance.ParallaxTarget = (T2DSceneCamera)scene;
+            T2DSceneCamera camera = TorqueObjectDatabase.Instance.FindObject<T2DSceneCamera>("Camera");
+            ParallaxManager.Instance.ParallaxTarget = camera;
             
             // Selection 3 gives ID 87, scene "AFLevel5_4.txscene" and next "AFLevel5_5.txscene".
             Game.Instance.GameState.CurrentLevelID = _currentSelection + _startingLevel;
