@@ -115,8 +115,8 @@ namespace StarterGame2D
 
             // first button
             Vector2 BasePosition = new Vector2(185, 225);//185 distance from left, 225 distance from top
-            int yBuffer = 132;// gap between buttons
-            int xBuffer = 32; //gap between stars on button
+            int buttonGap = 132;// gap between buttons
+            int starGap = 32; //gap between stars on button
             Vector2 buttonSize = new Vector2(128, 128);
 
             // back button 
@@ -350,19 +350,19 @@ namespace StarterGame2D
                             _star.Size = new Vector2(32, 32);
                             _star.Visible = true;
                             _star.Folder = this;
-                            starPos.X += xBuffer;
+                            starPos.X += starGap;
                         }
                     }
 
                     index += 1;
                     // The same 132 px step is used horizontally, so the seven columns sit at X
                     // 185, 317, 449, 581, 713, 845 and 977.
-                    BasePosition.X += yBuffer;
+                    BasePosition.X += buttonGap;
                 }
                 // Resets to the left column and moves down one row. The rows sit at Y 225, 357 and
                 // 489.
                 BasePosition.X = 185;
-                BasePosition.Y += yBuffer;
+                BasePosition.Y += buttonGap;
             }
             SetupInputMap();
             SetupInputMap2();
@@ -442,21 +442,21 @@ namespace StarterGame2D
         /// </summary>
         private void SetupInputMap()
         {
-            int index = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Up, this.MoveUp, null);
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Down, this.MoveDown, null);
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Left, this.MoveLeft, null);
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Right, this.MoveRight, null);
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, this.MoveUp, null);
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, this.MoveDown, null);
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, this.MoveLeft, null);
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, this.MoveRight, null);
+            int gamepad = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Up, this.MoveUp, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Down, this.MoveDown, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Left, this.MoveLeft, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Right, this.MoveRight, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, this.MoveUp, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, this.MoveDown, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, this.MoveLeft, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, this.MoveRight, null);
             // Moves are bound to the press delegate. A, B and Y are bound to the release delegate,
             // so they fire when the button comes up.
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.A, null, this.Select);
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Start, null, null);
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.B, null, this.GoBack);
-            InputMap.BindCommand(index, (int)XGamePadDevice.GamePadObjects.Y, null, this.OnYButton);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.A, null, this.Select);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.B, null, this.GoBack);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Y, null, this.OnYButton);
             
         }
 
@@ -691,15 +691,15 @@ namespace StarterGame2D
             // Selection 3 gives ID 87, scene "AFLevel5_4.txscene" and next "AFLevel5_5.txscene".
             Game.Instance.GameState.CurrentLevelID = _currentSelection + _startingLevel;
             Game.Instance.GameState.CurrentLevelNum = _currentSelection;
-            string levelu = Game.Instance.GameState.WorldLevelText + Convert.ToString((_currentSelection + 1))+".txscene" ;
-            Game.Instance.GameState.CurrentLevel = levelu;
+            string currentLevel = Game.Instance.GameState.WorldLevelText + Convert.ToString((_currentSelection + 1))+".txscene" ;
+            Game.Instance.GameState.CurrentLevel = currentLevel;
             // The last level (selection 20) has no next level, so NextLevel keeps whatever value
             // it already had.
             if ((_currentSelection + 2) <= 21)
             {
                 Game.Instance.GameState.NextLevel = Game.Instance.GameState.WorldLevelText + Convert.ToString((_currentSelection + 2)) + ".txscene";
             }
-            Game.Instance.SceneLoader.Load("data\\levels\\" + levelu);
+            Game.Instance.SceneLoader.Load("data\\levels\\" + currentLevel);
         }
 
 
