@@ -327,47 +327,47 @@ namespace StarterGame2D
 
         private void SetupInputMap()
         {
-            int playerControllerIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Up, MoveUp, null);
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Down, MoveDown, null);
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Left, MoveLeft, null);
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Right, MoveRight, null);
+            int gamepadId = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Up, MoveUp, null);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Down, MoveDown, null);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Left, MoveLeft, null);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Right, MoveRight, null);
 
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, MoveUp, null);
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, MoveDown, null);
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, MoveLeft, null);
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, MoveRight, null);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, MoveUp, null);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, MoveDown, null);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, MoveLeft, null);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, MoveRight, null);
 
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.A, Select, null);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.A, Select, null);
             // Binding Start to null leaves that button with no handler on this screen.
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.B, GoBack, null);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.B, GoBack, null);
 
-            InputMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Y, OnYButton, null);
+            InputMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Y, OnYButton, null);
         }
 
         private void SetupInputMap2()
         {
-            int playerControllerIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            int gamepadId = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
             //Remove select shortcuts for player 1 so it won't conflict with keyboard.
             InputMap gameMap = PlayerManager.Instance.GetPlayer(Game.Instance.Player1ControllerIndex).InputMap;
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.A, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Up, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Down, null, null);
 
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
 
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.Y, null, null);
-            gameMap.BindCommand(playerControllerIndex, (int)XGamePadDevice.GamePadObjects.B, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.Y, null, null);
+            gameMap.BindCommand(gamepadId, (int)XGamePadDevice.GamePadObjects.B, null, null);
             int keyboardId = InputManager.Instance.FindDevice("keyboard");
             // FindDevice returns a negative value when no keyboard is present. Keyboard bindings
             // are then skipped and only the gamepad works.

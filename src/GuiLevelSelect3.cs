@@ -224,7 +224,7 @@ namespace StarterGame2D
                         //First level is always selectable
                         if (index == 0 && Game.Instance.GameState.WorldNumber == 1)
                         {
-                            GUIBitmap al = new GUIBitmap()
+                            GUIBitmap tile = new GUIBitmap()
                             {
                                 Style = btnStyle,
                                 Bitmap = "data\\images\\UI\\Level3Unlocked1",
@@ -261,7 +261,7 @@ namespace StarterGame2D
                         //All unlocked levels
                         else if ((Game.Instance.SaveData.LevelInfo.Count > index - 1 + _startingLevel) && Game.Instance.SaveData.LevelInfo[index - 1 + _startingLevel].Completed)
                         {
-                            GUIBitmap al = new GUIBitmap()
+                            GUIBitmap tile = new GUIBitmap()
                             {
                                 Style = btnStyle,
                                 Bitmap = "data\\images\\UI\\Level3Unlocked1",
@@ -301,7 +301,7 @@ namespace StarterGame2D
                         //Locked levels
                         else
                         {
-                            GUIBitmap al = new GUIBitmap()
+                            GUIBitmap tile = new GUIBitmap()
                             {
                                 Style = btnStyle,
                                 Bitmap = "data\\images\\UI\\LockedLevel3",
@@ -329,7 +329,7 @@ namespace StarterGame2D
                     //Trial mode, all images are locked
                     else
                     {
-                        GUIBitmap al = new GUIBitmap()
+                        GUIBitmap tile = new GUIBitmap()
                         {
                             Style = btnStyle,
                             Bitmap = "data\\images\\UI\\LockedLevel3",
@@ -399,47 +399,47 @@ namespace StarterGame2D
         {
             //adding to the inputmap in this way has no effect, InputMap.Empty supports
             //EventMapping action mapping only.
-            int PlayerIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Up, MoveUp, null);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Down, MoveDown, null);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Left, MoveLeft, null);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Right, MoveRight, null);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, MoveUp, null);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, MoveDown, null);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, MoveLeft, null);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, MoveRight, null);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.A, Select, null);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.B, GoBack, null);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
-            InputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Y, OnYButton, null);
+            int GamepadIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Up, MoveUp, null);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Down, MoveDown, null);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, MoveLeft, null);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, MoveRight, null);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, MoveUp, null);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, MoveDown, null);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, MoveLeft, null);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, MoveRight, null);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.A, Select, null);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.B, GoBack, null);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Y, OnYButton, null);
         }
 
         private void SetupInputMap2() //This is the one thats working
         {
-            int PlayerIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            int GamepadIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
             // Works on the player's own InputMap rather than the screen's.
             InputMap inputMap = PlayerManager.Instance.GetPlayer(Game.Instance.Player1ControllerIndex).InputMap;
 
             // Binding null to these gamepad controls replaces whatever handlers the player's map
             // held for them while this screen is shown.
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.A, null, null);
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Up, null, null);
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Down, null, null);
 
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
 
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
 
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.X, null, null);
-            inputMap.BindCommand(PlayerIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.X, null, null);
+            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
 
 
             int KeyboardIndex = InputManager.Instance.FindDevice("keyboard");
