@@ -73,7 +73,7 @@ namespace StarterGame2D
 			Vector2 button_position = new Vector2 (185, 225);
 			Vector2 button_size = new Vector2 (128, 128);
 			int button_offset_x = 132;
-			int button_offset_y = 32;
+			int star_offset_x = 32;
 			//======
 			GUIBitmapStyle style2 = new GUIBitmapStyle();
 			style2.SizeToBitmap = true;
@@ -248,7 +248,7 @@ namespace StarterGame2D
 							_star.Size = new Vector2 (32, 32);
 							_star.Visible = true;
 							_star.Folder = this;
-							star_position.X = star_position.X + button_offset_y;
+							star_position.X = star_position.X + star_offset_x;
 						}
 					}
 
@@ -260,7 +260,7 @@ namespace StarterGame2D
 				// Each row starts at the same X again. The columns are 132 apart, so tile 6 sits
 				// at X 185 + 6·132 = 977.
 				button_position.X = 185;
-				// Rows are spaced by button_offset_x (132), not button_offset_y. The rows start at
+				// Rows are spaced by button_offset_x (132), not star_offset_x. The rows start at
 				// Y 225, 357 and 489.
 				button_position.Y = button_position.Y + button_offset_x;
 			}
