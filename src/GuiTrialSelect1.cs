@@ -494,8 +494,8 @@ namespace StarterGame2D
                     Game.Instance.GameState.CurrentLevelID = _currentSelection + _startingLevel;
                     Game.Instance.GameState.CurrentLevelNum = _currentSelection;
                     // Example: "PFTrial1_" + "1" + ".txscene" gives "PFTrial1_1.txscene".
-                    string _wordlLevelTemp = Game.Instance.GameState.WorldLevelText + ((_currentSelection + 1).ToString())+".txscene";
-                    Game.Instance.GameState.CurrentLevel = _wordlLevelTemp;
+                    string currentLevel = Game.Instance.GameState.WorldLevelText + ((_currentSelection + 1).ToString())+".txscene";
+                    Game.Instance.GameState.CurrentLevel = currentLevel;
                     Game.Instance.LoadStory("PFStory1.txscene");
                 }
                 else
@@ -513,8 +513,8 @@ namespace StarterGame2D
                     
                     Game.Instance.GameState.CurrentLevelID = _currentSelection + _startingLevel;
                     Game.Instance.GameState.CurrentLevelNum = _currentSelection;
-                    string _wordlLevelTemp = Game.Instance.GameState.WorldLevelText + ((_currentSelection + 1).ToString()) + ".txscene";
-                    Game.Instance.GameState.CurrentLevel = _wordlLevelTemp;
+                    string currentLevel = Game.Instance.GameState.WorldLevelText + ((_currentSelection + 1).ToString()) + ".txscene";
+                    Game.Instance.GameState.CurrentLevel = currentLevel;
                     // Within the seven buttons, _currentSelection + 2 is at most 8, so NextLevel
                     // is always set here. For the last button it is "PFTrial1_8.txscene".
                     if (_currentSelection + 2 <= 21)   //21 = number_of_levels + 1
@@ -523,7 +523,7 @@ namespace StarterGame2D
                     }
                     // Level files are loaded from data\levels using the same name that is stored
                     // in CurrentLevel.
-                    Game.Instance.SceneLoader.Load("data\\levels\\" + _wordlLevelTemp);
+                    Game.Instance.SceneLoader.Load("data\\levels\\" + currentLevel);
                 }
             }
             else
