@@ -47,7 +47,7 @@ namespace StarterGame2D
             leftGraphic1.Size = new Vector2(128, 128);
             leftGraphic1.Position = new Vector2(174, 90);
             leftGraphic1.Visible = true;
-            (leftGraphic1 as TorqueObject).Folder = this;
+            leftGraphic1.Folder = this;
 
             GUIBitmap leftGraphic2 = new GUIBitmap();
             leftGraphic2.Style = style;
@@ -55,7 +55,7 @@ namespace StarterGame2D
             leftGraphic2.Size = new Vector2(160, 160);
             leftGraphic2.Position = new Vector2(160, 400);
             leftGraphic2.Visible = true;
-            (leftGraphic2 as TorqueObject).Folder = this;
+            leftGraphic2.Folder = this;
 
             GUIBitmap rightGraphic2 = new GUIBitmap();
             rightGraphic2.Style = style;
@@ -63,7 +63,7 @@ namespace StarterGame2D
             rightGraphic2.Size = new Vector2(160, 160);
             rightGraphic2.Position = new Vector2(950, 400);
             rightGraphic2.Visible = true;
-            (rightGraphic2 as TorqueObject).Folder = this;
+            rightGraphic2.Folder = this;
 
             GUIBitmap leftArrow = new GUIBitmap();
             leftArrow.Style = style;
@@ -71,7 +71,7 @@ namespace StarterGame2D
             leftArrow.Size = new Vector2(140, 140);
             leftArrow.Position = new Vector2(160, 310);
             leftArrow.Visible = true;
-            (leftArrow as TorqueObject).Folder = this;
+            leftArrow.Folder = this;
 
             _leftArrow = leftArrow;
 
@@ -81,7 +81,7 @@ namespace StarterGame2D
             rightArrow.Size = new Vector2(140, 140);
             rightArrow.Position = new Vector2(960, 310);
             rightArrow.Visible = true;
-            (rightArrow as TorqueObject).Folder = this;
+            rightArrow.Folder = this;
 
             _rightArrow = rightArrow;
 
@@ -93,7 +93,7 @@ namespace StarterGame2D
             adventureGraphic.Size = new Vector2(600, 600);
             adventureGraphic.Position = new Vector2(340, 86);
             adventureGraphic.Visible = true;
-            (adventureGraphic as TorqueObject).Folder = this;
+            adventureGraphic.Folder = this;
 
             _adventureGraphic = adventureGraphic;
 
@@ -103,7 +103,7 @@ namespace StarterGame2D
             topGraphic.Size = new Vector2(768, 192);
             topGraphic.Position = new Vector2(278, 30);
             topGraphic.Visible = true;
-            (topGraphic as TorqueObject).Folder = this;
+            topGraphic.Folder = this;
             
             // SetupInputMap fills this control's own InputMap; SetupInputMap2 then edits player
             // 1's shared map, so both run on every construction.
