@@ -136,27 +136,24 @@ namespace StarterGame2D
             // and then bind a kind of behavior to it so that you can get either Off/On or a value of a button press.
 
 
-            InputMap.BreakDelegate breakDelegate1 = On_A;
-            InputMap.BreakDelegate breakDelegate2 = On_B;
-            InputMap.BreakDelegate breakDelegate3 = On_X;
-            InputMap.MakeDelegate leftBd = MoveLeft;
-            InputMap.MakeDelegate rightBd = MoveRight;
+            InputMap.MakeDelegate leftDelegate = MoveLeft;
+            InputMap.MakeDelegate rightDelegate = MoveRight;
 
 
 
             // A, B and X act on release (break), so a held button fires once when it is let go
             // rather than on press.
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.A, null, breakDelegate1);
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.B, null, breakDelegate2);
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.X, null, breakDelegate3);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.A, null, On_A);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.B, null, On_B);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.X, null, On_X);
 
             // Left and right act on press (make), and the left stick and d-pad both call the same
             // handlers.
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, leftBd, null);
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, rightBd, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, leftDelegate, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, rightDelegate, null);
 
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Left, leftBd, null);
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Right, rightBd, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Left, leftDelegate, null);
+            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Right, rightDelegate, null);
 
             // Up and down on the d-pad and left stick are bound with no handlers, so they do
             // nothing while this screen has input.
