@@ -127,7 +127,7 @@ namespace StarterGame2D
         {
             // The gamepad device name is built from player 1's controller index, so only that
             // controller drives the screen.
-            int device1 = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            int gamepad = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
 
             //should be bindcommand the right way to do inputs for digital on off 
             //the second arguement is a bitmask, you can find different bitmask values in the 
@@ -143,24 +143,24 @@ namespace StarterGame2D
 
             // A, B and X act on release (break), so a held button fires once when it is let go
             // rather than on press.
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.A, null, On_A);
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.B, null, On_B);
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.X, null, On_X);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.A, null, On_A);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.B, null, On_B);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.X, null, On_X);
 
             // Left and right act on press (make), and the left stick and d-pad both call the same
             // handlers.
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, leftDelegate, null);
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, rightDelegate, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, leftDelegate, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, rightDelegate, null);
 
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Left, leftDelegate, null);
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Right, rightDelegate, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Left, leftDelegate, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Right, rightDelegate, null);
 
             // Up and down on the d-pad and left stick are bound with no handlers, so they do
             // nothing while this screen has input.
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Up, null, null);
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Down, null, null);
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
-            InputMap.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
         }
 
 
@@ -169,7 +169,7 @@ namespace StarterGame2D
         /// </summary>
         private void SetupInputMap2()
         {
-            int device1 = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            int gamepad = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
 
             // These bindings go into player 1's map, not this control's, so they stay after the
             // screen is gone.
@@ -177,44 +177,43 @@ namespace StarterGame2D
 
             // Each gamepad binding set here has null handlers, so that input does nothing through
             // player 1's map.
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Left, null, null);
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Right, null, null);
 
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
 
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.A, null, null);
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Left, null, null);
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Right, null, null);
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Up, null, null);
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.Down, null, null);
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
 
 
-            map.BindCommand(device1, (int)XGamePadDevice.GamePadObjects.X, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.X, null, null);
 
-            // The variable is called mouse but holds the keyboard device; a negative value means
-            // no keyboard was found and no keys are bound.
-            int mouse = InputManager.Instance.FindDevice("keyboard");
+            // A negative value means no keyboard was found and no keys are bound.
+            int keyboard = InputManager.Instance.FindDevice("keyboard");
 
-            if (mouse >= 0)
+            if (keyboard >= 0)
             {
                 // Space and Enter confirm on release, in the same way as the gamepad A button.
-                map.BindCommand(mouse, (int)Keys.Space, null, On_A);
-                map.BindCommand(mouse, (int)Keys.Enter, null, On_A);
+                map.BindCommand(keyboard, (int)Keys.Space, null, On_A);
+                map.BindCommand(keyboard, (int)Keys.Enter, null, On_A);
 
-                map.BindCommand(mouse, (int)Keys.Left, MoveLeft, null);
-                map.BindCommand(mouse, (int)Keys.Right, MoveRight, null);
+                map.BindCommand(keyboard, (int)Keys.Left, MoveLeft, null);
+                map.BindCommand(keyboard, (int)Keys.Right, MoveRight, null);
 
                 // Escape acts on press, unlike the gamepad B button, which acts on release.
-                map.BindCommand(mouse, (int)Keys.Escape, On_B, null);
+                map.BindCommand(keyboard, (int)Keys.Escape, On_B, null);
 
                 // A and D work as a second pair of left and right keys.
-                map.BindCommand(mouse, (int)Keys.A, MoveLeft, null);
-                map.BindCommand(mouse, (int)Keys.D, MoveRight, null);
+                map.BindCommand(keyboard, (int)Keys.A, MoveLeft, null);
+                map.BindCommand(keyboard, (int)Keys.D, MoveRight, null);
             }
         }
 
