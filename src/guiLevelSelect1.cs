@@ -116,14 +116,14 @@ namespace StarterGame2D
             _bitmapStyle.SizeToBitmap = true;
             _bitmapStyle.PreserveAspectRatio = true;
             GUIBitmap back = new GUIBitmap();
-            back.Style = (GUIStyle)_bitmapStyle;
+            back.Style = _bitmapStyle;
             back.Bitmap = "data\\images\\UI\\BBackIcon1";
             back.Size = new Vector2(128, 128);
             back.Position = new Vector2(174, 90);
             back.Visible = true;
             back.Folder = this;
             GUIBitmap option4 = new GUIBitmap();
-            option4.Style = (GUIStyle)_bitmapStyle;
+            option4.Style = _bitmapStyle;
             option4.Bitmap = "data\\images\\UI\\YOptions1";
             option4.Size = new Vector2(128, 128);
             option4.Position = new Vector2(964, 90);
@@ -138,7 +138,7 @@ namespace StarterGame2D
             for (int i = 0; i < 3; i++)
             {
                 GUIBitmap worldImage = new GUIBitmap();
-                worldImage.Style = (GUIStyle)_bitmapStyle;
+                worldImage.Style = _bitmapStyle;
                 worldImage.Bitmap = "data\\images\\UI\\Level" + (i+1).ToString() + "Bubble1Unselected";
                 worldImage.Size = worldSelectSize;
                 worldImage.Position = _firstWorldSelect;
@@ -152,7 +152,7 @@ namespace StarterGame2D
                     (int)worldSelectSize.Y);
 
                 _worldChosen = new GUIBitmap();
-                _worldChosen.Style = (GUIStyle)_bitmapStyle;
+                _worldChosen.Style = _bitmapStyle;
                 _worldChosen.Bitmap = "data\\images\\UI\\Level" + (i+1).ToString() + "Bubble1";
                 _worldChosen.Position = _firstWorldSelect;
                 _worldChosen.Size = worldSelectSize;
@@ -163,7 +163,7 @@ namespace StarterGame2D
                 _worldAction[i] = new _action(On_Option2_Select);
 
                 _worldSelected = new GUIBitmap();
-                _worldSelected.Style = (GUIStyle)_bitmapStyle;
+                _worldSelected.Style = _bitmapStyle;
                 _worldSelected.Bitmap = "data\\images\\UI\\Level" + (i + 1).ToString() + "Bubble1Selected";
                 _worldSelected.Position = _firstWorldSelect;
                 _worldSelected.Size = worldSelectSize;
@@ -194,7 +194,7 @@ namespace StarterGame2D
                         if (this.index == 0 && Game.Instance.GameState.WorldNumber == 1)
                         {
                             GUIBitmap imageControl = new GUIBitmap();
-                            imageControl.Style = (GUIStyle)_bitmapStyle;
+                            imageControl.Style = _bitmapStyle;
                             imageControl.Bitmap = "data\\images\\UI\\LevelUnlocked1";
                             imageControl.Size = buttonSize;                        
                             imageControl.Position = _firstButtonPosition;
@@ -205,7 +205,7 @@ namespace StarterGame2D
                                 (int)buttonSize.Y);
 
                             _lvlBut = new GUIBitmap();
-                            _lvlBut.Style = (GUIStyle)_bitmapStyle;
+                            _lvlBut.Style = _bitmapStyle;
                             _lvlBut.Bitmap = "data\\images\\UI\\LevelUnlocked1High";
                             _lvlBut.Position = _firstButtonPosition;
                             _lvlBut.Size = buttonSize;
@@ -226,7 +226,7 @@ namespace StarterGame2D
                         else if (Game.Instance.SaveData.LevelInfo.Count > index - 1 + _startingLevel && (Game.Instance.SaveData.LevelInfo[index - 1 + _startingLevel].Completed))
                         {
                             GUIBitmap imageControl = new GUIBitmap();
-                            imageControl.Style = (GUIStyle)_bitmapStyle;
+                            imageControl.Style = _bitmapStyle;
                             imageControl.Bitmap = "data\\images\\UI\\LevelUnlocked1";
                             imageControl.Size = buttonSize;
                             imageControl.Position = _firstButtonPosition;
@@ -237,7 +237,7 @@ namespace StarterGame2D
                                 (int)buttonSize.Y);
 
                             _lvlBut = new GUIBitmap();
-                            _lvlBut.Style = (GUIStyle)_bitmapStyle;
+                            _lvlBut.Style = _bitmapStyle;
                             _lvlBut.Bitmap = "data\\images\\UI\\LevelUnlocked1High";
                             _lvlBut.Position = _firstButtonPosition;
                             _lvlBut.Size = buttonSize;
@@ -258,7 +258,7 @@ namespace StarterGame2D
                         else
                         {
                             GUIBitmap imageControl = new GUIBitmap();
-                            imageControl.Style = (GUIStyle)_bitmapStyle;
+                            imageControl.Style = _bitmapStyle;
                             imageControl.Bitmap = "data\\images\\UI\\LockedLevel1";
                             imageControl.Size = buttonSize;
                             imageControl.Position = _firstButtonPosition;
@@ -266,7 +266,7 @@ namespace StarterGame2D
                             imageControl.Folder = this;
 
                             _lvlLockSelect = new GUIBitmap();
-                            _lvlLockSelect.Style = (GUIStyle)_bitmapStyle;
+                            _lvlLockSelect.Style = _bitmapStyle;
                             _lvlLockSelect.Bitmap = "data\\images\\UI\\LevelLockedHigh";
                             _lvlLockSelect.Position = _firstButtonPosition;
                             _lvlLockSelect.Size = buttonSize;
@@ -282,7 +282,7 @@ namespace StarterGame2D
                         // Trial Mode, all options are locked.
 
                         GUIBitmap imageControl = new GUIBitmap();
-                        imageControl.Style = (GUIStyle)_bitmapStyle;
+                        imageControl.Style = _bitmapStyle;
                         imageControl.Bitmap = "data\\images\\UI\\LockedLevel1";
                         imageControl.Size = buttonSize;
                         imageControl.Position = _firstButtonPosition;
@@ -290,7 +290,7 @@ namespace StarterGame2D
                         imageControl.Folder = this;
 
                         _lvlLockSelect = new GUIBitmap();
-                        _lvlLockSelect.Style = (GUIStyle)_bitmapStyle;
+                        _lvlLockSelect.Style = _bitmapStyle;
                         _lvlLockSelect.Bitmap = "data\\images\\UI\\LevelLockedHigh";
                         _lvlLockSelect.Position = _firstButtonPosition;
                         _lvlLockSelect.Size = buttonSize;
@@ -311,7 +311,7 @@ namespace StarterGame2D
                         for (int star = 0; star < Game.Instance.SaveData.LevelInfo[this.index + _startingLevel].Stars; star++)
                         {
                             _star = new GUIBitmap();
-                            _star.Style = (GUIStyle)_bitmapStyle;
+                            _star.Style = _bitmapStyle;
                             _star.Bitmap = "data\\images\\UI\\Star1";
                             _star.Position = _firstStarPosition;
                             _star.Size = new Vector2(32, 32);
