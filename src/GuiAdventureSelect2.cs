@@ -47,7 +47,7 @@ namespace StarterGame2D
             leftGraphic1.Size = new Vector2(128, 128);
             leftGraphic1.Position = new Vector2(174, 90);
             leftGraphic1.Visible = true;
-            (leftGraphic1 as TorqueObject).Folder = this;
+            leftGraphic1.Folder = this;
 
             GUIBitmap leftGraphic2 = new GUIBitmap();
             leftGraphic2.Style = style;
@@ -55,7 +55,7 @@ namespace StarterGame2D
             leftGraphic2.Size = new Vector2(160, 160);
             leftGraphic2.Position = new Vector2(160, 400);
             leftGraphic2.Visible = true;
-            (leftGraphic2 as TorqueObject).Folder = this;
+            leftGraphic2.Folder = this;
 
             GUIBitmap rightGraphic2 = new GUIBitmap();
             rightGraphic2.Style = style;
@@ -63,7 +63,7 @@ namespace StarterGame2D
             rightGraphic2.Size = new Vector2(160, 160);
             rightGraphic2.Position = new Vector2(950, 400);
             rightGraphic2.Visible = true;
-            (rightGraphic2 as TorqueObject).Folder = this;
+            rightGraphic2.Folder = this;
 
             GUIBitmap leftArrow = new GUIBitmap();
             leftArrow.Style = style;
@@ -71,7 +71,7 @@ namespace StarterGame2D
             leftArrow.Size = new Vector2(140, 140);
             leftArrow.Position = new Vector2(160, 310);
             leftArrow.Visible = true;
-            (leftArrow as TorqueObject).Folder = this;
+            leftArrow.Folder = this;
 
             _leftArrow = leftArrow;
 
@@ -81,7 +81,7 @@ namespace StarterGame2D
             rightArrow.Size = new Vector2(140, 140);
             rightArrow.Position = new Vector2(960, 310);
             rightArrow.Visible = true;
-            (rightArrow as TorqueObject).Folder = this;
+            rightArrow.Folder = this;
 
             _rightArrow = rightArrow;
 
@@ -93,7 +93,7 @@ namespace StarterGame2D
             adventureGraphic.Size = new Vector2(600, 600);
             adventureGraphic.Position = new Vector2(340, 86);
             adventureGraphic.Visible = true;
-            (adventureGraphic as TorqueObject).Folder = this;
+            adventureGraphic.Folder = this;
 
             _adventureGraphic = adventureGraphic;
 
@@ -103,7 +103,7 @@ namespace StarterGame2D
             topGraphic.Size = new Vector2(768, 192);
             topGraphic.Position = new Vector2(278, 30);
             topGraphic.Visible = true;
-            (topGraphic as TorqueObject).Folder = this;
+            topGraphic.Folder = this;
             
             // SetupInputMap fills this control's own InputMap; SetupInputMap2 then edits player
             // 1's shared map, so both run on every construction.
@@ -127,43 +127,40 @@ namespace StarterGame2D
         {
             // The gamepad device name is built from player 1's controller index, so only that
             // controller drives the screen.
-            int device1 = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            int gamepad = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
 
             //should be bindcommand the right way to do inputs for digital on off 
             //the second arguement is a bitmask, you can find different bitmask values in the 
-            // InputActionDefs.cs file. 
+            // XGamePadDevice.GamePadObjects enum. 
             //For each action that you want to set in the input map, you just need to define it internally 
             // and then bind a kind of behavior to it so that you can get either Off/On or a value of a button press.
 
 
-            InputMap.BreakDelegate breakDelegate1 = On_A;
-            InputMap.BreakDelegate breakDelegate2 = On_B;
-            InputMap.BreakDelegate breakDelegate3 = On_X;
-            InputMap.MakeDelegate leftBd = MoveLeft;
-            InputMap.MakeDelegate rightBd = MoveRight;
+            InputMap.MakeDelegate leftDelegate = MoveLeft;
+            InputMap.MakeDelegate rightDelegate = MoveRight;
 
 
 
             // A, B and X act on release (break), so a held button fires once when it is let go
             // rather than on press.
-            InputMap.BindCommand(device1, (int)InputActionDefs.Action0, null, breakDelegate1);
-            InputMap.BindCommand(device1, (int)InputActionDefs.Action1, null, breakDelegate2);
-            InputMap.BindCommand(device1, (int)InputActionDefs.Action2, null, breakDelegate3);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.A, null, On_A);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.B, null, On_B);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.X, null, On_X);
 
-            // Left and right act on press (make), and the right stick and d-pad both call the same
+            // Left and right act on press (make), and the left stick and d-pad both call the same
             // handlers.
-            InputMap.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_LEFT, leftBd, null);
-            InputMap.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_RIGHT, rightBd, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, leftDelegate, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, rightDelegate, null);
 
-            InputMap.BindCommand(device1, (int)InputActionDefs.DPAD_LEFT, leftBd, null);
-            InputMap.BindCommand(device1, (int)InputActionDefs.DPAD_RIGHT, rightBd, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Left, leftDelegate, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Right, rightDelegate, null);
 
-            // Up and down on the d-pad and right stick are bound with no handlers, so they do
+            // Up and down on the d-pad and left stick are bound with no handlers, so they do
             // nothing while this screen has input.
-            InputMap.BindCommand(device1, (int)InputActionDefs.UP, null, null);
-            InputMap.BindCommand(device1, (int)InputActionDefs.DOWN, null, null);
-            InputMap.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_DOWN, null, null);
-            InputMap.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_UP, null, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
         }
 
 
@@ -172,7 +169,7 @@ namespace StarterGame2D
         /// </summary>
         private void SetupInputMap2()
         {
-            int device1 = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            int gamepad = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
 
             // These bindings go into player 1's map, not this control's, so they stay after the
             // screen is gone.
@@ -180,44 +177,43 @@ namespace StarterGame2D
 
             // Each gamepad binding set here has null handlers, so that input does nothing through
             // player 1's map.
-            map.BindCommand(device1, (int)InputActionDefs.DPAD_LEFT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.DPAD_RIGHT, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Right, null, null);
 
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_LEFT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_RIGHT, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
 
-            map.BindCommand(device1, (int)InputActionDefs.Action0, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.DPAD_LEFT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.DPAD_RIGHT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.UP, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.DOWN, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_LEFT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_RIGHT, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_DOWN, null, null);
-            map.BindCommand(device1, (int)InputActionDefs.RIGHTSTICK_UP, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
 
 
-            map.BindCommand(device1, (int)InputActionDefs.Action2, null, null);
+            map.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.X, null, null);
 
-            // The variable is called mouse but holds the keyboard device; a negative value means
-            // no keyboard was found and no keys are bound.
-            int mouse = InputManager.Instance.FindDevice("keyboard");
+            // A negative value means no keyboard was found and no keys are bound.
+            int keyboard = InputManager.Instance.FindDevice("keyboard");
 
-            if (mouse >= 0)
+            if (keyboard >= 0)
             {
                 // Space and Enter confirm on release, in the same way as the gamepad A button.
-                map.BindCommand(mouse, (int)Keys.Space, null, On_A);
-                map.BindCommand(mouse, (int)Keys.Enter, null, On_A);
+                map.BindCommand(keyboard, (int)Keys.Space, null, On_A);
+                map.BindCommand(keyboard, (int)Keys.Enter, null, On_A);
 
-                map.BindCommand(mouse, (int)Keys.Left, MoveLeft, null);
-                map.BindCommand(mouse, (int)Keys.Right, MoveRight, null);
+                map.BindCommand(keyboard, (int)Keys.Left, MoveLeft, null);
+                map.BindCommand(keyboard, (int)Keys.Right, MoveRight, null);
 
                 // Escape acts on press, unlike the gamepad B button, which acts on release.
-                map.BindCommand(mouse, (int)Keys.Escape, On_B, null);
+                map.BindCommand(keyboard, (int)Keys.Escape, On_B, null);
 
                 // A and D work as a second pair of left and right keys.
-                map.BindCommand(mouse, (int)Keys.A, MoveLeft, null);
-                map.BindCommand(mouse, (int)Keys.D, MoveRight, null);
+                map.BindCommand(keyboard, (int)Keys.A, MoveLeft, null);
+                map.BindCommand(keyboard, (int)Keys.D, MoveRight, null);
             }
         }
 

@@ -69,21 +69,6 @@ namespace StarterGame2D
         private float _timeMultiplier;
         private int ticks;
 
-        // gamepad object codes
-        private const int PadUp = 1;
-        private const int PadDown = 2;
-        private const int PadLeft = 4;
-        private const int PadRight = 8;
-        private const int PadStart = 16;
-        private const int PadA = 1024;
-        private const int PadB = 2048;
-        private const int PadX = 4096;
-        private const int PadY = 8192;
-        private const int PadThumbUp = 65536;
-        private const int PadThumbDown = 131072;
-        private const int PadThumbLeft = 262144;
-        private const int PadThumbRight = 524288;
-
         //Mouse
         int rectX = 0;
         int rectY = 0;
@@ -120,7 +105,7 @@ namespace StarterGame2D
 
             this.styleMain = new GUITextStyle();
             this.styleMain.FontType = "data\\fonts\\Comic_Sans_24";
-            this.styleMain.TextColor[(GarageGames.Torque.GUI.CustomColor)0] = Color.White;
+            this.styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             this.styleMain.SizeToText = false;
             this.styleMain.Alignment = (TextAlignment)2;
             this.styleMain.PreserveAspectRatio = true;
@@ -130,8 +115,8 @@ namespace StarterGame2D
 
             // first button
             Vector2 BasePosition = new Vector2(185, 225);//185 distance from left, 225 distance from top
-            int yBuffer = 132;// gap between buttons
-            int xBuffer = 32; //gap between stars on button
+            int buttonGap = 132;// gap between buttons
+            int starGap = 32; //gap between stars on button
             Vector2 buttonSize = new Vector2(128, 128);
 
             // back button 
@@ -143,7 +128,7 @@ namespace StarterGame2D
             back.Style = style;
             back.Bitmap = "data\\images\\UI\\BBackIcon1";
             back.Size = new Vector2(128, 128);
-            back.Position = new Vector2((float)174, (float)90);
+            back.Position = new Vector2(174, 90);
             back.Visible = true;
             back.Folder = this;
 
@@ -152,7 +137,7 @@ namespace StarterGame2D
             options.Style = style;
             options.Bitmap = "data\\images\\UI\\YOptions1";
             options.Size = new Vector2(128, 128);
-            options.Position = new Vector2((float)964, (float)90);
+            options.Position = new Vector2(964, 90);
             options.Visible = true;
             options.Folder = this;
 
@@ -365,19 +350,19 @@ namespace StarterGame2D
                             _star.Size = new Vector2(32, 32);
                             _star.Visible = true;
                             _star.Folder = this;
-                            starPos.X += xBuffer;
+                            starPos.X += starGap;
                         }
                     }
 
                     index += 1;
                     // The same 132 px step is used horizontally, so the seven columns sit at X
                     // 185, 317, 449, 581, 713, 845 and 977.
-                    BasePosition.X += yBuffer;
+                    BasePosition.X += buttonGap;
                 }
                 // Resets to the left column and moves down one row. The rows sit at Y 225, 357 and
                 // 489.
                 BasePosition.X = 185;
-                BasePosition.Y += yBuffer;
+                BasePosition.Y += buttonGap;
             }
             SetupInputMap();
             SetupInputMap2();
@@ -457,21 +442,21 @@ namespace StarterGame2D
         /// </summary>
         private void SetupInputMap()
         {
-            int index = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
-            InputMap.BindCommand(index, PadUp, this.MoveUp, null);
-            InputMap.BindCommand(index, PadDown, this.MoveDown, null);
-            InputMap.BindCommand(index, PadLeft, this.MoveLeft, null);
-            InputMap.BindCommand(index, PadRight, this.MoveRight, null);
-            InputMap.BindCommand(index, PadThumbUp, this.MoveUp, null);
-            InputMap.BindCommand(index, PadThumbDown, this.MoveDown, null);
-            InputMap.BindCommand(index, PadThumbLeft, this.MoveLeft, null);
-            InputMap.BindCommand(index, PadThumbRight, this.MoveRight, null);
+            int gamepad = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Up, this.MoveUp, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Down, this.MoveDown, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Left, this.MoveLeft, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Right, this.MoveRight, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, this.MoveUp, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, this.MoveDown, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, this.MoveLeft, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, this.MoveRight, null);
             // Moves are bound to the press delegate. A, B and Y are bound to the release delegate,
             // so they fire when the button comes up.
-            InputMap.BindCommand(index, PadA, null, this.Select);
-            InputMap.BindCommand(index, PadStart, null, null);
-            InputMap.BindCommand(index, PadB, null, this.GoBack);
-            InputMap.BindCommand(index, PadY, null, this.OnYButton);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.A, null, this.Select);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.B, null, this.GoBack);
+            InputMap.BindCommand(gamepad, (int)XGamePadDevice.GamePadObjects.Y, null, this.OnYButton);
             
         }
 
@@ -481,21 +466,21 @@ namespace StarterGame2D
             // reach only the menu bindings.
             int _gamepadDevice = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
             InputMap _input = PlayerManager.Instance.GetPlayer(Game.Instance.Player1ControllerIndex).InputMap;
-            _input.BindCommand(_gamepadDevice, PadLeft, null, null);
-            _input.BindCommand(_gamepadDevice, PadRight, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbLeft, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbRight, null, null);
-            _input.BindCommand(_gamepadDevice, PadA, null, null);
-            _input.BindCommand(_gamepadDevice, PadLeft, null, null);
-            _input.BindCommand(_gamepadDevice, PadRight, null, null);
-            _input.BindCommand(_gamepadDevice, PadUp, null, null);
-            _input.BindCommand(_gamepadDevice, PadDown, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbLeft, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbRight, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbUp, null, null);
-            _input.BindCommand(_gamepadDevice, PadThumbDown, null, null);
-            _input.BindCommand(_gamepadDevice, PadX, null, null);
-            _input.BindCommand(_gamepadDevice, PadB, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.X, null, null);
+            _input.BindCommand(_gamepadDevice, (int)XGamePadDevice.GamePadObjects.B, null, null);
 
             int _keyDevice = InputManager.Instance.FindDevice("keyboard");
             // FindDevice gives a negative value when no keyboard is present. In that case only the
@@ -510,10 +495,10 @@ namespace StarterGame2D
                 _input.BindCommand(_keyDevice, (int)Keys.Down, this.MoveDown, null);
                 // Escape fires on press, while the pad's B fires on release.
                 _input.BindCommand(_keyDevice, (int)Keys.Escape, this.GoBack, null);
-                _input.BindCommand(_keyDevice, (int)'W', this.MoveUp, null);
-                _input.BindCommand(_keyDevice, (int)'A', this.MoveLeft, null);
-                _input.BindCommand(_keyDevice, (int)'S', this.MoveDown, null);
-                _input.BindCommand(_keyDevice, (int)'D', this.MoveRight, null);
+                _input.BindCommand(_keyDevice, (int)Keys.W, this.MoveUp, null);
+                _input.BindCommand(_keyDevice, (int)Keys.A, this.MoveLeft, null);
+                _input.BindCommand(_keyDevice, (int)Keys.S, this.MoveDown, null);
+                _input.BindCommand(_keyDevice, (int)Keys.D, this.MoveRight, null);
             }
         }
 
@@ -700,21 +685,21 @@ namespace StarterGame2D
             // The game state is reset before the level identifiers are set, so the reset cannot
             // clear the new values.
             Game.Instance.GameState.ResetGame();
-            TorqueObject scene = TorqueObjectDatabase.Instance.FindObject<T2DSceneCamera>("Camera");
-            ParallaxManager.Instance.ParallaxTarget = (T2DSceneCamera)scene;
+            T2DSceneCamera camera = TorqueObjectDatabase.Instance.FindObject<T2DSceneCamera>("Camera");
+            ParallaxManager.Instance.ParallaxTarget = camera;
             
             // Selection 3 gives ID 87, scene "AFLevel5_4.txscene" and next "AFLevel5_5.txscene".
             Game.Instance.GameState.CurrentLevelID = _currentSelection + _startingLevel;
             Game.Instance.GameState.CurrentLevelNum = _currentSelection;
-            string levelu = Game.Instance.GameState.WorldLevelText + Convert.ToString((_currentSelection + 1))+".txscene" ;
-            Game.Instance.GameState.CurrentLevel = levelu;
+            string currentLevel = Game.Instance.GameState.WorldLevelText + Convert.ToString((_currentSelection + 1))+".txscene" ;
+            Game.Instance.GameState.CurrentLevel = currentLevel;
             // The last level (selection 20) has no next level, so NextLevel keeps whatever value
             // it already had.
             if ((_currentSelection + 2) <= 21)
             {
                 Game.Instance.GameState.NextLevel = Game.Instance.GameState.WorldLevelText + Convert.ToString((_currentSelection + 2)) + ".txscene";
             }
-            Game.Instance.SceneLoader.Load("data\\levels\\" + levelu);
+            Game.Instance.SceneLoader.Load("data\\levels\\" + currentLevel);
         }
 
 
