@@ -3,6 +3,7 @@ namespace StarterGame2D
     using GarageGames.Torque.GUI;
     using GarageGames.Torque.Sim;
     using Microsoft.Xna.Framework.Input;
+    using GarageGames.Torque.Platform;
 
     /// <summary>
     /// Thank-you screen shown as a full-size bitmap. Any bound key or button ends the pause and
@@ -28,9 +29,9 @@ namespace StarterGame2D
         {
             // Gamepad bindings use the controller index current at construction, so
             // Player1ControllerIndex must already hold the claiming pad.
-            InputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadA, null,
+            InputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.A, null,
                 On_Accept);
-            InputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadBack, null,
+            InputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Back, null,
                 On_Accept);
             int keybID = InputManager.Instance.FindDevice("keyboard");
 

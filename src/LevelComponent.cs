@@ -1186,25 +1186,25 @@ namespace StarterGame2D
                 //clear prior bindings
                 _levelInputMap.ClearControls();
 
-                _levelInputMap.BindMove(_gamePadDeviceId, (int)(GamePadButton.LThumbX), MoveMapTypes.StickAnalogHorizontal, 0); //Cannon Movement
-                _levelInputMap.BindMove(_gamePadDeviceId, (int)(GamePadButton.LThumbY), MoveMapTypes.StickAnalogVertical, 0); //Cannon Movement
-                _levelInputMap.BindMove(_gamePadDeviceId, (int)(GamePadButton.RThumbX), MoveMapTypes.StickAnalogHorizontal, 5); //Camera Movement
-                _levelInputMap.BindMove(_gamePadDeviceId, (int)(GamePadButton.RThumbY), MoveMapTypes.StickAnalogVertical, 5); //Camera Movement
+                _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.LeftThumbX), MoveMapTypes.StickAnalogHorizontal, 0); //Cannon Movement
+                _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.LeftThumbY), MoveMapTypes.StickAnalogVertical, 0); //Cannon Movement
+                _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.RightThumbX), MoveMapTypes.StickAnalogHorizontal, 5); //Camera Movement
+                _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.RightThumbY), MoveMapTypes.StickAnalogVertical, 5); //Camera Movement
                 // Handlers in the fourth argument run on release; handlers in the third run on
                 // press.
-                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(GamePadButton.LeftShoulder), null, _onLeftButton); //Camera to start
-                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(GamePadButton.RightShoulder), null, _onRightButton); //Camera to snap point
-                _levelInputMap.BindMove(_gamePadDeviceId, (int)(GamePadButton.RightTrigger), MoveMapTypes.TriggerAnalog, 2);//zoom out and in
-                _levelInputMap.BindMove(_gamePadDeviceId, (int)(GamePadButton.LeftTrigger), MoveMapTypes.TriggerAnalog, 3); //zoom out and in
-                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(GamePadButton.Back), null, _OnBackButton); //Back to level select
-                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(GamePadButton.Start), _OnStartButton, null); //Start Pause Menu
-                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(GamePadButton.X), _OnXButton, null); //X for a quick way to buy.
-                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(GamePadButton.Y), _OnYButton, null); //Super move
-                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(GamePadButton.A), _OnAButton, null); //Shoot the bird
-                _levelInputMap.BindMove(_gamePadDeviceId, (int)(GamePadButton.DPadDown), MoveMapTypes.Button, 6);
-                _levelInputMap.BindMove(_gamePadDeviceId, (int)(GamePadButton.DPadUp), MoveMapTypes.Button, 7);
-                _levelInputMap.BindMove(_gamePadDeviceId, (int)(GamePadButton.DPadLeft), MoveMapTypes.Button, 8); //Increase the meter
-                _levelInputMap.BindMove(_gamePadDeviceId, (int)(GamePadButton.DPadRight), MoveMapTypes.Button, 9); //Reduce the meter
+                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.LeftShoulder), null, _onLeftButton); //Camera to start
+                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.RightShoulder), null, _onRightButton); //Camera to snap point
+                _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.RightTrigger), MoveMapTypes.TriggerAnalog, 2);//zoom out and in
+                _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.LeftTrigger), MoveMapTypes.TriggerAnalog, 3); //zoom out and in
+                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.Back), null, _OnBackButton); //Back to level select
+                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.Start), _OnStartButton, null); //Start Pause Menu
+                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.X), _OnXButton, null); //X for a quick way to buy.
+                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.Y), _OnYButton, null); //Super move
+                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.A), _OnAButton, null); //Shoot the bird
+                _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.Down), MoveMapTypes.Button, 6);
+                _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.Up), MoveMapTypes.Button, 7);
+                _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.Left), MoveMapTypes.Button, 8); //Increase the meter
+                _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.Right), MoveMapTypes.Button, 9); //Reduce the meter
                 // These raw button codes are bound with no handlers, so pressing them does
                 // nothing.
                 _levelInputMap.BindCommand(_gamePadDeviceId, 262144, null, null);

@@ -515,20 +515,20 @@ namespace StarterGame2D
             if ( gamePadDevice >= 0 )
             {
                 // Sticks, buttons and triggers
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.LThumbX, MoveMapTypes.StickAnalogHorizontal, 0 );
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.LThumbY, MoveMapTypes.StickAnalogVertical, 0 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )XGamePadDevice.GamePadObjects.LeftThumbX, MoveMapTypes.StickAnalogHorizontal, 0 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )XGamePadDevice.GamePadObjects.LeftThumbY, MoveMapTypes.StickAnalogVertical, 0 );
                 // Button numbers 1 and 4 and trigger numbers 2 and 3 must match the indices read
                 // in ProcessTick.
                 playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 536870912, MoveMapTypes.Button, 1 );
                 playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, 268435456, MoveMapTypes.Button, 4 );
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.LeftTrigger, MoveMapTypes.TriggerAnalog, 2 );
-                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.RightTrigger, MoveMapTypes.TriggerAnalog, 3 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )XGamePadDevice.GamePadObjects.LeftTrigger, MoveMapTypes.TriggerAnalog, 2 );
+                playerInputMap.BindMove( Game.Instance.Player1ControllerIndex, ( int )XGamePadDevice.GamePadObjects.RightTrigger, MoveMapTypes.TriggerAnalog, 3 );
 
                 // Menu
-                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.Back, _OnBackButton );
-                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.Start, _OnStartButton );
-                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.X, _OnXButton, null );
-                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, ( int )GamePadButton.Y, _OnYButton, null );
+                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, ( int )XGamePadDevice.GamePadObjects.Back, _OnBackButton );
+                playerInputMap.BindAction( Game.Instance.Player1ControllerIndex, ( int )XGamePadDevice.GamePadObjects.Start, _OnStartButton );
+                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, ( int )XGamePadDevice.GamePadObjects.X, _OnXButton, null );
+                playerInputMap.BindCommand( Game.Instance.Player1ControllerIndex, ( int )XGamePadDevice.GamePadObjects.Y, _OnYButton, null );
             }
 
             // Keyboard

@@ -11,6 +11,7 @@ using Microsoft.Xna.Framework.GamerServices;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.GUI;
 using GarageGames.Torque.Storage;
+using GarageGames.Torque.Platform;
 
 namespace StarterGame2D
 {
@@ -733,10 +734,10 @@ namespace StarterGame2D
             InputMap player3map = PlayerManager.Instance.GetPlayer(2).InputMap;
             InputMap player4map = PlayerManager.Instance.GetPlayer(3).InputMap;
 
-            player1map.BindCommand(0, GamepadButtons.Start, null, null);
-            player2map.BindCommand(1, GamepadButtons.Start, null, null);
-            player3map.BindCommand(2, GamepadButtons.Start, null, null);
-            player4map.BindCommand(3, GamepadButtons.Start, null, null);
+            player1map.BindCommand(0, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            player2map.BindCommand(1, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            player3map.BindCommand(2, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            player4map.BindCommand(3, (int)XGamePadDevice.GamePadObjects.Start, null, null);
         }
 
         /// <summary>
@@ -754,27 +755,27 @@ namespace StarterGame2D
             int gamepadDevice = InputManager.Instance.FindDevice("gamepad"+Game.Instance.Player1ControllerIndex);
             if (gamepadDevice >= 0)
             {
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.LeftThumbstickLeft, MoveLeft, null);
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.LeftThumbstickRight, MoveRight, null);
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.LeftThumbstickUp, MoveUp, null);
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.LeftThumbstickDown, MoveDown, null);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, MoveLeft, null);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, MoveRight, null);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, MoveUp, null);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, MoveDown, null);
 
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.DPadLeft, MoveLeft, null);
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.DPadRight, MoveRight, null);
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.DPadUp, MoveUp, null);
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.DPadDown, MoveDown, null);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.Left, MoveLeft, null);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.Right, MoveRight, null);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.Up, MoveUp, null);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.Down, MoveDown, null);
 
                 // A and B fire on release rather than on press.
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.A, null, Select);
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.B, null, BButton);
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.X, YButton, null);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.A, null, Select);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.B, null, BButton);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.X, YButton, null);
 
                 // These move bindings feed the stick and button arrays that ProcessTick reads.
-                inputMap.BindMove(gamepadDevice, GamepadButtons.Start, MoveMapTypes.Button, 0);
-                inputMap.BindMove(gamepadDevice, (int)GamePadButton.RThumbX, MoveMapTypes.StickAnalogHorizontal, 1);
-                inputMap.BindCommand(gamepadDevice, GamepadButtons.X, YButton, null);
+                inputMap.BindMove(gamepadDevice, (int)XGamePadDevice.GamePadObjects.Start, MoveMapTypes.Button, 0);
+                inputMap.BindMove(gamepadDevice, (int)XGamePadDevice.GamePadObjects.RightThumbX, MoveMapTypes.StickAnalogHorizontal, 1);
+                inputMap.BindCommand(gamepadDevice, (int)XGamePadDevice.GamePadObjects.X, YButton, null);
 
-                inputMap.BindMove(gamepadDevice, GamepadButtons.Back, MoveMapTypes.Button, 1);
+                inputMap.BindMove(gamepadDevice, (int)XGamePadDevice.GamePadObjects.Back, MoveMapTypes.Button, 1);
             }
         }
 

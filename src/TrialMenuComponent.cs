@@ -12,6 +12,7 @@ namespace StarterGame2D
     using Microsoft.Xna.Framework.Input;
     using GarageGames.Torque.MathUtil;
     using Microsoft.Xna.Framework.GamerServices;
+    using GarageGames.Torque.Platform;
 
     /// <summary>
     /// Main menu logic. Until a controller presses Start, all four pads listen for Start and the
@@ -443,16 +444,16 @@ namespace StarterGame2D
             InputMap playerInputMap3 = PlayerManager.Instance.GetPlayer(2).InputMap;
             InputMap playerInputMap4 = PlayerManager.Instance.GetPlayer(3).InputMap;
 
-            playerInputMap1.BindCommand(0, InputCommands.XNAGamePadStart,
+            playerInputMap1.BindCommand(0, (int)XGamePadDevice.GamePadObjects.Start,
                 null, null);
 
-            playerInputMap2.BindCommand(1, InputCommands.XNAGamePadStart,
+            playerInputMap2.BindCommand(1, (int)XGamePadDevice.GamePadObjects.Start,
                 null, null);
 
-            playerInputMap3.BindCommand(2, InputCommands.XNAGamePadStart,
+            playerInputMap3.BindCommand(2, (int)XGamePadDevice.GamePadObjects.Start,
                 null, null);
 
-            playerInputMap4.BindCommand(3, InputCommands.XNAGamePadStart,
+            playerInputMap4.BindCommand(3, (int)XGamePadDevice.GamePadObjects.Start,
                 null, null);
         }
 
@@ -501,19 +502,19 @@ namespace StarterGame2D
             InputMap playerInputMap3 = PlayerManager.Instance.GetPlayer(2).InputMap;
             InputMap playerInputMap4 = PlayerManager.Instance.GetPlayer(3).InputMap;
 
-            playerInputMap1.BindCommand(0, InputCommands.XNAGamePadStart,
+            playerInputMap1.BindCommand(0, (int)XGamePadDevice.GamePadObjects.Start,
                 null, Select0);
 
-            playerInputMap2.BindCommand(1, InputCommands.XNAGamePadStart,
+            playerInputMap2.BindCommand(1, (int)XGamePadDevice.GamePadObjects.Start,
                 null, Select1);
 
-            playerInputMap3.BindCommand(2, InputCommands.XNAGamePadStart,
+            playerInputMap3.BindCommand(2, (int)XGamePadDevice.GamePadObjects.Start,
                 null, Select2);
 
-            playerInputMap4.BindCommand(3, InputCommands.XNAGamePadStart,
+            playerInputMap4.BindCommand(3, (int)XGamePadDevice.GamePadObjects.Start,
                 null, Select3);
 
-            playerInputMap1.BindMove(0, InputCommands.XNAGamePadRStick, MoveMapTypes.StickAnalogHorizontal, 0);
+            playerInputMap1.BindMove(0, (int)XGamePadDevice.GamePadObjects.RightThumbX, MoveMapTypes.StickAnalogHorizontal, 0);
         }
 
         /// <summary>
@@ -531,25 +532,25 @@ namespace StarterGame2D
             // A negative result means no such gamepad device, and then nothing is bound.
             if (gamepad >= 0)
             {
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadDpadLeft, MoveLeft, null);
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadDpadRight, MoveRight, null);
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadDpadUp, MoveUp, null);
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadDpadDown, MoveDown, null);
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Left, MoveLeft, null);
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Right, MoveRight, null);
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Up, MoveUp, null);
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Down, MoveDown, null);
 
                 // Left stick directions route to the same handlers as the D-pad.
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadThumbLStickLeft, MoveLeft, null);
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadThumbLStickRight, MoveRight, null);
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadThumbLStickUp, MoveUp, null);
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadThumbLStickDown, MoveDown, null);
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, MoveLeft, null);
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, MoveRight, null);
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, MoveUp, null);
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, MoveDown, null);
 
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadA, null,
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.A, null,
                     Select);
 
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadB, BButton, null);
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadBack, BackButton, null);
-                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadY, YButton, null);
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.B, BButton, null);
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Back, BackButton, null);
+                playerInputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Y, YButton, null);
 
-                playerInputMap.BindMove(Game.Instance.Player1ControllerIndex, InputCommands.XNAGamePadStart, MoveMapTypes.Button, 0);
+                playerInputMap.BindMove(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Start, MoveMapTypes.Button, 0);
             }
         }
 

@@ -577,24 +577,24 @@ namespace StarterGame2D.Tests
                     ball = Add(new T2DAnimatedSprite(), "Player", 0, 0, new MovementComponent { MoveSpeedX = 60 });
                 });
 
-                InputManager.Instance.SetValue(0, (int)GamePadButton.LeftTrigger, 0.5f);
-                InputManager.Instance.SetValue(0, (int)GamePadButton.RightTrigger, 1f);
+                InputManager.Instance.SetValue(0, (int)GamePadObjects.LeftTrigger, 0.5f);
+                InputManager.Instance.SetValue(0, (int)GamePadObjects.RightTrigger, 1f);
                 GameFixture.Step(500);
                 Assert.Equal(new Vector2(30, -30), flippers["leftFlipper3"].Physics.Velocity);
                 Assert.Equal(new Vector2(-60, -60), flippers["rightFlipper"].Physics.Velocity);
                 Assert.True(flippers["leftFlipper"].Position.Y < 50);
-                InputManager.Instance.SetValue(0, (int)GamePadButton.LeftTrigger, 0);
-                InputManager.Instance.SetValue(0, (int)GamePadButton.RightTrigger, 0);
+                InputManager.Instance.SetValue(0, (int)GamePadObjects.LeftTrigger, 0);
+                InputManager.Instance.SetValue(0, (int)GamePadObjects.RightTrigger, 0);
                 Game.Instance.Tick();
                 Assert.Equal(Vector2.Zero, flippers["leftFlipper"].Physics.Velocity);
 
                 GameFixture.Tap(0, (int)GamePadObjects.Start);
                 Assert.True(State.Paused);
                 Assert.Equal(0f, Game.Instance.Engine.GameTimeScale);
-                InputManager.Instance.SetValue(0, (int)GamePadButton.LeftTrigger, 1f);
+                InputManager.Instance.SetValue(0, (int)GamePadObjects.LeftTrigger, 1f);
                 Game.Instance.Tick();
                 Assert.Equal(Vector2.Zero, flippers["leftFlipper"].Physics.Velocity);
-                InputManager.Instance.SetValue(0, (int)GamePadButton.LeftTrigger, 0);
+                InputManager.Instance.SetValue(0, (int)GamePadObjects.LeftTrigger, 0);
 
                 GameFixture.Tap(0, (int)GamePadObjects.Back);
                 Assert.True(State.InMenu);

@@ -32,8 +32,8 @@ namespace StarterGame2D.Tests
             GameFixture.ToTitle();
         }
 
-        private const int Pad = 0, Start = (int)GamePadObjects.Start, Back = (int)GamePadObjects.Back, RB = (int)GamePadButton.RightShoulder, A = (int)GamePadObjects.A, X = (int)GamePadObjects.X, Y = (int)GamePadObjects.Y;
-        private const int RThumbX = (int)GamePadButton.RThumbX, LeftTrigger = (int)GamePadButton.LeftTrigger, RightTrigger = (int)GamePadButton.RightTrigger;
+        private const int Pad = 0, Start = (int)GamePadObjects.Start, Back = (int)GamePadObjects.Back, RB = (int)GamePadObjects.RightShoulder, A = (int)GamePadObjects.A, X = (int)GamePadObjects.X, Y = (int)GamePadObjects.Y;
+        private const int RThumbX = (int)GamePadObjects.RightThumbX, LeftTrigger = (int)GamePadObjects.LeftTrigger, RightTrigger = (int)GamePadObjects.RightTrigger;
         private const int Enter = (int)Keys.Enter, Escape = (int)Keys.Escape, D = (int)Keys.D, Q = (int)Keys.Q;
 
         private static LevelScene StartLevel(int fish)

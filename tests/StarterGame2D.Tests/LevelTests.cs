@@ -123,10 +123,10 @@ namespace StarterGame2D.Tests
                 Assert.InRange(start.Y - scene.Cannon.Position.Y, 9, 11);
                 Assert.Equal(Vector2.Zero, scene.Cannon.Physics.Velocity);
 
-                InputManager.Instance.SetValue(Pad, (int)GamePadButton.LThumbX, 0.5f);
+                InputManager.Instance.SetValue(Pad, (int)GamePadObjects.LeftThumbX, 0.5f);
                 GameFixture.Step(50);
                 Assert.Equal(10, scene.Cannon.Physics.VelocityX);
-                InputManager.Instance.SetValue(Pad, (int)GamePadButton.LThumbX, 0);
+                InputManager.Instance.SetValue(Pad, (int)GamePadObjects.LeftThumbX, 0);
 
                 Hold(Pad, (int)GamePadObjects.Left, 5000);
                 Assert.InRange(scene.Meter.Size.Y, 83.2f, 83.45f);

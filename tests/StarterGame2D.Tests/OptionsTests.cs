@@ -17,7 +17,7 @@ namespace StarterGame2D.Tests
     [Collection("Game")]
     public class OptionsTests
     {
-        private const int Up = (int)GamePadObjects.Up, Down = (int)GamePadObjects.Down, Start = (int)GamePadObjects.Start, A = (int)GamePadObjects.A, B = (int)GamePadObjects.B, X = (int)GamePadObjects.X, Y = (int)GamePadObjects.Y, RightStickX = (int)GamePadButton.RThumbX;
+        private const int Up = (int)GamePadObjects.Up, Down = (int)GamePadObjects.Down, Start = (int)GamePadObjects.Start, A = (int)GamePadObjects.A, B = (int)GamePadObjects.B, X = (int)GamePadObjects.X, Y = (int)GamePadObjects.Y, RightStickX = (int)GamePadObjects.RightThumbX;
         private const float BarWidth = 30;
 
         private static readonly string[] Descriptions =
