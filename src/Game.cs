@@ -8,6 +8,7 @@ using GarageGames.Torque.XNA;
 using GarageGames.Torque.GUI;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.Storage;
+using GarageGames.Torque.Platform;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
@@ -533,18 +534,18 @@ public class Game : TorqueGame
 				// index. Each call unbinds one button value by giving it null commands.
 				if (gpdeviceIdx >= 0)
 				{
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 4, null, null);
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 8, null, null);
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 1, null, null);
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 2, null, null);
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 262144, null, null);
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 524288, null, null);
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 65536, null, null);
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 131072, null, null);
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 1024, null, null);
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 2048, null, null);
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 32, null, null);
-						inputMap.BindCommand(Instance.Player1ControllerIndex, 8192, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.A, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.B, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Back, null, null);
+						inputMap.BindCommand(Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Y, null, null);
 				}
 	}
 
