@@ -236,18 +236,18 @@ namespace StarterGame2D
 
             InputMap.BindCommand(
                 controller,
-                (int)GameActions.RestartLevel,
+                (int)XGamePadDevice.GamePadObjects.Y,
                 new InputMap.MakeDelegate(RestartLevel),
                 null);
 
             InputMap.BindCommand(
                controller,
-               (int)GameActions.NextLevel,
+               (int)XGamePadDevice.GamePadObjects.A,
                new InputMap.MakeDelegate(NextLevel),
                null);
             InputMap.BindCommand(
                controller,
-               (int)GameActions.BackToMenu,
+               (int)XGamePadDevice.GamePadObjects.B,
                new InputMap.MakeDelegate(BackToMenu),
                null);
 
