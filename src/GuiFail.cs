@@ -204,11 +204,10 @@ namespace StarterGame2D
         {
             // Only player 1's gamepad is bound, so other controllers cannot use this screen.
             int device = InputManager.Instance.FindDevice( "gamepad" + Game.Instance.Player1ControllerIndex);
-            // The pause command retries, the jump command goes to the next level and the back
-            // command returns to level select.
-            InputMap.BindCommand(device, (int)BirdCommands.PauseMenu, new InputMap.MakeDelegate(RestartLevel), null);
-            InputMap.BindCommand(device, (int)BirdCommands.Jump, new InputMap.MakeDelegate(NextLevel), null);
-            InputMap.BindCommand(device, (int)BirdCommands.BackMenu, new InputMap.MakeDelegate(BackToMenu), null);
+            // Y retries, A goes to the next level and B returns to level select.
+            InputMap.BindCommand(device, (int)XGamePadDevice.GamePadObjects.Y, new InputMap.MakeDelegate(RestartLevel), null);
+            InputMap.BindCommand(device, (int)XGamePadDevice.GamePadObjects.A, new InputMap.MakeDelegate(NextLevel), null);
+            InputMap.BindCommand(device, (int)XGamePadDevice.GamePadObjects.B, new InputMap.MakeDelegate(BackToMenu), null);
         }
 
 
