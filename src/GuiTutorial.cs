@@ -144,7 +144,7 @@ namespace StarterGame2D
             InputMap.BindCommand(
                 // this first parameter is the device we're using.
                 device,
-                8192,
+                (int)XGamePadDevice.GamePadObjects.Y,
                 // the final two parameters are delegates. The first is a 'pressed' delegate,
                 // the second is a 'released' delegate.
                 // In this case, we only care about the down event, so we set the break delegate to null
@@ -153,13 +153,13 @@ namespace StarterGame2D
 
             InputMap.BindCommand(
                 device,
-                1024,
+                (int)XGamePadDevice.GamePadObjects.A,
                 new InputMap.MakeDelegate(CloseTutorial),
                 null);
 
             InputMap.BindCommand(
                 device,
-                2048,
+                (int)XGamePadDevice.GamePadObjects.B,
                 new InputMap.MakeDelegate(BackToMenu),
                 null);
         }
