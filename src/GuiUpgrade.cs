@@ -8,6 +8,7 @@ using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.GUI;
 using GarageGames.Torque.SceneGraph;
+using GarageGames.Torque.Platform;
 
 namespace StarterGame2D
 {
@@ -220,7 +221,7 @@ namespace StarterGame2D
 
         /// <summary>
         /// Binds the gamepad of the player-one controller index to restart, next level and back to
-        /// menu. The button values are raw codes passed to BindCommand.
+        /// menu.
         /// </summary>
         private void SetupInputMap()
         {
@@ -228,9 +229,9 @@ namespace StarterGame2D
 
             _device = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
 
-            InputMap.BindCommand(_device, 8192, new InputMap.MakeDelegate(this.RestartLevel), null);
-            InputMap.BindCommand(_device, 1024, new InputMap.MakeDelegate(this.NextLevel), null);
-            InputMap.BindCommand(_device, 2048, new InputMap.MakeDelegate(this.BackToMenu), null);
+            InputMap.BindCommand(_device, (int)XGamePadDevice.GamePadObjects.Y, new InputMap.MakeDelegate(this.RestartLevel), null);
+            InputMap.BindCommand(_device, (int)XGamePadDevice.GamePadObjects.A, new InputMap.MakeDelegate(this.NextLevel), null);
+            InputMap.BindCommand(_device, (int)XGamePadDevice.GamePadObjects.B, new InputMap.MakeDelegate(this.BackToMenu), null);
         }
 
         /// <summary>
