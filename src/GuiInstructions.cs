@@ -1,6 +1,8 @@
 using GarageGames.Torque.GUI;
 using GarageGames.Torque.Sim;
 using Microsoft.Xna.Framework;
+using GarageGames.Torque.Platform;
+using Microsoft.Xna.Framework.Input;
 
 
 namespace StarterGame2D
@@ -35,17 +37,17 @@ namespace StarterGame2D
 
        private void SetupInputMap()
        {
-           // Controller button masks and keyboard codes 65, 13 and 27 all run the same handler, so
+           // The A and Back buttons and the A, Enter and Escape keys all run the same handler, so
            // every bound input leaves the screen.
-           InputMap.BindCommand(Game.Instance.Player1ControllerIndex, 1024, null, On_Accept);
-           InputMap.BindCommand(Game.Instance.Player1ControllerIndex, 32, null, On_Accept);
+           InputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.A, null, On_Accept);
+           InputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Back, null, On_Accept);
            
            // The keyboard is looked up by device name, since its index differs from the controller
            // index.
            int kbIndex = InputManager.Instance.FindDevice("keyboard");
-           InputMap.BindCommand(kbIndex, 65, null, On_Accept);
-           InputMap.BindCommand(kbIndex, 13, null, On_Accept);
-           InputMap.BindCommand(kbIndex, 27, null, On_Accept);
+           InputMap.BindCommand(kbIndex, (int)Keys.A, null, On_Accept);
+           InputMap.BindCommand(kbIndex, (int)Keys.Enter, null, On_Accept);
+           InputMap.BindCommand(kbIndex, (int)Keys.Escape, null, On_Accept);
        }
 
        private void On_Accept()
