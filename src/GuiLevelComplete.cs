@@ -8,6 +8,7 @@ using Microsoft.Xna.Framework.Input;
 using GarageGames.Torque.Materials;
 using GarageGames.Torque.T2D;
 using GarageGames.Torque.Core.Xml;
+using GarageGames.Torque.Platform;
 
 
 namespace StarterGame2D
@@ -93,7 +94,7 @@ namespace StarterGame2D
         private void SetupInputMap()
         {
             // The controller button and the keyboard Enter key both route to the same handler.
-            InputMap.BindCommand(Game.Instance.Player1ControllerIndex, 1024, null, On_Option1_Select);
+            InputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.A, null, On_Option1_Select);
             int keyboard_id = InputManager.Instance.FindDevice("keyboard");
             InputMap.BindCommand(keyboard_id, (int)Keys.Enter, null, On_Option1_Select);
         }
