@@ -62,14 +62,14 @@ namespace StarterGame2D
  
             styleMain = new GUITextStyle();
             styleMain.FontType = @"data\fonts\Comic_Sans_24";
-            styleMain.TextColor[CustomColor.Color0] = Color.White;
+            styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
             styleMain.Alignment = TextAlignment.Left;
             styleMain.PreserveAspectRatio = true;
  
             styleLarge = new GUITextStyle();
             styleLarge.FontType = @"data\fonts\Comic_Sans_36";
-            styleLarge.TextColor[CustomColor.Color0] = Color.White;
+            styleLarge.TextColor[CustomColor.ColorBase] = Color.White;
             styleLarge.SizeToText = false;
             styleLarge.Alignment = TextAlignment.Left;
             styleLarge.PreserveAspectRatio = true;

@@ -55,21 +55,21 @@ namespace StarterGame2D
 
             styleMain = new GUITextStyle();
             styleMain.FontType = "data\\fonts\\Arcade16";
-            styleMain.TextColor[CustomColor.Primary] = Color.Black;
+            styleMain.TextColor[CustomColor.ColorBase] = Color.Black;
             styleMain.SizeToText = false;
             styleMain.Alignment = TextAlignment.Left;
             styleMain.PreserveAspectRatio = true;
 
             styleScore = new GUITextStyle();
             styleScore.FontType = "data\\fonts\\Arcade16";
-            styleScore.TextColor[CustomColor.Primary] = Color.Black;
+            styleScore.TextColor[CustomColor.ColorBase] = Color.Black;
             styleScore.SizeToText = false;
             styleScore.Alignment = TextAlignment.Right;
             styleScore.PreserveAspectRatio = true;
 
             styleHigh = new GUITextStyle();
             styleHigh.FontType = "data\\fonts\\Arcade16";
-            styleHigh.TextColor[CustomColor.Primary] = Color.Crimson;
+            styleHigh.TextColor[CustomColor.ColorBase] = Color.Crimson;
             styleHigh.SizeToText = false;
             styleHigh.Alignment = TextAlignment.Left;
             styleHigh.PreserveAspectRatio = true;

@@ -42,14 +42,14 @@ namespace StarterGame2D
 
             styleMain = new GUITextStyle();
             styleMain.FontType = "data\\fonts\\Comic_Sans_24";
-            styleMain.TextColor[CustomColor.Normal] = Color.White;
+            styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
             styleMain.Alignment = TextAlignment.Left; // Note: The alignment is with respect to the GUIText. Because this
             styleMain.PreserveAspectRatio = true;
 
             styleLarge = new GUITextStyle();
             styleLarge.FontType = "data\\fonts\\Comic_Sans_36";
-            styleLarge.TextColor[CustomColor.Normal] = Color.White;
+            styleLarge.TextColor[CustomColor.ColorBase] = Color.White;
             styleLarge.SizeToText = false;
             styleLarge.Alignment = TextAlignment.Left; // Note: The alignment is with respect to the GUIText. Because this
             styleLarge.PreserveAspectRatio = true;                // GUIText is inside a GUISceneview below, this alignment will
