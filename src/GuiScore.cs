@@ -43,7 +43,7 @@ namespace StarterGame2D
             bitmapStyle.PreserveAspectRatio = true;
             styleMain = new GUITextStyle();
             styleMain.FontType = "data\\fonts\\Comic_Sans_24";
-            styleMain.TextColor[0] = Color.White;
+            styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
             styleMain.Alignment = TextAlignment.JustifyLeft;
             styleMain.PreserveAspectRatio = true;
@@ -51,7 +51,7 @@ namespace StarterGame2D
             styleLarge = new GUITextStyle();
 
             styleLarge.FontType = "data\\fonts\\Comic_Sans_36";
-            styleLarge.TextColor[0] = Color.White;
+            styleLarge.TextColor[CustomColor.ColorBase] = Color.White;
             styleLarge.SizeToText = false;
             styleLarge.Alignment = TextAlignment.JustifyLeft;
             styleLarge.PreserveAspectRatio = true;

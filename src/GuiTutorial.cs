@@ -69,7 +69,7 @@ namespace StarterGame2D
 
             styleMain = new GUITextStyle();
             styleMain.FontType = "data\\fonts\\Comic_Sans_24";
-            styleMain.TextColor[(int)CustomColor.ColorBase] = Color.White;
+            styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
             styleMain.Alignment = TextAlignment.JustifyLeft;
             styleMain.PreserveAspectRatio = true;
@@ -77,7 +77,7 @@ namespace StarterGame2D
 
             styleLarge = new GUITextStyle();
             styleLarge.FontType = "data\\fonts\\Comic_Sans_36";
-            styleLarge.TextColor[(int)CustomColor.ColorBase] = Color.White;
+            styleLarge.TextColor[CustomColor.ColorBase] = Color.White;
             styleLarge.SizeToText = false;
             styleLarge.Alignment = TextAlignment.JustifyLeft;
             styleLarge.PreserveAspectRatio = true;
