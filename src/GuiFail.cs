@@ -64,14 +64,14 @@ namespace StarterGame2D
             styleMain.FontType = @"data\fonts\Comic_Sans_24";
             styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
-            styleMain.Alignment = TextAlignment.Left;
+            styleMain.Alignment = TextAlignment.JustifyLeft;
             styleMain.PreserveAspectRatio = true;
  
             styleLarge = new GUITextStyle();
             styleLarge.FontType = @"data\fonts\Comic_Sans_36";
             styleLarge.TextColor[CustomColor.ColorBase] = Color.White;
             styleLarge.SizeToText = false;
-            styleLarge.Alignment = TextAlignment.Left;
+            styleLarge.Alignment = TextAlignment.JustifyLeft;
             styleLarge.PreserveAspectRatio = true;
 #region TrialScore2
             this._buyGame = new GUIBitmap();

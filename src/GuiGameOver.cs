@@ -57,7 +57,7 @@ namespace StarterGame2D
             styleMain.FontType = "data\\fonts\\Arcade16";
             styleMain.TextColor[CustomColor.ColorBase] = Color.Black;
             styleMain.SizeToText = false;
-            styleMain.Alignment = TextAlignment.Left;
+            styleMain.Alignment = TextAlignment.JustifyLeft;
             styleMain.PreserveAspectRatio = true;
 
             styleScore = new GUITextStyle();
@@ -71,7 +71,7 @@ namespace StarterGame2D
             styleHigh.FontType = "data\\fonts\\Arcade16";
             styleHigh.TextColor[CustomColor.ColorBase] = Color.Crimson;
             styleHigh.SizeToText = false;
-            styleHigh.Alignment = TextAlignment.Left;
+            styleHigh.Alignment = TextAlignment.JustifyLeft;
             styleHigh.PreserveAspectRatio = true;
 
 

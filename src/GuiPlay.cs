@@ -51,21 +51,21 @@ namespace StarterGame2D
             styleMain.FontType = "data\\fonts\\Comic_Sans_24";
             styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
-            styleMain.Alignment = TextAlignment.Center; // Note: The alignment is with respect to the GUIText. Because this
+            styleMain.Alignment = TextAlignment.JustifyCenter; // Note: The alignment is with respect to the GUIText. Because this
             styleMain.PreserveAspectRatio = true;
 
             stylePoints = new GUITextStyle();
             stylePoints.FontType = "data\\fonts\\Comic_Sans_24";
             stylePoints.TextColor[CustomColor.ColorBase] = Color.White;
             stylePoints.SizeToText = false;
-            stylePoints.Alignment = TextAlignment.Center; // Note: The alignment is with respect to the GUIText. Because this
+            stylePoints.Alignment = TextAlignment.JustifyCenter; // Note: The alignment is with respect to the GUIText. Because this
             stylePoints.PreserveAspectRatio = true;
 
             styleBig = new GUITextStyle();
             styleBig.FontType = "data\\fonts\\Comic_Sans_36";
             styleBig.TextColor[CustomColor.ColorBase] = Color.White;
             styleBig.SizeToText = false;
-            styleBig.Alignment = TextAlignment.Left; // Note: The alignment is with respect to the GUIText. Because this
+            styleBig.Alignment = TextAlignment.JustifyLeft; // Note: The alignment is with respect to the GUIText. Because this
             styleBig.PreserveAspectRatio = true;                // GUIText is inside a GUISceneview below, this alignment will
                                                                 // be with respect to the GUISceneview and not the whole screen.
             //-----------

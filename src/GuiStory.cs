@@ -44,14 +44,14 @@ namespace StarterGame2D
             styleMain.FontType = "data\\fonts\\Comic_Sans_24";
             styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
-            styleMain.Alignment = TextAlignment.Left; // Note: The alignment is with respect to the GUIText. Because this
+            styleMain.Alignment = TextAlignment.JustifyLeft; // Note: The alignment is with respect to the GUIText. Because this
             styleMain.PreserveAspectRatio = true;
 
             styleLarge = new GUITextStyle();
             styleLarge.FontType = "data\\fonts\\Comic_Sans_36";
             styleLarge.TextColor[CustomColor.ColorBase] = Color.White;
             styleLarge.SizeToText = false;
-            styleLarge.Alignment = TextAlignment.Left; // Note: The alignment is with respect to the GUIText. Because this
+            styleLarge.Alignment = TextAlignment.JustifyLeft; // Note: The alignment is with respect to the GUIText. Because this
             styleLarge.PreserveAspectRatio = true;                // GUIText is inside a GUISceneview below, this alignment will
                                                                   // be with respect to the GUISceneview and not the whole screen.
             //-----------
