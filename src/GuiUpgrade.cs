@@ -101,32 +101,32 @@ namespace StarterGame2D
 
             _playerScore1 = new GUIText();
             _playerScore1.Style = styleMain;
-            _playerScore1.Position = new Vector2((float)390, (float)275);
-            _playerScore1.Size = new Vector2((float)800, (float)200);
+            _playerScore1.Position = new Vector2(390, 275);
+            _playerScore1.Size = new Vector2(800, 200);
             _playerScore1.Visible = true;
             _playerScore1.Folder = this;
             _playerScore1.Text = "";
             _playerScore1.Layer = 1;
             _highScore = new GUIText();
             _highScore.Style = styleMain;
-            _highScore.Position = new Vector2((float)655, (float)90);
-            _highScore.Size = new Vector2((float)400, (float)120);
+            _highScore.Position = new Vector2(655, 90);
+            _highScore.Size = new Vector2(400, 120);
             _highScore.Visible = true;
             _highScore.Folder = this;
             _highScore.Text = "";
             _highScore.Layer = 1;
             _levelText = new GUIText();
             _levelText.Style = styleMain;
-            _levelText.Position = new Vector2((float)390, (float)250);
-            _levelText.Size = new Vector2((float)400, (float)120);
+            _levelText.Position = new Vector2(390, 250);
+            _levelText.Size = new Vector2(400, 120);
             _levelText.Visible = true;
             _levelText.Folder = this;
             _levelText.Text = "";
             _levelText.Layer = 1;
             _currentLevel = new GUIText();
             _currentLevel.Style = styleLarge;
-            _currentLevel.Position = new Vector2((float)390, (float)100);
-            _currentLevel.Size = new Vector2((float)400, (float)120);
+            _currentLevel.Position = new Vector2(390, 100);
+            _currentLevel.Size = new Vector2(400, 120);
             _currentLevel.Visible = true;
             _currentLevel.Folder = this;
 
@@ -138,8 +138,8 @@ namespace StarterGame2D
             _highScoreImg = new GUIBitmap();
             _highScoreImg.Style = guiBitmapStyle;
             _highScoreImg.Bitmap = "data\\images\\UI\\NewHighScore1";
-            _highScoreImg.Position = new Vector2((float)700, (float)270);
-            _highScoreImg.Size = new Vector2((float)200, (float)200);
+            _highScoreImg.Position = new Vector2(700, 270);
+            _highScoreImg.Size = new Vector2(200, 200);
             _highScoreImg.Visible = false;
             _highScoreImg.Folder = this;
 
@@ -151,7 +151,7 @@ namespace StarterGame2D
                 _star.Style = guiBitmapStyle;
                 _star.Bitmap = "data\\images\\UI\\Star1";
                 _star.Position = _starPoint;
-                _star.Size = new Vector2((float)32, (float)32);
+                _star.Size = new Vector2(32, 32);
                 _star.Visible = true;
                 _star.Folder = this;
                 _starPoint.X += _spacer;
@@ -173,7 +173,7 @@ namespace StarterGame2D
                         _highStar.Style = guiBitmapStyle;
                         _highStar.Bitmap = "data\\images\\UI\\Star1";
                         _highStar.Position = _hsStarPoint;
-                        _highStar.Size = new Vector2((float)32, (float)32);
+                        _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
                         _hsStarPoint.X += _spacer;
@@ -187,7 +187,7 @@ namespace StarterGame2D
                         _highStar.Style = guiBitmapStyle;
                         _highStar.Bitmap = "data\\images\\UI\\Star1";
                         _highStar.Position = _hsStarPoint;
-                        _highStar.Size = new Vector2((float)32, (float)32);
+                        _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
                         _hsStarPoint.X += _spacer;
@@ -201,7 +201,7 @@ namespace StarterGame2D
                         _highStar.Style = guiBitmapStyle;
                         _highStar.Bitmap = "data\\images\\UI\\Star1";
                         _highStar.Position = _hsStarPoint;
-                        _highStar.Size = new Vector2((float)32, (float)32);
+                        _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
                         _hsStarPoint.X += _spacer;
