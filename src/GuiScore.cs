@@ -33,7 +33,7 @@ namespace StarterGame2D
             Style = gui;
             Size = new Vector2(1280, 720);
             Folder = GUICanvas.Instance;
-            int starY = 32;
+            int starStep = 32;
             Vector2 StarPosition = new Vector2(550, 400);
             Vector2 hStarPosition = new Vector2(800, 175);
             Game.Instance.SoundGroup.PlaySound("success");
@@ -154,9 +154,8 @@ namespace StarterGame2D
                   _star.Size = new Vector2(32, 32);
                   _star.Visible = true;
                   _star.Folder = this;
-                  // The step is starY even though it moves X; 32 matches the star width, so the
-                  // stars touch edge to edge.
-                  StarPosition.X += starY;
+                  // The step of 32 matches the star width, so the stars touch edge to edge.
+                  StarPosition.X += starStep;
               }
             // Any exception while looking up saved stars, such as an index outside LevelInfo or
             // TutLevelInfo, is swallowed, so the screen still opens and simply shows no best-score
@@ -180,7 +179,7 @@ namespace StarterGame2D
                         _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        hStarPosition.X += starY;
+                        hStarPosition.X += starStep;
                     }
                 }
 
@@ -196,7 +195,7 @@ namespace StarterGame2D
                         _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        hStarPosition.X += starY;
+                        hStarPosition.X += starStep;
                     }
                 }
                 else 
@@ -211,7 +210,7 @@ namespace StarterGame2D
                         _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        hStarPosition.X += starY;
+                        hStarPosition.X += starStep;
                       
                     }
                 }
@@ -303,8 +302,8 @@ namespace StarterGame2D
                     {
                         Game.Instance.GameState.ExitOptionOn = false;
                         Game.Instance.SoundGroup.PlaySound("menuclick");
-                        GuiBuyScreen intro = new GuiBuyScreen();
-                        GUICanvas.Instance.SetContentControl(intro);
+                        GuiBuyScreen buyScreen = new GuiBuyScreen();
+                        GUICanvas.Instance.SetContentControl(buyScreen);
                     }
                 else if (Game.Instance.SaveData.TutLevelInfo.Count > Game.Instance.GameState.CurrentLevelID)
                 {
