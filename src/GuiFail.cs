@@ -46,19 +46,19 @@ namespace StarterGame2D
         public GuiFail()
             : base()
         {
-            GUIStyle guistyle1 = new GUIStyle();
+            GUIStyle guiStyle = new GUIStyle();
             this.Name = "GuiScore";
-            this.Style = guistyle1;
+            this.Style = guiStyle;
             Size = new Vector2(1280, 720);
             Folder = GUICanvas.Instance;
-            int c = 32;
-            Vector2 v = new Vector2(800, 175);
+            int starStep = 32;
+            Vector2 highStarPosition = new Vector2(800, 175);
             // The fail sound plays as the screen is built, so it plays once for every GuiFail that
             // is created.
             Game.Instance.SoundGroup.PlaySound("fail");
-            GUIBitmapStyle bitmapStyle6 = new GUIBitmapStyle();
-            bitmapStyle6.SizeToBitmap = true;
-            bitmapStyle6.PreserveAspectRatio = true;
+            GUIBitmapStyle sizeToBitmapStyle = new GUIBitmapStyle();
+            sizeToBitmapStyle.SizeToBitmap = true;
+            sizeToBitmapStyle.PreserveAspectRatio = true;
  
             styleMain = new GUITextStyle();
             styleMain.FontType = @"data\fonts\Comic_Sans_24";
@@ -91,7 +91,7 @@ namespace StarterGame2D
 #endregion
             #region MenuBackground
             this._menuBackground = new GUIBitmap();
-            this._menuBackground.Style = bitmapStyle6;
+            this._menuBackground.Style = sizeToBitmapStyle;
             if (!Guide.IsTrialMode)
             {
                 // CurrentLevelID is zero-based, so ID + 1 == TotalLevels means the last level,
@@ -116,7 +116,7 @@ namespace StarterGame2D
                     this._menuBackground.Bitmap = @"data\images\UI\MidStreamMenuFailed1";
             }
             this._menuBackground.Visible = true;
-            // With SizeToBitmap set in bitmapStyle6, the bitmap may resize the control, so this
+            // With SizeToBitmap set in sizeToBitmapStyle, the bitmap may resize the control, so this
             // explicit size may not be the final one.
             this._menuBackground.Size = new Vector2(650, 650);
             this._menuBackground.Position = new Vector2(325, 50);
@@ -172,7 +172,7 @@ namespace StarterGame2D
             // the index in range.
             if (SavedLevelInfo.Count > Game.Instance.GameState.CurrentLevelID)
             {
-                // One 32x32 star per earned star, stepping right by c (32) from 800,175. Three
+                // One 32x32 star per earned star, stepping right by starStep (32) from 800,175. Three
                 // stars sit at x = 800, 832 and 864. Zero stars adds nothing.
                 for (int i = 0; i < SavedLevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; i++)
                 {
@@ -180,13 +180,13 @@ namespace StarterGame2D
                     // _highStar does not remove the earlier stars. The field ends up holding only
                     // the last one.
                     this._highStar = new GUIBitmap();
-                    this._highStar.Style = bitmapStyle6;
+                    this._highStar.Style = sizeToBitmapStyle;
                     this._highStar.Bitmap = @"data\images\UI\Star1";
-                    this._highStar.Position = v;
+                    this._highStar.Position = highStarPosition;
                     this._highStar.Size = new Vector2(32, 32);
                     this._highStar.Visible = true;
                     this._highStar.Folder = this;
-                    v.X = v.X + c;
+                    highStarPosition.X = highStarPosition.X + starStep;
                 }
             }
             #endregion
