@@ -39,9 +39,9 @@ namespace StarterGame2D
             base.Style = guiStyle;
             base.Size = new Vector2(1280f, 720f);
             base.Folder = GUICanvas.Instance;
-            var _spacer = 32;
-            var _starPoint = new Vector2(550, 400);
-            var _hsStarPoint = new Vector2(800f, 175f);
+            var spacer = 32;
+            var starPoint = new Vector2(550, 400);
+            var hsStarPoint = new Vector2(800f, 175f);
 
             // The sound plays once when the screen is built, not on each render.
             Game.Instance.SoundGroup.PlaySound("success");
@@ -145,16 +145,16 @@ namespace StarterGame2D
 
             // Earned stars for this run are placed in a row from X 550, each 32 pixels right of
             // the last. A count of zero or less draws none.
-            for (int _starCounter = 0; _starCounter < Game.Instance.GameState.PlayerLevelStars; _starCounter++)
+            for (int starCounter = 0; starCounter < Game.Instance.GameState.PlayerLevelStars; starCounter++)
             {
                 _star = new GUIBitmap();
                 _star.Style = guiBitmapStyle;
                 _star.Bitmap = "data\\images\\UI\\Star1";
-                _star.Position = _starPoint;
+                _star.Position = starPoint;
                 _star.Size = new Vector2(32, 32);
                 _star.Visible = true;
                 _star.Folder = this;
-                _starPoint.X += _spacer;
+                starPoint.X += spacer;
             }
             // Any exception while reading saved star data, such as an index past the end of the
             // list, is swallowed, so the screen still opens with no best stars drawn.
@@ -165,46 +165,46 @@ namespace StarterGame2D
                 if (!Guide.IsTrialMode & !Game.Instance.GameState.TrialMode && Game.Instance.GameState.WorldNumber < 4)
                 {
                     // Best stars come from saved data indexed by CurrentLevelID; one star is drawn
-                    // per saved star, each shifted right by _spacer (32), so three stars sit at X
+                    // per saved star, each shifted right by spacer (32), so three stars sit at X
                     // 800, 832 and 864.
-                    for (int _starCounter = 0; _starCounter < Game.Instance.SaveData.LevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; _starCounter++)
+                    for (int starCounter = 0; starCounter < Game.Instance.SaveData.LevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; starCounter++)
                     {
                         _highStar = new GUIBitmap();
                         _highStar.Style = guiBitmapStyle;
                         _highStar.Bitmap = "data\\images\\UI\\Star1";
-                        _highStar.Position = _hsStarPoint;
+                        _highStar.Position = hsStarPoint;
                         _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        _hsStarPoint.X += _spacer;
+                        hsStarPoint.X += spacer;
                     }
                 }
                 else if (!Guide.IsTrialMode & !Game.Instance.GameState.TrialMode && Game.Instance.GameState.WorldNumber < 6)
                 {
-                    for (int _starCounter = 0; _starCounter < Game.Instance.SaveData.LevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; _starCounter++)
+                    for (int starCounter = 0; starCounter < Game.Instance.SaveData.LevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; starCounter++)
                     {
                         _highStar = new GUIBitmap();
                         _highStar.Style = guiBitmapStyle;
                         _highStar.Bitmap = "data\\images\\UI\\Star1";
-                        _highStar.Position = _hsStarPoint;
+                        _highStar.Position = hsStarPoint;
                         _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        _hsStarPoint.X += _spacer;
+                        hsStarPoint.X += spacer;
                     }
                 }
                 else
                 {
-                    for (int _starCounter = 0; _starCounter < Game.Instance.SaveData.TutLevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; _starCounter++)
+                    for (int starCounter = 0; starCounter < Game.Instance.SaveData.TutLevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; starCounter++)
                     {
                         _highStar = new GUIBitmap();
                         _highStar.Style = guiBitmapStyle;
                         _highStar.Bitmap = "data\\images\\UI\\Star1";
-                        _highStar.Position = _hsStarPoint;
+                        _highStar.Position = hsStarPoint;
                         _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        _hsStarPoint.X += _spacer;
+                        hsStarPoint.X += spacer;
                     }
                 }
             }
@@ -225,13 +225,13 @@ namespace StarterGame2D
         /// </summary>
         private void SetupInputMap()
         {
-            int _device;
+            int device;
 
-            _device = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            device = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
 
-            InputMap.BindCommand(_device, (int)XGamePadDevice.GamePadObjects.Y, new InputMap.MakeDelegate(this.RestartLevel), null);
-            InputMap.BindCommand(_device, (int)XGamePadDevice.GamePadObjects.A, new InputMap.MakeDelegate(this.NextLevel), null);
-            InputMap.BindCommand(_device, (int)XGamePadDevice.GamePadObjects.B, new InputMap.MakeDelegate(this.BackToMenu), null);
+            InputMap.BindCommand(device, (int)XGamePadDevice.GamePadObjects.Y, new InputMap.MakeDelegate(this.RestartLevel), null);
+            InputMap.BindCommand(device, (int)XGamePadDevice.GamePadObjects.A, new InputMap.MakeDelegate(this.NextLevel), null);
+            InputMap.BindCommand(device, (int)XGamePadDevice.GamePadObjects.B, new InputMap.MakeDelegate(this.BackToMenu), null);
         }
 
         /// <summary>
