@@ -32,7 +32,7 @@ namespace StarterGame2D
         GUIText _score5n;
 
         int _currentSelection;
-        int _tmpLength;
+        int _leaderLength;
 
         //main text
         GUITextStyle styleMain = new GUITextStyle();
@@ -49,8 +49,8 @@ namespace StarterGame2D
         public GuiGameOver()
         {
             Name = "GuiLevelComplete";
-            GUIStyle _style = new GUIBitmapStyle();
-            this.Style = _style;
+            GUIStyle bitmapStyle = new GUIBitmapStyle();
+            this.Style = bitmapStyle;
             this.Bitmap = "data\\images\\ui\\thanksscreen";
 
             styleMain = new GUITextStyle();
@@ -192,8 +192,8 @@ namespace StarterGame2D
             // either one leaves this screen.
             InputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.A, null, On_Option1_Select);
 
-            int initidx = InputManager.Instance.FindDevice("keyboard");
-            InputMap.BindCommand(initidx, (int)Keys.Enter, null, On_Option1_Select);
+            int keyboard = InputManager.Instance.FindDevice("keyboard");
+            InputMap.BindCommand(keyboard, (int)Keys.Enter, null, On_Option1_Select);
         }
 
         public override void OnRender(Vector2 offset, GarageGames.Torque.MathUtil.RectangleF updateRect)
@@ -209,15 +209,15 @@ namespace StarterGame2D
                 // lines end near the same column. For example, score 1234 gives 45 - (int)10.4 =
                 // 35 and character 85. A tag "Ace" then gives 85 - (int)7.8 = 78, and the loop
                 // adds 77 dots.
-                int tmpLength = 45 - ((int)(Game.Instance.SaveData.Scores[i].Score.ToString().Length * 2.6));
+                int scoreLeaderLength = 45 - ((int)(Game.Instance.SaveData.Scores[i].Score.ToString().Length * 2.6));
 
-                int character = 50 + tmpLength;
+                int character = 50 + scoreLeaderLength;
 
                 
 
                 // If this is 1 or less, the loop adds no dots and the score follows the tag
                 // directly.
-                _tmpLength = character - ((int)(Game.Instance.SaveData.Scores[i].GamerTag.Length * 2.6));
+                _leaderLength = character - ((int)(Game.Instance.SaveData.Scores[i].GamerTag.Length * 2.6));
 
                 if (i == 0)
                 {
@@ -225,7 +225,7 @@ namespace StarterGame2D
                     // across frames.
                     _score1.Text = "1. " + Game.Instance.SaveData.Scores[i].GamerTag;
 
-                    for (int ii = 1; ii < _tmpLength; ii++)
+                    for (int ii = 1; ii < _leaderLength; ii++)
                     {
                         _score1.Text = _score1.Text + ".";
                     }
@@ -247,7 +247,7 @@ namespace StarterGame2D
                 {
                     _score2.Text = "2. " + Game.Instance.SaveData.Scores[i].GamerTag;
 
-                    for (int ii = 1; ii < _tmpLength; ii++)
+                    for (int ii = 1; ii < _leaderLength; ii++)
                     {
                         _score2.Text = _score2.Text + ".";
                     }
@@ -264,7 +264,7 @@ namespace StarterGame2D
                 {
                     _score3.Text = "3. " + Game.Instance.SaveData.Scores[i].GamerTag;
 
-                    for (int ii = 1; ii < _tmpLength; ii++)
+                    for (int ii = 1; ii < _leaderLength; ii++)
                     {
                         _score3.Text = _score3.Text + ".";
                     }
@@ -281,7 +281,7 @@ namespace StarterGame2D
                 {
                     _score4.Text = "4. " + Game.Instance.SaveData.Scores[i].GamerTag;
                     
-                    for (int ii = 1; ii < _tmpLength; ii++)
+                    for (int ii = 1; ii < _leaderLength; ii++)
                     {
                         _score4.Text = _score4.Text + ".";
                     }
@@ -298,7 +298,7 @@ namespace StarterGame2D
                 {
                     _score5.Text = "5. " + Game.Instance.SaveData.Scores[i].GamerTag;
 
-                    for (int ii = 1; ii < _tmpLength; ii++)
+                    for (int ii = 1; ii < _leaderLength; ii++)
                     {
                         _score5.Text = _score5.Text + ".";
                     }
