@@ -101,33 +101,33 @@ namespace StarterGame2D
 
             InputMap.BreakDelegate breakNorth = null;
             InputMap.MakeDelegate makeNorth = null;
-            InputMap.BreakDelegate breakEast = null;
-            InputMap.MakeDelegate makeEast = null;
-            InputMap.BreakDelegate breakWest = null;
-            InputMap.MakeDelegate makeWest = null;
             InputMap.BreakDelegate breakSouth = null;
             InputMap.MakeDelegate makeSouth = null;
+            InputMap.BreakDelegate breakWest = null;
+            InputMap.MakeDelegate makeWest = null;
+            InputMap.BreakDelegate breakEast = null;
+            InputMap.MakeDelegate makeEast = null;
 
             InputMap.MakeDelegate makeStart = null;
-            // Start is advanced on release (break), not press, so a button held over from the
+            // A advances on release (break), not press, so a button held over from the
             // previous screen does not skip the story.
-            InputMap.BreakDelegate breakStart = new InputMap.BreakDelegate(this.NextLevel);
+            InputMap.BreakDelegate breakA = new InputMap.BreakDelegate(this.NextLevel);
             InputMap.MakeDelegate makeA = null;
-            InputMap.BreakDelegate breakA = null;
-            InputMap.MakeDelegate makeB = null;
-            InputMap.BreakDelegate breakB = new InputMap.BreakDelegate(_OnXButton);
+            InputMap.BreakDelegate breakStart = null;
             InputMap.MakeDelegate makeX = null;
-            InputMap.BreakDelegate breakX = null;
+            InputMap.BreakDelegate breakX = new InputMap.BreakDelegate(_OnXButton);
+            InputMap.MakeDelegate makeB = null;
+            InputMap.BreakDelegate breakB = null;
             InputMap.MakeDelegate makeY = null;
             InputMap.BreakDelegate breakY = null;
 
 
             base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADPAD.DPAD_UP, makeNorth, breakNorth);
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADPAD.DPAD_DOWN, makeEast, breakEast);
+            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADPAD.DPAD_DOWN, makeSouth, breakSouth);
             base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADPAD.DPAD_LEFT, makeWest, breakWest);
             // The D-pad and the shoulder and thumb buttons are bound with null delegates so they
             // do nothing on this screen.
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADPAD.DPAD_RIGHT, makeSouth, breakSouth);
+            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADPAD.DPAD_RIGHT, makeEast, breakEast);
 
             base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.TH_L, null, null);
             base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.TH_R, null, null);
@@ -135,12 +135,12 @@ namespace StarterGame2D
             base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.SH_R, null, null);
 
             // A on release continues to the next level.
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.B_A, makeA, breakStart);
+            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.B_A, makeA, breakA);
 
             base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.START, null, null);
             base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.B_B, null, null);
             // X on release opens the buy screen, but only in trial mode.
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.B_X, makeB, breakB);
+            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.B_X, makeX, breakX);
 
             base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.BACK, null, null);
         }
