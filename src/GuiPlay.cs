@@ -19,7 +19,7 @@ namespace StarterGame2D
     /// </summary>
     public class GuiPlay : GUISceneview, IGUIScreen
     {
-        GUIText _playerScore1;
+        GUIText _scoreText;
         GUIText _score;
         GUIText _highScoreText;
         GUIText _highScore;
@@ -70,13 +70,13 @@ namespace StarterGame2D
                                                                 // be with respect to the GUISceneview and not the whole screen.
             //-----------
 
-            _playerScore1 = new GUIText();
-            _playerScore1.Style = styleMain;
-            _playerScore1.Position = new Vector2(640, 70);
-            _playerScore1.Size = new Vector2(400, 120);
-            _playerScore1.Visible = true;
-            _playerScore1.Folder = this;
-            _playerScore1.Text = "";
+            _scoreText = new GUIText();
+            _scoreText.Style = styleMain;
+            _scoreText.Position = new Vector2(640, 70);
+            _scoreText.Size = new Vector2(400, 120);
+            _scoreText.Visible = true;
+            _scoreText.Folder = this;
+            _scoreText.Text = "";
             //-----------
 
 
@@ -184,7 +184,7 @@ namespace StarterGame2D
         /// <param name="updateRect">Rectangle to clip rendering to for this control</param>
         public override void OnRender(Vector2 offset, RectangleF updateRect)
         {
-            _playerScore1.Text = "SCORE:";
+            _scoreText.Text = "SCORE:";
             _score.Text = Game.Instance.GameState.PlayerTotalScore.ToString();
             // An index lookup that fails, for example when storage failed to load, is caught and
             // the high score shows as "0".
