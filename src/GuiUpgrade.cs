@@ -284,9 +284,9 @@ namespace StarterGame2D
                     Game.Instance.GameState.ExitOptionOn = false;
                     Game.Instance.SoundGroup.PlaySound("menuclick");
 
-                    GuiBuyScreen guiScreen;
-                    guiScreen = new GuiBuyScreen();
-                    GUICanvas.Instance.SetContentControl(guiScreen);
+                    GuiBuyScreen buyScreen;
+                    buyScreen = new GuiBuyScreen();
+                    GUICanvas.Instance.SetContentControl(buyScreen);
                 }
                 else if (Game.Instance.SaveData.TutLevelInfo.Count > Game.Instance.GameState.CurrentLevelID)
                 {
