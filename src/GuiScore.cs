@@ -33,7 +33,7 @@ namespace StarterGame2D
             Style = gui;
             Size = new Vector2(1280, 720);
             Folder = GUICanvas.Instance;
-            int starY = 32;
+            int starStep = 32;
             Vector2 StarPosition = new Vector2(550, 400);
             Vector2 hStarPosition = new Vector2(800, 175);
             Game.Instance.SoundGroup.PlaySound("success");
@@ -43,7 +43,7 @@ namespace StarterGame2D
             bitmapStyle.PreserveAspectRatio = true;
             styleMain = new GUITextStyle();
             styleMain.FontType = "data\\fonts\\Comic_Sans_24";
-            styleMain.TextColor[0] = Color.White;
+            styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
             styleMain.Alignment = TextAlignment.JustifyLeft;
             styleMain.PreserveAspectRatio = true;
@@ -51,7 +51,7 @@ namespace StarterGame2D
             styleLarge = new GUITextStyle();
 
             styleLarge.FontType = "data\\fonts\\Comic_Sans_36";
-            styleLarge.TextColor[0] = Color.White;
+            styleLarge.TextColor[CustomColor.ColorBase] = Color.White;
             styleLarge.SizeToText = false;
             styleLarge.Alignment = TextAlignment.JustifyLeft;
             styleLarge.PreserveAspectRatio = true;
@@ -154,9 +154,8 @@ namespace StarterGame2D
                   _star.Size = new Vector2(32, 32);
                   _star.Visible = true;
                   _star.Folder = this;
-                  // The step is starY even though it moves X; 32 matches the star width, so the
-                  // stars touch edge to edge.
-                  StarPosition.X += starY;
+                  // The step of 32 matches the star width, so the stars touch edge to edge.
+                  StarPosition.X += starStep;
               }
             // Any exception while looking up saved stars, such as an index outside LevelInfo or
             // TutLevelInfo, is swallowed, so the screen still opens and simply shows no best-score
@@ -180,7 +179,7 @@ namespace StarterGame2D
                         _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        hStarPosition.X += starY;
+                        hStarPosition.X += starStep;
                     }
                 }
 
@@ -196,7 +195,7 @@ namespace StarterGame2D
                         _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        hStarPosition.X += starY;
+                        hStarPosition.X += starStep;
                     }
                 }
                 else 
@@ -211,7 +210,7 @@ namespace StarterGame2D
                         _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        hStarPosition.X += starY;
+                        hStarPosition.X += starStep;
                       
                     }
                 }
@@ -236,18 +235,18 @@ namespace StarterGame2D
 
             InputMap.BindCommand(
                 controller,
-                (int)GameActions.RestartLevel,
+                (int)XGamePadDevice.GamePadObjects.Y,
                 new InputMap.MakeDelegate(RestartLevel),
                 null);
 
             InputMap.BindCommand(
                controller,
-               (int)GameActions.NextLevel,
+               (int)XGamePadDevice.GamePadObjects.A,
                new InputMap.MakeDelegate(NextLevel),
                null);
             InputMap.BindCommand(
                controller,
-               (int)GameActions.BackToMenu,
+               (int)XGamePadDevice.GamePadObjects.B,
                new InputMap.MakeDelegate(BackToMenu),
                null);
 
@@ -303,8 +302,8 @@ namespace StarterGame2D
                     {
                         Game.Instance.GameState.ExitOptionOn = false;
                         Game.Instance.SoundGroup.PlaySound("menuclick");
-                        GuiBuyScreen intro = new GuiBuyScreen();
-                        GUICanvas.Instance.SetContentControl(intro);
+                        GuiBuyScreen buyScreen = new GuiBuyScreen();
+                        GUICanvas.Instance.SetContentControl(buyScreen);
                     }
                 else if (Game.Instance.SaveData.TutLevelInfo.Count > Game.Instance.GameState.CurrentLevelID)
                 {

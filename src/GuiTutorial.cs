@@ -69,7 +69,7 @@ namespace StarterGame2D
 
             styleMain = new GUITextStyle();
             styleMain.FontType = "data\\fonts\\Comic_Sans_24";
-            styleMain.TextColor[(int)CustomColor.ColorBase] = Color.White;
+            styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
             styleMain.Alignment = TextAlignment.JustifyLeft;
             styleMain.PreserveAspectRatio = true;
@@ -77,7 +77,7 @@ namespace StarterGame2D
 
             styleLarge = new GUITextStyle();
             styleLarge.FontType = "data\\fonts\\Comic_Sans_36";
-            styleLarge.TextColor[(int)CustomColor.ColorBase] = Color.White;
+            styleLarge.TextColor[CustomColor.ColorBase] = Color.White;
             styleLarge.SizeToText = false;
             styleLarge.Alignment = TextAlignment.JustifyLeft;
             styleLarge.PreserveAspectRatio = true;
@@ -144,7 +144,7 @@ namespace StarterGame2D
             InputMap.BindCommand(
                 // this first parameter is the device we're using.
                 device,
-                8192,
+                (int)XGamePadDevice.GamePadObjects.Y,
                 // the final two parameters are delegates. The first is a 'pressed' delegate,
                 // the second is a 'released' delegate.
                 // In this case, we only care about the down event, so we set the break delegate to null
@@ -153,13 +153,13 @@ namespace StarterGame2D
 
             InputMap.BindCommand(
                 device,
-                1024,
+                (int)XGamePadDevice.GamePadObjects.A,
                 new InputMap.MakeDelegate(CloseTutorial),
                 null);
 
             InputMap.BindCommand(
                 device,
-                2048,
+                (int)XGamePadDevice.GamePadObjects.B,
                 new InputMap.MakeDelegate(BackToMenu),
                 null);
         }

@@ -8,6 +8,7 @@ using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.Sim;
 using GarageGames.Torque.GUI;
 using GarageGames.Torque.SceneGraph;
+using GarageGames.Torque.Platform;
 
 namespace StarterGame2D
 {
@@ -38,9 +39,9 @@ namespace StarterGame2D
             base.Style = guiStyle;
             base.Size = new Vector2(1280f, 720f);
             base.Folder = GUICanvas.Instance;
-            var _spacer = 32;
-            var _starPoint = new Vector2(550, 400);
-            var _hsStarPoint = new Vector2(800f, 175f);
+            var spacer = 32;
+            var starPoint = new Vector2(550, 400);
+            var hsStarPoint = new Vector2(800f, 175f);
 
             // The sound plays once when the screen is built, not on each render.
             Game.Instance.SoundGroup.PlaySound("success");
@@ -100,32 +101,32 @@ namespace StarterGame2D
 
             _playerScore1 = new GUIText();
             _playerScore1.Style = styleMain;
-            _playerScore1.Position = new Vector2((float)390, (float)275);
-            _playerScore1.Size = new Vector2((float)800, (float)200);
+            _playerScore1.Position = new Vector2(390, 275);
+            _playerScore1.Size = new Vector2(800, 200);
             _playerScore1.Visible = true;
             _playerScore1.Folder = this;
             _playerScore1.Text = "";
             _playerScore1.Layer = 1;
             _highScore = new GUIText();
             _highScore.Style = styleMain;
-            _highScore.Position = new Vector2((float)655, (float)90);
-            _highScore.Size = new Vector2((float)400, (float)120);
+            _highScore.Position = new Vector2(655, 90);
+            _highScore.Size = new Vector2(400, 120);
             _highScore.Visible = true;
             _highScore.Folder = this;
             _highScore.Text = "";
             _highScore.Layer = 1;
             _levelText = new GUIText();
             _levelText.Style = styleMain;
-            _levelText.Position = new Vector2((float)390, (float)250);
-            _levelText.Size = new Vector2((float)400, (float)120);
+            _levelText.Position = new Vector2(390, 250);
+            _levelText.Size = new Vector2(400, 120);
             _levelText.Visible = true;
             _levelText.Folder = this;
             _levelText.Text = "";
             _levelText.Layer = 1;
             _currentLevel = new GUIText();
             _currentLevel.Style = styleLarge;
-            _currentLevel.Position = new Vector2((float)390, (float)100);
-            _currentLevel.Size = new Vector2((float)400, (float)120);
+            _currentLevel.Position = new Vector2(390, 100);
+            _currentLevel.Size = new Vector2(400, 120);
             _currentLevel.Visible = true;
             _currentLevel.Folder = this;
 
@@ -137,23 +138,23 @@ namespace StarterGame2D
             _highScoreImg = new GUIBitmap();
             _highScoreImg.Style = guiBitmapStyle;
             _highScoreImg.Bitmap = "data\\images\\UI\\NewHighScore1";
-            _highScoreImg.Position = new Vector2((float)700, (float)270);
-            _highScoreImg.Size = new Vector2((float)200, (float)200);
+            _highScoreImg.Position = new Vector2(700, 270);
+            _highScoreImg.Size = new Vector2(200, 200);
             _highScoreImg.Visible = false;
             _highScoreImg.Folder = this;
 
             // Earned stars for this run are placed in a row from X 550, each 32 pixels right of
             // the last. A count of zero or less draws none.
-            for (int _starCounter = 0; _starCounter < Game.Instance.GameState.PlayerLevelStars; _starCounter++)
+            for (int starCounter = 0; starCounter < Game.Instance.GameState.PlayerLevelStars; starCounter++)
             {
                 _star = new GUIBitmap();
                 _star.Style = guiBitmapStyle;
                 _star.Bitmap = "data\\images\\UI\\Star1";
-                _star.Position = _starPoint;
-                _star.Size = new Vector2((float)32, (float)32);
+                _star.Position = starPoint;
+                _star.Size = new Vector2(32, 32);
                 _star.Visible = true;
                 _star.Folder = this;
-                _starPoint.X += _spacer;
+                starPoint.X += spacer;
             }
             // Any exception while reading saved star data, such as an index past the end of the
             // list, is swallowed, so the screen still opens with no best stars drawn.
@@ -164,46 +165,46 @@ namespace StarterGame2D
                 if (!Guide.IsTrialMode & !Game.Instance.GameState.TrialMode && Game.Instance.GameState.WorldNumber < 4)
                 {
                     // Best stars come from saved data indexed by CurrentLevelID; one star is drawn
-                    // per saved star, each shifted right by _spacer (32), so three stars sit at X
+                    // per saved star, each shifted right by spacer (32), so three stars sit at X
                     // 800, 832 and 864.
-                    for (int _starCounter = 0; _starCounter < Game.Instance.SaveData.LevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; _starCounter++)
+                    for (int starCounter = 0; starCounter < Game.Instance.SaveData.LevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; starCounter++)
                     {
                         _highStar = new GUIBitmap();
                         _highStar.Style = guiBitmapStyle;
                         _highStar.Bitmap = "data\\images\\UI\\Star1";
-                        _highStar.Position = _hsStarPoint;
-                        _highStar.Size = new Vector2((float)32, (float)32);
+                        _highStar.Position = hsStarPoint;
+                        _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        _hsStarPoint.X += _spacer;
+                        hsStarPoint.X += spacer;
                     }
                 }
                 else if (!Guide.IsTrialMode & !Game.Instance.GameState.TrialMode && Game.Instance.GameState.WorldNumber < 6)
                 {
-                    for (int _starCounter = 0; _starCounter < Game.Instance.SaveData.LevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; _starCounter++)
+                    for (int starCounter = 0; starCounter < Game.Instance.SaveData.LevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; starCounter++)
                     {
                         _highStar = new GUIBitmap();
                         _highStar.Style = guiBitmapStyle;
                         _highStar.Bitmap = "data\\images\\UI\\Star1";
-                        _highStar.Position = _hsStarPoint;
-                        _highStar.Size = new Vector2((float)32, (float)32);
+                        _highStar.Position = hsStarPoint;
+                        _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        _hsStarPoint.X += _spacer;
+                        hsStarPoint.X += spacer;
                     }
                 }
                 else
                 {
-                    for (int _starCounter = 0; _starCounter < Game.Instance.SaveData.TutLevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; _starCounter++)
+                    for (int starCounter = 0; starCounter < Game.Instance.SaveData.TutLevelInfo[Game.Instance.GameState.CurrentLevelID].Stars; starCounter++)
                     {
                         _highStar = new GUIBitmap();
                         _highStar.Style = guiBitmapStyle;
                         _highStar.Bitmap = "data\\images\\UI\\Star1";
-                        _highStar.Position = _hsStarPoint;
-                        _highStar.Size = new Vector2((float)32, (float)32);
+                        _highStar.Position = hsStarPoint;
+                        _highStar.Size = new Vector2(32, 32);
                         _highStar.Visible = true;
                         _highStar.Folder = this;
-                        _hsStarPoint.X += _spacer;
+                        hsStarPoint.X += spacer;
                     }
                 }
             }
@@ -220,17 +221,17 @@ namespace StarterGame2D
 
         /// <summary>
         /// Binds the gamepad of the player-one controller index to restart, next level and back to
-        /// menu. The button values are raw codes passed to BindCommand.
+        /// menu.
         /// </summary>
         private void SetupInputMap()
         {
-            int _device;
+            int device;
 
-            _device = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            device = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
 
-            InputMap.BindCommand(_device, 8192, new InputMap.MakeDelegate(this.RestartLevel), null);
-            InputMap.BindCommand(_device, 1024, new InputMap.MakeDelegate(this.NextLevel), null);
-            InputMap.BindCommand(_device, 2048, new InputMap.MakeDelegate(this.BackToMenu), null);
+            InputMap.BindCommand(device, (int)XGamePadDevice.GamePadObjects.Y, new InputMap.MakeDelegate(this.RestartLevel), null);
+            InputMap.BindCommand(device, (int)XGamePadDevice.GamePadObjects.A, new InputMap.MakeDelegate(this.NextLevel), null);
+            InputMap.BindCommand(device, (int)XGamePadDevice.GamePadObjects.B, new InputMap.MakeDelegate(this.BackToMenu), null);
         }
 
         /// <summary>
@@ -283,9 +284,9 @@ namespace StarterGame2D
                     Game.Instance.GameState.ExitOptionOn = false;
                     Game.Instance.SoundGroup.PlaySound("menuclick");
 
-                    GuiBuyScreen guiScreen;
-                    guiScreen = new GuiBuyScreen();
-                    GUICanvas.Instance.SetContentControl(guiScreen);
+                    GuiBuyScreen buyScreen;
+                    buyScreen = new GuiBuyScreen();
+                    GUICanvas.Instance.SetContentControl(buyScreen);
                 }
                 else if (Game.Instance.SaveData.TutLevelInfo.Count > Game.Instance.GameState.CurrentLevelID)
                 {
