@@ -122,27 +122,27 @@ namespace StarterGame2D
             InputMap.BreakDelegate breakY = null;
 
 
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADPAD.DPAD_UP, makeNorth, breakNorth);
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADPAD.DPAD_DOWN, makeSouth, breakSouth);
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADPAD.DPAD_LEFT, makeWest, breakWest);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.Up, makeNorth, breakNorth);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.Down, makeSouth, breakSouth);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.Left, makeWest, breakWest);
             // The D-pad and the shoulder and thumb buttons are bound with null delegates so they
             // do nothing on this screen.
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADPAD.DPAD_RIGHT, makeEast, breakEast);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.Right, makeEast, breakEast);
 
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.TH_L, null, null);
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.TH_R, null, null);
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.SH_L, null, null);
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.SH_R, null, null);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.LeftThumbButton, null, null);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.RightThumbButton, null, null);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.LeftShoulder, null, null);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.RightShoulder, null, null);
 
             // A on release continues to the next level.
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.B_A, makeA, breakA);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.A, makeA, breakA);
 
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.START, null, null);
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.B_B, null, null);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.B, null, null);
             // X on release opens the buy screen, but only in trial mode.
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.B_X, makeX, breakX);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.X, makeX, breakX);
 
-            base.InputMap.BindCommand(gpad, (int)InputMangerGamepad2.GAMEPADBUTTONS.BACK, null, null);
+            base.InputMap.BindCommand(gpad, (int)XGamePadDevice.GamePadObjects.Back, null, null);
         }
 
 

@@ -81,10 +81,11 @@ namespace GarageGames.Torque.Platform
         /// <summary>Codes the gamepad device reports.</summary>
         public enum GamePadObjects
         {
-            Up = 1, Down = 2, Left = 4, Right = 8, Start = 16, Back = 32, LeftShoulder = 256, RightShoulder = 512,
-            A = 1024, B = 2048, X = 4096, Y = 8192, LeftThumbX = 16384, LeftThumbY = 32768,
-            LeftThumbUp = 65536, LeftThumbDown = 131072, LeftThumbLeft = 262144, LeftThumbRight = 524288,
-            RightThumbX = 1048576, RightThumbY = 2097152, LeftTrigger = 67108864, RightTrigger = 134217728
+            Up = 1, Down = 2, Left = 4, Right = 8, Start = 16, Back = 32, LeftThumbButton = 64, RightThumbButton = 128,
+            LeftShoulder = 256, RightShoulder = 512, A = 1024, B = 2048, X = 4096, Y = 8192,
+            LeftThumbX = 16384, LeftThumbY = 32768, LeftThumbUp = 65536, LeftThumbDown = 131072,
+            LeftThumbLeft = 262144, LeftThumbRight = 524288, RightThumbX = 1048576, RightThumbY = 2097152,
+            LeftTrigger = 67108864, RightTrigger = 134217728
         }
     }
 }
