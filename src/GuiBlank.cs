@@ -36,9 +36,9 @@ namespace StarterGame2D
             // This font is named directly rather than by a data path like the fonts on the other
             // screens.
             styleMain.FontType = "Arial22";
-            styleMain.TextColor[CustomColor.Normal] = Color.Red;
+            styleMain.TextColor[CustomColor.ColorBase] = Color.Red;
             styleMain.SizeToText = true;
-            styleMain.Alignment = TextAlignment.Left; // Note: The alignment is with respect to the GUIText. Because this
+            styleMain.Alignment = TextAlignment.JustifyLeft; // Note: The alignment is with respect to the GUIText. Because this
             styleMain.PreserveAspectRatio = true;
             //-----------
 

@@ -64,7 +64,7 @@ namespace StarterGame2D
             styleScore.FontType = "data\\fonts\\Arcade16";
             styleScore.TextColor[CustomColor.ColorBase] = Color.Black;
             styleScore.SizeToText = false;
-            styleScore.Alignment = TextAlignment.Right;
+            styleScore.Alignment = TextAlignment.JustifyRight;
             styleScore.PreserveAspectRatio = true;
 
             styleHigh = new GUITextStyle();

@@ -83,7 +83,7 @@ namespace StarterGame2D
             styleMain.FontType = @"data\fonts\Comic_Sans_24";
             styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
-            styleMain.Alignment = TextAlignment.Center;
+            styleMain.Alignment = TextAlignment.JustifyCenter;
             styleMain.PreserveAspectRatio = true;
 
             // Top-left of slot 0. Slots step 132 in X and 132 in Y, so slot 20 (row 2, column 6)

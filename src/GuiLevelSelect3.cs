@@ -121,7 +121,7 @@ namespace StarterGame2D
             styleMain.FontType = "data\\fonts\\Comic_Sans_24";
             styleMain.TextColor[CustomColor.ColorBlack] = Color.White;
             styleMain.SizeToText = false;
-            styleMain.Alignment = TextAlignment.Center;
+            styleMain.Alignment = TextAlignment.JustifyCenter;
             styleMain.PreserveAspectRatio = true;
 
             // Grid origin. Slots are 132 px apart in both directions, so slot (row 1, col 2) sits

@@ -107,7 +107,7 @@ namespace StarterGame2D
             this.styleMain.FontType = "data\\fonts\\Comic_Sans_24";
             this.styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             this.styleMain.SizeToText = false;
-            this.styleMain.Alignment = (TextAlignment)2;
+            this.styleMain.Alignment = TextAlignment.JustifyCenter;
             this.styleMain.PreserveAspectRatio = true;
 
             //--------------------------------------------------------------------

@@ -31,16 +31,16 @@ namespace StarterGame2D
 
             styleMain = new GUITextStyle();
             styleMain.FontType = "data\\fonts\\Comic_Sans_24";
-            styleMain.TextColor[CustomColor.Normal] = Color.White;
+            styleMain.TextColor[CustomColor.ColorBase] = Color.White;
             styleMain.SizeToText = false;
-            styleMain.Alignment = TextAlignment.Left;
+            styleMain.Alignment = TextAlignment.JustifyLeft;
             styleMain.PreserveAspectRatio = true;
 
             styleLarge = new GUITextStyle();
             styleLarge.FontType = "data\\fonts\\Comic_Sans_36";
-            styleLarge.TextColor[CustomColor.Normal] = Color.White;
+            styleLarge.TextColor[CustomColor.ColorBase] = Color.White;
             styleLarge.SizeToText = false;
-            styleLarge.Alignment = TextAlignment.Left;
+            styleLarge.Alignment = TextAlignment.JustifyLeft;
             styleLarge.PreserveAspectRatio = true;
 
             //GUI code mode

@@ -15,11 +15,10 @@ namespace GarageGames.Torque.GUI
 {
     public enum CustomColor
     {
-        ColorBase = 0, ColorHL = 1, ColorNA = 2, ColorSEL = 3, ColorBlack = 4,
-        Normal = ColorBase, NORMAL = ColorBase, Color0 = ColorBase, Primary = ColorBase
+        ColorBase = 0, ColorHL = 1, ColorNA = 2, ColorSEL = 3, ColorBlack = 4
     }
 
-    public enum TextAlignment { Left, Center, Right, JustifyLeft, JustifyCenter }
+    public enum TextAlignment { JustifyLeft, JustifyRight, JustifyCenter }
 
     public class TextColorList
     {

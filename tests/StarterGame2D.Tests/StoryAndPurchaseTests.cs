@@ -66,7 +66,7 @@ namespace StarterGame2D.Tests
 
         private static Color RowColor(GUIControl screen, int rank)
         {
-            return ((GUITextStyle)Row(screen, rank).Style).TextColor[CustomColor.Primary];
+            return ((GUITextStyle)Row(screen, rank).Style).TextColor[CustomColor.ColorBase];
         }
 
         [Fact]
