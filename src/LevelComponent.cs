@@ -1205,12 +1205,12 @@ namespace StarterGame2D
                 _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.Up), MoveMapTypes.Button, 7);
                 _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.Left), MoveMapTypes.Button, 8); //Increase the meter
                 _levelInputMap.BindMove(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.Right), MoveMapTypes.Button, 9); //Reduce the meter
-                // These raw button codes are bound with no handlers, so pressing them does
+                // The left stick directions are bound with no handlers, so pressing them does
                 // nothing.
-                _levelInputMap.BindCommand(_gamePadDeviceId, 262144, null, null);
-                _levelInputMap.BindCommand(_gamePadDeviceId, 524288, null, null);
-                _levelInputMap.BindCommand(_gamePadDeviceId, 65536, null, null); //Nothing
-                _levelInputMap.BindCommand(_gamePadDeviceId, 131072, null, null); //Nothing
+                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.LeftThumbLeft), null, null);
+                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.LeftThumbRight), null, null);
+                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.LeftThumbUp), null, null); //Nothing
+                _levelInputMap.BindCommand(_gamePadDeviceId, (int)(XGamePadDevice.GamePadObjects.LeftThumbDown), null, null); //Nothing
             }
 
 
