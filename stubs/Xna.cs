@@ -163,8 +163,7 @@ namespace Microsoft.Xna.Framework.Input
     /// <summary>Pad buttons, numbered as the gamepad device reports them.</summary>
     public enum Buttons
     {
-        DPadUp = 1, DPadDown = 2, DPadLeft = 4, DPadRight = 8, Start = 16, Back = 32,
-        A = 1024, B = 2048, X = 4096, Y = 8192
+        DPadUp = 1, DPadDown = 2, DPadLeft = 4, DPadRight = 8, Start = 16, Back = 32
     }
 
     public struct GamePadState
