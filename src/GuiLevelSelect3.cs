@@ -399,47 +399,47 @@ namespace StarterGame2D
         {
             //adding to the inputmap in this way has no effect, InputMap.Empty supports
             //EventMapping action mapping only.
-            int GamepadIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Up, MoveUp, null);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Down, MoveDown, null);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, MoveLeft, null);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, MoveRight, null);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, MoveUp, null);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, MoveDown, null);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, MoveLeft, null);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, MoveRight, null);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.A, Select, null);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.B, GoBack, null);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
-            InputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Y, OnYButton, null);
+            int gamepadIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Up, MoveUp, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Down, MoveDown, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, MoveLeft, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, MoveRight, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, MoveUp, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, MoveDown, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, MoveLeft, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, MoveRight, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.A, Select, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.B, GoBack, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            InputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Y, OnYButton, null);
         }
 
         private void SetupInputMap2() //This is the one thats working
         {
-            int GamepadIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
+            int gamepadIndex = InputManager.Instance.FindDevice("gamepad" + Game.Instance.Player1ControllerIndex);
             // Works on the player's own InputMap rather than the screen's.
             InputMap inputMap = PlayerManager.Instance.GetPlayer(Game.Instance.Player1ControllerIndex).InputMap;
 
             // Binding null to these gamepad controls replaces whatever handlers the player's map
             // held for them while this screen is shown.
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.A, null, null);
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Up, null, null);
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Down, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.A, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Left, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Right, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Up, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Down, null, null);
 
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbLeft, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbRight, null, null);
 
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbUp, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.LeftThumbDown, null, null);
 
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.X, null, null);
-            inputMap.BindCommand(GamepadIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.X, null, null);
+            inputMap.BindCommand(gamepadIndex, (int)XGamePadDevice.GamePadObjects.Start, null, null);
 
 
             int KeyboardIndex = InputManager.Instance.FindDevice("keyboard");
